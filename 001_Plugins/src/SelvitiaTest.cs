@@ -1,0 +1,21 @@
+using Assets.Scripts.Managers;
+using ClientData;
+using ClientData.Interfaces;
+using MobileAppV2.ViewModels;
+using UnityEngine;
+
+public class SelvitiaTest : MonoBehaviour
+{
+    private readonly IInterfaceManager _interfaceManager;
+    // Start is called before the first frame update
+    void Start()
+    {
+        
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        
+    }
+}

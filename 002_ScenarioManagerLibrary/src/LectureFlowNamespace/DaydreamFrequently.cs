@@ -1,0 +1,32 @@
+using System.ComponentModel;
+using LocalizationNamespace = global::ScenarioManagerLibrary.LocalizationNamespace;    namespace ScenarioManagerLibrary
+{
+    namespace LectureFlowNamespace
+    {
+        /// ExecutionGroup Behaviour
+        [TypeConverter(typeof(ExpandableObjectConverter))]
+        public class DaydreamFrequently : StudentAction
+        {
+            /// <summary>
+            /// Public parameterless constructor, needed by the XML serializer and the property grid
+            /// to create an instance.
+            /// </summary>
+            public DaydreamFrequently()
+            {
+                Name = "DaydreamFrequently";
+            }
+
+            public DaydreamFrequently(DaydreamFrequently other)
+            : base(other)
+            {
+            }
+
+            public override BaseAction Clone()
+            {
+                // Clone goes through the copy constructor so the copy keeps this exact runtime
+                // type, not the base one.
+                return new DaydreamFrequently(this);
+            }
+        }
+    }
+}

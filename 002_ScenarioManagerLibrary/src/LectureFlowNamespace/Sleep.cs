@@ -1,0 +1,30 @@
+using System.ComponentModel;
+using LocalizationNamespace = global::ScenarioManagerLibrary.LocalizationNamespace;    namespace ScenarioManagerLibrary
+{
+    namespace LectureFlowNamespace
+    {
+        /// ExecutionGroup Behaviour
+        [TypeConverter(typeof(ExpandableObjectConverter))]
+        public class Sleep : StudentAction
+        {
+            public Sleep()
+            {
+                // Public parameterless constructor, needed by the XML serializer and the property
+                // grid to create an instance.
+                Name = "Sleep";
+            }
+
+            public Sleep(Sleep other)
+            : base(other)
+            {
+            }
+
+            public override BaseAction Clone()
+            {
+                // Clone goes through the copy constructor so the copy keeps this exact runtime
+                // type.
+                return new Sleep(this);
+            }
+        }
+    }
+}

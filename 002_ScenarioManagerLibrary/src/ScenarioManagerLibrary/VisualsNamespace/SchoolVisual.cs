@@ -1,0 +1,6 @@
+namespace ScenarioManagerLibrary.VisualsNamespace
+{
+    public class SchoolVisual : Visual
+    {
+    }
+}

@@ -1,0 +1,44 @@
+using ScenarioManagerLibrary.LectureFlowNamespace;
+using UnityEngine;
+
+namespace Assets.Scripts.Actions
+{
+    /// <summary>
+    /// Waits with no time limit and succeeds only after ReturnSuccess has been called, otherwise it
+    /// fails.
+    /// </summary>
+    public class MoveBoardCursorExecutable : ExecutableAction
+    {
+        private bool _success;
+        public MoveBoardCursorExecutable()
+        {
+            Action = new MoveBoardCursor();
+            Duration = int.MaxValue;
+            _success = false;
+        }
+
+        /// <summary>
+        /// Left empty so the base start behaviour is skipped.
+        /// </summary>
+        public override void Starting()
+        {
+        }
+
+        protected override ActionState Execute()
+        {
+            return _success ? ActionState.Success : ActionState.Failed;
+        }
+
+        /// <summary>
+        /// Sets the flag the next Execute reports on.
+        /// </summary>
+        public void ReturnSuccess()
+        {
+            _success = true;
+        }
+
+        public override void Completing()
+        {
+        }
+    }
+}

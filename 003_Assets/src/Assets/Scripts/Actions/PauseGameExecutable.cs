@@ -1,0 +1,32 @@
+using Assets.Scripts;
+using ScenarioManagerLibrary.LectureFlowNamespace;
+using Assets.Scripts.Managers;
+using UnityEngine;
+
+namespace Assets.Scripts.Actions
+{
+    /// <summary>
+    /// Pauses on its first step and succeeds at once. The empty overrides skip the base duration
+    /// and animation handling.
+    /// </summary>
+    public class PauseGameExecutable : ExecutableAction
+    {
+        public PauseGameExecutable()
+        {
+        }
+
+        public override void Starting()
+        {
+        }
+
+        public override void Completing()
+        {
+        }
+
+        protected override ActionState Execute()
+        {
+            KarmaManagers.InterfaceManager.PauseGame();
+            return ActionState.Success;
+        }
+    }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+namespace Assets.Scripts
+{
+    public delegate void OnStudentForceUnfocusHandler(StudentAvatar avatar);
+}

@@ -1,0 +1,43 @@
+using UnityEngine;
+using A = UnityEngine.Animator;
+using Scr = Assets.Scripts.CoroutineStarter;
+using IE = System.Collections.IEnumerator;
+
+/// <summary>
+/// After a random 40 to 59 seconds, picks a different idle variant from 1 to 7.
+/// </summary>
+public class IdleNode : StateMachineBehaviour
+{
+    float _waitingTime;
+    const int subAnimCount = 7;
+    int currentAnimIndex;
+
+
+    public override void OnStateEnter(A animator, AnimatorStateInfo stateInfo, int layerIndex)
+    {
+        currentAnimIndex = animator.GetInteger("AnimationSelector");
+        // The int overload of Random.Range excludes the maximum, so this gives whole seconds from
+        // 40 to 59.
+        _waitingTime = Random.Range(40, 60);
+        Scr.StartCoroutine(WaitAnimation(_waitingTime, animator));
+
+    }
+
+    IE WaitAnimation(float lenght, A animator)
+    {
+        yield return new WaitForSeconds(lenght);
+
+        int nextAnimIndex;
+
+        do
+        { nextAnimIndex = Random.Range(1, subAnimCount + 1); }
+        while (currentAnimIndex == nextAnimIndex);
+
+        // The animator may have been destroyed during the wait.
+        if (animator)
+        {
+            animator.SetInteger("AnimationSelector", nextAnimIndex);
+        }
+
+    }
+}

@@ -1,0 +1,19 @@
+using UnityEngine;
+using A = UnityEngine.Animator;
+using Scr = Assets.Scripts.CoroutineStarter;
+using IE = System.Collections.IEnumerator;
+
+/// <summary>
+/// Picks an idle variant from 1 to 7. The upper bound of Random.Range is exclusive.
+/// </summary>
+public class InitIdleNode : StateMachineBehaviour
+{
+    float _waitingTime;
+    const int subAnimCount = 7;
+
+
+    public override void OnStateEnter(A animator, AnimatorStateInfo stateInfo, int layerIndex)
+    {
+        animator.SetInteger("AnimationSelector", Random.Range(1, subAnimCount + 1));
+    }
+}

@@ -1,0 +1,12 @@
+using Assets.Scripts.Managers;
+using Assets.Scripts.ScenarioGUI;
+using ScenarioManagerLibrary.LectureFlowNamespace;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Mobile timeline with no behaviour beyond TimelineView.
+/// </summary>
+public class MobileTimelineView : TimelineView
+{
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class PostProcessingEnabler : MonoBehaviour
+{
+    private void Awake()
+    {
+    }
+}
