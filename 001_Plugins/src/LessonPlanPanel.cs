@@ -121,7 +121,7 @@ public class LessonPlanPanel : MonoBehaviour
 
         FlowEntryList.ForEach(method =>
         {
-            var instantiatedMethod = Instantiate<GameObject>(KarmaResources.Load<GameObject>(Assets.Scripts.PrefabType.MobileMethod), LessonMethodContent.transform);
+            var instantiatedMethod = Instantiate<GameObject>(KarmaResources.Load<GameObject>(Assets.Scripts.PrefabType.MobileTeachingMethodButton), LessonMethodContent.transform);
             MobileTeachingMethodButton methodBtnInstantiated = instantiatedMethod.GetComponent<MobileTeachingMethodButton>();
             // The first created button is remembered for default selection. OnDisable clears it so
             // that re-enabling picks the new first button.

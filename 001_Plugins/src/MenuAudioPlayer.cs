@@ -10,9 +10,9 @@ public class MenuAudioPlayer : MonoBehaviour
     {
         _audioClips = new List<Assets.Scripts.PrefabType>
         {
-            Assets.Scripts.PrefabType.SoundtrackMenu1,
-            Assets.Scripts.PrefabType.SoundtrackMenu2,
-            Assets.Scripts.PrefabType.SoundtrackMenu3
+            Assets.Scripts.PrefabType.MenuMusic0,
+            Assets.Scripts.PrefabType.MenuMusic1,
+            Assets.Scripts.PrefabType.MenuMusic2
         };
     } 
 

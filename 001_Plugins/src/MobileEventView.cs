@@ -42,7 +42,7 @@ public class MobileEventView : MonoBehaviour
                     var eventGameObject =
                         Instantiate(
                             Assets.Scripts.KarmaResources.Load<GameObject>(
-                                Assets.Scripts.PrefabType.KarmaMobileEventView), EventHolder.transform);
+                                Assets.Scripts.PrefabType.MobileEventButton), EventHolder.transform);
                     var eventButton = eventGameObject.GetComponent<MobileEventButton>();
                     eventButton.Init(new FlowEntryLesson(action));
                     // Titles are numbered from 1 in list order, e.g. the third action becomes

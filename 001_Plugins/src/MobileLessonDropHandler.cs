@@ -227,14 +227,14 @@ public class MobileLessonDropHandler : MobileDropHandler
 
         switch (LessonPlanSlot)
         {
-            case LessonPlanSlot.Mid:
+            case LessonPlanSlot.Learning_TeachingProcess:
 
                 // Relies on slot enum values being consecutive, so Mid - 1 is the start slot.
                 insertIndex += dropHandlers.First(x => x.LessonPlanSlot == LessonPlanSlot - 1).ElementCount;
 
                 break;
 
-            case LessonPlanSlot.End:
+            case LessonPlanSlot.MeasurementAndEvaluation:
 
                 insertIndex += dropHandlers.Where(x => x.LessonPlanSlot != LessonPlanSlot).Sum(x => x.ElementCount);
 

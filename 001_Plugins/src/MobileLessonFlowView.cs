@@ -1,10 +1,8 @@
 using System.Collections.Generic;
 using System.Linq;
 using Assets.Scripts;
-using Assets.Scripts.UI.Menu;
 using Assets.Scripts.UI.ScenarioSetup;
 using ScenarioManagerLibrary.LectureFlowNamespace;
-using ScenarioManagerLibrary.ScenarioFlowNamespace;
 using UnityEngine;
 using UnityEngine.UI;
 using PrefabType = Assets.Scripts.PrefabType;
@@ -118,20 +116,20 @@ public class MobileLessonFlowView : MonoBehaviour
 
     public void CreateLessonFlowElement(FlowEntryLesson flowEntryLesson, int insertIndex = -1)
     {
-        var newMobileLessonFlowElement = Instantiate(KarmaResources.Load<GameObject>(PrefabType.FlowElementMobileMeshCube));
+        var newMobileLessonFlowElement = Instantiate(KarmaResources.Load<GameObject>(PrefabType.MobileLectureFlowElement));
 
         var action = (TeacherLecture)flowEntryLesson.BaseAction;
         switch (action.LessonPlanSlot)
         {
             case LessonPlanSlot.None:
                 break;
-            case LessonPlanSlot.Exposure:
+            case LessonPlanSlot.Introduction:
                 newMobileLessonFlowElement.transform.SetParent(SectionHolders[0]);
                 break;
-            case LessonPlanSlot.Main:
+            case LessonPlanSlot.Learning_TeachingProcess:
                 newMobileLessonFlowElement.transform.SetParent(SectionHolders[1]);
                 break;
-            case LessonPlanSlot.Learned:
+            case LessonPlanSlot.MeasurementAndEvaluation:
                 newMobileLessonFlowElement.transform.SetParent(SectionHolders[2]);
                 break;
             default:

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Assets.Scripts;
 using Assets.Scripts.UI.ScenarioSetup;
-using Scripts.LessonPlan;
 using UnityEngine;
 using UnityEngine.UI;
 using ScenarioManagerLibrary.LectureFlowNamespace;

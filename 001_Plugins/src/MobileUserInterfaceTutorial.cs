@@ -54,14 +54,14 @@ public class MobileUserInterfaceTutorial : UserInterfaceTutorial
 		{
 			// Unity's overloaded bool test also catches a destroyed navigator, so a stale cached
 			// reference is looked up again.
-			if (!_menuNavigator) _menuNavigator = FindObjectOfType<MenuNavigator>();
+			if (!_menuNavigator) _menuNavigator = UnityEngine.Object.FindObjectOfType<MenuNavigator>();
 
 			return _menuNavigator;
 		}
 	}
 
 	private string InfoText => Localizer.Instance.GetString(StringId.Info);
-	private string OkText => Localizer.Instance.GetString(StringId.OK);
+	private string OkText => Localizer.Instance.GetString(StringId.Ok);
 
 	private string GetText(int id)
 	{
@@ -112,7 +112,7 @@ public class MobileUserInterfaceTutorial : UserInterfaceTutorial
 	[UsedImplicitly]
 	private IEnumerator Reports()
 	{
-		Button loadReport = FindObjectOfType<MainMenuMobile>().LoadReport;
+		Button loadReport = UnityEngine.Object.FindObjectOfType<MainMenuMobile>().LoadReport;
 
 		DisableAllOtherEnabledButtons(loadReport, SkipButton);
 
@@ -142,7 +142,7 @@ public class MobileUserInterfaceTutorial : UserInterfaceTutorial
 	[UsedImplicitly]
 	private IEnumerator Play()
 	{
-		Button play = FindObjectOfType<MainMenuMobile>().SinglePlayer;
+		Button play = UnityEngine.Object.FindObjectOfType<MainMenuMobile>().SinglePlayer;
 
 		DisableAllOtherEnabledButtons(play, SkipButton);
 
@@ -158,12 +158,12 @@ public class MobileUserInterfaceTutorial : UserInterfaceTutorial
 	[UsedImplicitly]
 	private IEnumerator ScenarioSelect()
 	{
-		SetupMobileScenarioButton but = FindObjectOfType<ScenarioSelectionMobile>().GetButton(0);
+		SetupMobileScenarioButton but = UnityEngine.Object.FindObjectOfType<ScenarioSelectionMobile>().GetButton(0);
 
 		DisableAllOtherEnabledButtons(but.GetComponentInChildren<Button>(), SkipButton);
 
 		ShowTutorialPanelQuick(4, 0.5f);
-		ShowArrowQuick(but.transform, ArrowDirection.Bottom, ArrowDirection.Top);
+		ShowArrowQuick(but.transform, ArrowDirection.Down, ArrowDirection.Up);
 
 		while (MenuNavigator.CurrentMenu != MenuType.Plan || InterLevelData.EditorGameState.Scenario.Name != but.ScenarioName) yield return null;
 
@@ -174,7 +174,7 @@ public class MobileUserInterfaceTutorial : UserInterfaceTutorial
 	[UsedImplicitly]
 	private IEnumerator ChangePlanButton()
 	{
-		PlanView planView = FindObjectOfType<PlanView>();
+		PlanView planView = UnityEngine.Object.FindObjectOfType<PlanView>();
 		Button editButton = planView.EditButton;
 		RectTransform planTransform = (RectTransform)planView.transform;
 		CollapsableContentHolder collapsable = planView.GetComponent<CollapsableContentHolder>();
@@ -222,7 +222,7 @@ public class MobileUserInterfaceTutorial : UserInterfaceTutorial
 	[UsedImplicitly]
 	private IEnumerator SelectMethod()
 	{
-		LessonPlanPanel planPanel = FindObjectOfType<LessonPlanPanel>();
+		LessonPlanPanel planPanel = UnityEngine.Object.FindObjectOfType<LessonPlanPanel>();
 
 		// The flow is cleared so AddMethod's wait on an empty LectureActions list works however
 		// many actions the scenario had.
@@ -257,13 +257,13 @@ public class MobileUserInterfaceTutorial : UserInterfaceTutorial
 	[UsedImplicitly]
 	private IEnumerator AddMethod()
 	{
-		MobileLessonFlowView flow = FindObjectOfType<MobileLessonFlowView>();
-		Button method = FindObjectOfType<MobileEventView>().EventHolder.GetChild(0).GetComponent<Button>();
+		MobileLessonFlowView flow = UnityEngine.Object.FindObjectOfType<MobileLessonFlowView>();
+		Button method = UnityEngine.Object.FindObjectOfType<MobileEventView>().EventHolder.GetChild(0).GetComponent<Button>();
 
 		DisableAllOtherEnabledButtons(method, SkipButton);
 
 		ShowTutorialPanelQuick(13);
-		ShowArrowQuick(method.transform, ArrowDirection.Top, ArrowDirection.Bottom);
+		ShowArrowQuick(method.transform, ArrowDirection.Up, ArrowDirection.Down);
 
 		// Looping linear tween moves the arrow from the method down to the flow, showing where to
 		// drop it; it must be killed before the arrow is hidden.
@@ -280,12 +280,12 @@ public class MobileUserInterfaceTutorial : UserInterfaceTutorial
 	[UsedImplicitly]
 	private IEnumerator RevealActivityTime()
 	{
-		MobileLessonFlowElement element = FindObjectOfType<MobileLessonFlowElement>();
+		MobileLessonFlowElement element = UnityEngine.Object.FindObjectOfType<MobileLessonFlowElement>();
 
 		DisableAllOtherEnabledButtons(SkipButton);
 
 		ShowTutorialPanelQuick(14);
-		ShowArrowQuick(element.transform, ArrowDirection.Top, ArrowDirection.Bottom);
+		ShowArrowQuick(element.transform, ArrowDirection.Up, ArrowDirection.Down);
 
 		while (MobileTimeHandler.SelectedElement != element) yield return null;
 
@@ -295,13 +295,13 @@ public class MobileUserInterfaceTutorial : UserInterfaceTutorial
 	[UsedImplicitly]
 	private IEnumerator AdjustActivityTime()
 	{
-		MobileLessonFlowElement element = FindObjectOfType<MobileLessonFlowElement>();
-		MobileTimeHandler timeHandler = FindObjectOfType<MobileTimeHandler>();
+		MobileLessonFlowElement element = UnityEngine.Object.FindObjectOfType<MobileLessonFlowElement>();
+		MobileTimeHandler timeHandler = UnityEngine.Object.FindObjectOfType<MobileTimeHandler>();
 
 		DisableAllOtherEnabledButtons(SkipButton);
 
 		ShowTutorialPanelQuick(15);
-		ShowArrowQuick(timeHandler.TimeCursor.transform, ArrowDirection.Top, ArrowDirection.Bottom);
+		ShowArrowQuick(timeHandler.TimeCursor.transform, ArrowDirection.Up, ArrowDirection.Down);
 		// The arrow starts 30 units left and swings to 30 right, hinting at a sideways drag of the
 		// cursor.
 		ArrowReferencePoint.anchoredPosition = Vector2.left * 30;
@@ -320,7 +320,7 @@ public class MobileUserInterfaceTutorial : UserInterfaceTutorial
 	[UsedImplicitly]
 	private IEnumerator ApplyChanges()
 	{
-		LessonPlanPanel planPanel = FindObjectOfType<LessonPlanPanel>();
+		LessonPlanPanel planPanel = UnityEngine.Object.FindObjectOfType<LessonPlanPanel>();
 
 		DisableAllOtherEnabledButtons(planPanel.ConfirmButton, SkipButton);
 
@@ -345,7 +345,7 @@ public class MobileUserInterfaceTutorial : UserInterfaceTutorial
 	[UsedImplicitly]
 	private IEnumerator DiscardChanges()
 	{
-		LessonPlanPanel planPanel = FindObjectOfType<LessonPlanPanel>();
+		LessonPlanPanel planPanel = UnityEngine.Object.FindObjectOfType<LessonPlanPanel>();
 
 		DisableAllOtherEnabledButtons(planPanel.DiscardButton, SkipButton);
 
@@ -362,7 +362,7 @@ public class MobileUserInterfaceTutorial : UserInterfaceTutorial
 	[UsedImplicitly]
 	private IEnumerator StudentsPanel()
 	{
-		CollapsableContentHolder studentsCollapsable = FindObjectOfType<StudentsAndLayoutView>().GetComponent<CollapsableContentHolder>();
+		CollapsableContentHolder studentsCollapsable = UnityEngine.Object.FindObjectOfType<StudentsAndLayoutView>().GetComponent<CollapsableContentHolder>();
 
 		DisableAllOtherEnabledButtons(studentsCollapsable.GetComponentInChildren<Button>(), SkipButton);
 
@@ -377,7 +377,7 @@ public class MobileUserInterfaceTutorial : UserInterfaceTutorial
 	[UsedImplicitly]
 	private IEnumerator StudentsDetails()
 	{
-		CollapsableContentHolder student = FindObjectOfType<StudentsAndLayoutView>().GetComponentInChildren<StudentEntry>().GetComponent<CollapsableContentHolder>();
+		CollapsableContentHolder student = UnityEngine.Object.FindObjectOfType<StudentsAndLayoutView>().GetComponentInChildren<StudentEntry>().GetComponent<CollapsableContentHolder>();
 
 		DisableAllOtherEnabledButtons(student.GetComponentInChildren<Button>(), SkipButton);
 
@@ -392,7 +392,7 @@ public class MobileUserInterfaceTutorial : UserInterfaceTutorial
 	[UsedImplicitly]
 	private IEnumerator LayoutInfo()
 	{
-		Transform layout = FindObjectOfType<StudentsAndLayoutView>().LayoutImage.transform;
+		Transform layout = UnityEngine.Object.FindObjectOfType<StudentsAndLayoutView>().LayoutImage.transform;
 
 		DisableAllOtherEnabledButtons(SkipButton);
 

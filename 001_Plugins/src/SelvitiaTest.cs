@@ -1,7 +1,4 @@
 using Assets.Scripts.Managers;
-using ClientData;
-using ClientData.Interfaces;
-using MobileAppV2.ViewModels;
 using UnityEngine;
 
 public class SelvitiaTest : MonoBehaviour

@@ -1,5 +1,4 @@
 using Assets.Scripts.Utils;
-using ScenarioManagerLibrary.BoardAppNamespace;
 using UnityEngine;
 using UnityEngine.UI;
 using Color = UnityEngine.Color;

@@ -2,7 +2,6 @@ using Assets.Scripts.Managers;
 using Assets.Scripts.Managers.BoardApps;
 using Assets.Scripts.UI;
 using Assets.Scripts.UI.Mid.Tablet;
-using Assets.Scripts.Widgets.Droppable;
 using ScenarioManagerLibrary.LocalizationNamespace;
 using UnityEngine;
 using UnityEngine.EventSystems;

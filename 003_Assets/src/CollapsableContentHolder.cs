@@ -1,4 +1,3 @@
-using KarmaLib.Debugging;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -85,7 +85,7 @@ public class DemoPlayabilityChecker : MonoBehaviour {
     /// </summary>
     private static IEnumerator Terminate()
     {
-        KarmaUtils.ShowPopup(Localizer.Instance.GetString(StringId.GooglePlayDemoEnd), Localizer.Instance.GetString(StringId.GooglePlayDemoEndDescription), Localizer.Instance.GetString(StringId.OK));
+        KarmaUtils.ShowPopup(Localizer.Instance.GetString(StringId.GooglePlayDemoEnd), Localizer.Instance.GetString(StringId.GooglePlayDemoEndDescription), Localizer.Instance.GetString(StringId.Ok));
         yield return new WaitForSecondsRealtime(30);
         Debug.Log("END OF DEMO");
         Application.Quit();

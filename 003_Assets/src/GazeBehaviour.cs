@@ -125,7 +125,7 @@ public class GazeBehaviour : MonoBehaviour
         {
             StudentAnim anim = (StudentAnim)studentAnimator.GetInteger("Animation");
 
-            if (anim == StudentAnim.Null || anim == StudentAnim.Idle || anim == StudentAnim.HaveQuestion)
+            if (anim == StudentAnim.None || anim == StudentAnim.Idle || anim == StudentAnim.HaveQuestion)
                 return true;
 
             return false;

@@ -8,7 +8,7 @@ using System.Text;
 using System.Xml;
 using System.Xml.Serialization;
 
-using Assets.Scripts.KarmaWebSocket.API.Events.Responses;
+using EndGameReport = Assets.Scripts.EndGameReport;
 using Assets.Scripts;
 using Assets.Scripts.Actions;
 using Assets.Scripts.Managers;

@@ -4,9 +4,7 @@ using ScenarioManagerLibrary.VisualsNamespace;
 using Assets.Scripts;
 using Assets.Scripts.UI.ScenarioSetup;
 using ScenarioManagerLibrary.LocalizationNamespace;
-using ScenarioManagerLibrary.CommonNamespace;
 using ScenarioManagerLibrary.LectureFlowNamespace;
-using SRAlgorithmsLibrary;
 
 /// <summary>
 /// One button per classroom state; Id ties the button back to the state it shows.

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Assets.Scripts;
 using Assets.Scripts.UI.ScenarioSetup;
-using ScenarioManagerLibrary.CommonNamespace;
 using ScenarioManagerLibrary.LectureFlowNamespace;
 using ScenarioManagerLibrary.LocalizationNamespace;
 using ScenarioManagerLibrary.VisualsNamespace;

@@ -1,5 +1,4 @@
 using System.Linq;
-using ScenarioManagerLibrary.MaterialNamespace;
 using UnityEngine;
 using UnityEngine.UI;
 using Assets.Scripts.UI.ScenarioSetup;

@@ -1,6 +1,5 @@
 using Assets.Scripts;
 using Assets.Scripts.UI.ScenarioSetup;
-using ScenarioManagerLibrary.CommonNamespace;
 using ScenarioManagerLibrary.LectureFlowNamespace;
 using ScenarioManagerLibrary.LocalizationNamespace;
 using UnityEngine;

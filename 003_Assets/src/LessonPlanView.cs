@@ -1,6 +1,5 @@
 using Assets.Scripts.UI;
 using Assets.Scripts.UI.ScenarioSetup;
-using ScenarioManagerLibrary.Common.Log;
 using ScenarioManagerLibrary.LectureFlowNamespace;
 using ScenarioManagerLibrary.LocalizationNamespace;
 using System;

@@ -16,7 +16,6 @@ using Assets.Scripts.Managers;
 using LitJson;
 
 using ScenarioManagerLibrary;
-using ScenarioManagerLibrary.AISettingsNamespace.Reasoner;
 using ScenarioManagerLibrary.LocalizationNamespace;
 
 public class Loader : MonoBehaviour
@@ -26,8 +25,8 @@ public class Loader : MonoBehaviour
 
         // The language is set before anything reads it. The window title depends only on this
         // value.
-        Localizer.Instance.CurrentLanguage = LanguageType.tr;
-        var title = (Localizer.Instance.CurrentLanguage != LanguageType.tr) ? "SimInClass" : "Sınıfta";
+        Localizer.Instance.CurrentLanguage = LanguageType.Turkish;
+        var title = (Localizer.Instance.CurrentLanguage != LanguageType.Turkish) ? "SimInClass" : "Sınıfta";
 
 
 
@@ -144,6 +143,8 @@ public class Loader : MonoBehaviour
         if (Directory.Exists(environmentsPath))
         {
             var filePaths = Directory.GetFiles(environmentsPath, "*.xml");
+            // Directory order differs between systems; the scenarios name environments by position.
+            System.Array.Sort(filePaths, System.StringComparer.Ordinal);
 
             for (int i = 0; i < filePaths.Length; i++)
             {

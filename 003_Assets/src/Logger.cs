@@ -260,7 +260,7 @@ public static class Logger
         // Find all misbehaviour actions which are dealt by teacher
         var misbehaviourDealsByTeacher = lectureRecord.ActionRecords.FindAll(x => x.ExecutableAction.Actor is TeacherAvatar &&
                                                     x.ExecutableAction.TargetExecutableAction != null &&
-                                                    (x.ExecutableAction.TargetExecutableAction.Action as StudentAction).DealedState != ActionDealedState.Ignored);
+                                                    (x.ExecutableAction.TargetExecutableAction.Action as StudentAction).DealedState != ActionDealedState.DealingIgnored);
 
         foreach (var misbehaviourDeal in misbehaviourDealsByTeacher)
         {
@@ -276,7 +276,7 @@ public static class Logger
         // Find all misbehaviour action which are ignored by teacher
         var ignoredMisbehaviours = lectureRecord.ActionRecords.FindAll(x => x.ExecutableAction.Action is StudentAction &&
                                                                             x.ExecutableAction.Action.IsMisbehaviour &&
-                                                                            (x.ExecutableAction.Action as StudentAction).DealedState == ActionDealedState.Ignored);
+                                                                            (x.ExecutableAction.Action as StudentAction).DealedState == ActionDealedState.DealingIgnored);
 
         foreach (var ignoredM in ignoredMisbehaviours)
         {

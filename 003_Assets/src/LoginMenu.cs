@@ -112,7 +112,7 @@ public class LoginMenu : Photon.PunBehaviour {
                     if ( resultUser.TrialDaysLeft < 5 ) {
                         KarmaUtils.ShowPopup(Localizer.Instance.GetString(StringId.UI_ExpirationWarningTitle) ,
                                              Localizer.Instance.GetString(StringId.UI_ExpirationWarningMessage , resultUser.TrialDaysLeft + 1) ,
-                                             Localizer.Instance.GetString(StringId.OK) ,
+                                             Localizer.Instance.GetString(StringId.Ok) ,
                                              null);
                     }
 

@@ -1,6 +1,5 @@
 using Assets.Scripts;
 using Assets.Scripts.UI;
-using ScenarioManagerLibrary.CommonNamespace;
 using ScenarioManagerLibrary.LocalizationNamespace;
 using System;
 using UnityEngine;

@@ -1,9 +1,8 @@
 using System;
 using Assets.Scripts;
 using Assets.Scripts.Managers;
-using Assets.Scripts.Sound;
 using Assets.Scripts.UI;
-using InterLevelData;
+using static InterLevelData;
 using Plugins.Scripts.UI.Mobile;
 using ScenarioManagerLibrary.LocalizationNamespace;
 using System.Collections.Generic;

@@ -1,5 +1,4 @@
 using Assets.Scripts.Managers;
-using Assets.Scripts.ScenarioGUI;
 using ScenarioManagerLibrary.LectureFlowNamespace;
 using UnityEngine;
 using UnityEngine.UI;

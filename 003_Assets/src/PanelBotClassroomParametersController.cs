@@ -133,13 +133,13 @@ public class PanelBotClassroomParametersController : UIElement
   {
     switch (change)
     {
-      case ParamStatusType.DECREASING:
+      case ParamStatusType.DownChange:
         img.color = Color.red;
         break;
-      case ParamStatusType.STEADY:
+      case ParamStatusType.NotChange:
         img.color = Color.yellow;
         break;
-      case ParamStatusType.INCREASING:
+      case ParamStatusType.UpChange:
         img.color = Color.green;
         break;
     }
@@ -152,13 +152,13 @@ public class PanelBotClassroomParametersController : UIElement
   {
     switch (change)
     {
-      case ParamStatusType.DECREASING:
+      case ParamStatusType.DownChange:
         img.color = Color.green;
         break;
-      case ParamStatusType.STEADY:
+      case ParamStatusType.NotChange:
         img.color = Color.yellow;
         break;
-      case ParamStatusType.INCREASING:
+      case ParamStatusType.UpChange:
         img.color = Color.red;
         break;
     }

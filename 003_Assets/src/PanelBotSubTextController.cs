@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using Assets.Scripts;
 using Assets.Scripts.Actions;
-using Assets.Scripts.Actions.TeacherAction;
 using Assets.Scripts.UI;
 using UnityEngine;
 using UnityEngine.UI;

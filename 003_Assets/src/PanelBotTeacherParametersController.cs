@@ -81,13 +81,13 @@ public class PanelBotTeacherParametersController : UIElement
   {
     switch (change)
     {
-      case ParamStatusType.DECREASING:
+      case ParamStatusType.DownChange:
         img.color = Color.red;
         break;
-      case ParamStatusType.STEADY:
+      case ParamStatusType.NotChange:
         img.color = Color.yellow;
         break;
-      case ParamStatusType.INCREASING:
+      case ParamStatusType.UpChange:
         img.color = Color.green;
         break;
     }
@@ -100,13 +100,13 @@ public class PanelBotTeacherParametersController : UIElement
   {
     switch (change)
     {
-      case ParamStatusType.DECREASING:
+      case ParamStatusType.DownChange:
         img.color = Color.green;
         break;
-      case ParamStatusType.STEADY:
+      case ParamStatusType.NotChange:
         img.color = Color.yellow;
         break;
-      case ParamStatusType.INCREASING:
+      case ParamStatusType.UpChange:
         img.color = Color.red;
         break;
     }

@@ -4,7 +4,7 @@ using Assets.Scripts.UI;
 using UnityEngine;
 using UnityEngine.UI;
 
-using Action = OpenCvSharp.Utilities.Action;
+using System;
 
 /// <summary>
 /// Mobile options panel that slides in and out through an animation helper instead of toggling

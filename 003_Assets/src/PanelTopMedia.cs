@@ -3,7 +3,7 @@ using Assets.Scripts.UI;
 
 using UnityEngine;
 
-using Action = OpenCvSharp.Utilities.Action;
+using System;
 
 public class PanelTopMedia : UIElement
 {

@@ -2,7 +2,6 @@ using Assets.Scripts;
 using Assets.Scripts.UI;
 using ScenarioManagerLibrary.LocalizationNamespace;
 using System;
-using ScenarioManagerLibrary.CommonNamespace;
 using ScenarioManagerLibrary.ScenarioEnvironmentNamespace;
 using UnityEngine;
 using UnityEngine.UI;

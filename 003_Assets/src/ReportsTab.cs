@@ -2,7 +2,6 @@ using Assets.Scripts;
 using Assets.Scripts.UI;
 using ScenarioManagerLibrary.LocalizationNamespace;
 using UnityEngine;
-using UnityEngine.Serialization;
 using UnityEngine.UI;
 
 // ReSharper disable once CheckNamespace

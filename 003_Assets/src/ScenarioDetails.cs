@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using Assets.Scripts;
 using Assets.Scripts.Managers;
-using Assets.Scripts.Tools.UnityTools;
 using LitJson;
 using ScenarioManagerLibrary.LectureFlowNamespace;
 
@@ -10,9 +9,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 using Common = ScenarioManagerLibrary.Common.Util;
-using Assets.Scripts.Tools;
 using ScenarioManagerLibrary;
-using ScenarioManagerLibrary.Common;
 using ScenarioManagerLibrary.LocalizationNamespace;
 using Localizer = ScenarioManagerLibrary.LocalizationNamespace.Localizer;
 

@@ -3,7 +3,6 @@ using System.Linq;
 
 using Assets.Scripts;
 
-using ScenarioManagerLibrary.AISettingsNamespace;
 using ScenarioManagerLibrary.Enums;
 using ScenarioManagerLibrary.ScenarioEnvironmentNamespace;
 

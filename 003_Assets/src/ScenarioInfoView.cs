@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 
 using Assets.Scripts;
-using Assets.Scripts.Infrastructure;
 using Assets.Scripts.Managers;
 using Assets.Scripts.UI;
 
@@ -59,7 +58,7 @@ public class ScenarioInfoView: UIElement
 
         for ( var i = 1; i < sepparateParts.Count(); i++ )
         {
-            var g = Instantiate(KarmaResources.Load<GameObject>(i % 2 == 1 ? PrefabType.ScenarioInfoTitle : PrefabType.ScenarioInfoArrow));
+            var g = Instantiate(KarmaResources.Load<GameObject>(i % 2 == 1 ? PrefabType.ScenarioViewTitle : PrefabType.ScenarioViewText));
             var text = g.GetComponent<UnityEngine.UI.Text>();
             var rt = g.transform.GetComponent<RectTransform>();
             // Titles drop leading line breaks and are lower-cased with the first letter

@@ -9,14 +9,11 @@ using Assets.Scripts;
 using Assets.Scripts.Managers;
 using LitJson;
 
-using ScenarioManagerLibrary.Common;
 using ScenarioManagerLibrary.LocalizationNamespace;
 using UnityEngine;
 using UnityEngine.UI;
 using Common = ScenarioManagerLibrary.Common.Util;
 using Localizer = ScenarioManagerLibrary.LocalizationNamespace.Localizer;
-using Assets.Scripts.Tools;
-using Assets.Scripts.Tools.UnityTools;
 
 
 /// <summary>
@@ -121,7 +118,7 @@ public class ScenarioSelect : MonoBehaviour
             var root = CreateScenarioRoot(Localizer.Instance.GetString(strId));
             foreach (var scnInfo in scnGrp)
             {
-                if (InterLevelData.AppConfig.UiConfig.Language == LanguageType.SINHALA && scnInfo.ScenarioId != 1014)
+                if (InterLevelData.AppConfig.UiConfig.Language == LanguageType.Sinhala && scnInfo.ScenarioId != 1014)
                 {
                     continue;
                 }

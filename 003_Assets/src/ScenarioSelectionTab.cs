@@ -9,11 +9,9 @@ using UnityEngine;
 using UnityEngine.UI;
 using Assets.Scripts.Managers;
 using System.Linq;
-using Assets.Scripts.Managers.Multiplayer;
 using ScenarioManagerLibrary;
 using ScenarioManagerLibrary.Common;
 using ScenarioManagerLibrary.LocalizationNamespace;
-using Assets.Scripts.Structs;
 using System;
 using Object = UnityEngine.Object;
 
@@ -112,14 +110,14 @@ public class ScenarioSelectionTab : SetupTab
     public override void OnInfoButton1Click()
     {
         if (_gameTier.Equals("Tutorial"))
-            InfoBoxTutorial.SetActive(!InfoBoxTutorial.GetActive());
+            InfoBoxTutorial.SetActive(!InfoBoxTutorial.activeSelf);
         else
             base.OnInfoButton1Click();
     }
 
     public void OnInfoButtonTutorialClicked()
     {
-        InfoBoxTutorial.SetActive(!InfoBoxTutorial.GetActive());
+        InfoBoxTutorial.SetActive(!InfoBoxTutorial.activeSelf);
     }
 
     private GameObject CreateScenarioRoot(string title)

@@ -1,6 +1,5 @@
 using System.Linq;
 using Assets.Scripts.Managers;
-using ScenarioManagerLibrary.Common;
 using ScenarioManagerLibrary.LocalizationNamespace;
 using UnityEngine;
 using UnityEngine.UI;

@@ -24,7 +24,7 @@ public class ScenarioView : MonoBehaviour
 
 		for (int i = 1; i < splitDescription.Count(); i += 1)
 		{
-			var des = Instantiate(KarmaResources.Load<GameObject>(i%2==1?PrefabType.ObjectiveText:PrefabType.ObjectiveDescriptionText), StuffHolder, false);
+			var des = Instantiate(KarmaResources.Load<GameObject>(i%2==1?PrefabType.ScenarioViewTitle:PrefabType.ScenarioViewText), StuffHolder, false);
 			des.GetComponent<Text>().text = (i%2 == 1?FirstCharToUpper(splitDescription[i].TrimStart('\n').ToLowerInvariant()): splitDescription[i].Replace("\t", ""));
 		}
     }

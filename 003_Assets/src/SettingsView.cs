@@ -46,11 +46,11 @@ public class SettingsView : Assets.Scripts.UI.UIElement
             AudioManager.Instance.MasterAudioLevel = soundLevel;
         });
 
-        LessonMethodsAudioSlider.value = AudioManager.Instance.GetAudioLevelRaw(AudioActionCategory.LessonMethodsFx);
+        LessonMethodsAudioSlider.value = AudioManager.Instance.GetAudioLevelRaw(AudioManager.AUDIO_LESSON_METHOD);
 
         LessonMethodsAudioSlider.onValueChanged.AddListener((soundLevel) =>
         {
-            AudioManager.Instance.SetAudioLevelRaw(AudioActionCategory.LessonMethodsFx, soundLevel);
+            AudioManager.Instance.SetAudioLevelRaw(AudioManager.AUDIO_LESSON_METHOD, soundLevel);
         });
     }
 }

@@ -5,6 +5,8 @@ using System.Linq;
 using Assets.Scripts;
 using ScenarioManagerLibrary;
 using ScenarioManagerLibrary.LocalizationNamespace;
+using LectureResult = Assets.Scripts.LectureResult;
+using TeacherLectureActionResult = Assets.Scripts.TeacherLectureActionResult;
 
 #endregion Using Directives
 

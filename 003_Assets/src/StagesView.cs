@@ -3,10 +3,8 @@ using System.Collections;
 using System.Collections.Generic;
 using Assets.Scripts;
 using ScenarioManagerLibrary;
-using ScenarioManagerLibrary.GameStateNamespace;
 using ScenarioManagerLibrary.LocalizationNamespace;
 using UnityEngine;
-using UnityEngine.Serialization;
 using UnityEngine.UI;
 
 public class StagesView : MonoBehaviour
@@ -179,10 +177,10 @@ public class StagesView : MonoBehaviour
         // state.
         var currentGameState = InterLevelData.EditorGameState;
         Logger.SetTimeline(currentGameState.Scenario.Flow.LectureActions,
-            currentGameState.Scenario.RewardingSettings);
+            currentGameState.Scenario.RewardingSettings, false);
 
         InterLevelData.UnityGameState =
-            KarmaUtils.GetUnityGameState(currentGameState, InterLevelData.GameId);
+            KarmaUtils.GetUnityGameState(currentGameState, InterLevelData.GameId, false);
 
 
         CoroutineStarter.StartCoroutine(KarmaUtils.InitializeResources(InterLevelData.UnityGameState));

@@ -22,6 +22,6 @@ public class StudentBarView : UIElement
   {
     _studentNameText.text = name.Student.Name;
     // Any gender other than MALE gets the female picture.
-    _studentImage.sprite = name.Student.Gender == GenderType.MALE ? KarmaResources.Load<Sprite>(PrefabType.MaleStudentBotRightImage) : KarmaResources.Load<Sprite>(PrefabType.FemaleStudentBotRightImage);
+    _studentImage.sprite = name.Student.Gender == GenderType.Male ? KarmaResources.Load<Sprite>(PrefabType.MaleStudentBotRightImage) : KarmaResources.Load<Sprite>(PrefabType.FemaleStudentBotRightImage);
   }
 }

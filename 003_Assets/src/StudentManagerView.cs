@@ -7,7 +7,6 @@ using Assets.Scripts.UI;
 using ScenarioManagerLibrary.LocalizationNamespace;
 using ScenarioManagerLibrary.ScenarioEnvironmentNamespace;
 using UnityEngine;
-using UnityEngine.Assertions;
 using UnityEngine.UI;
 
 /// <summary>

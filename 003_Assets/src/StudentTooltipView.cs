@@ -1,9 +1,6 @@
 using Assets.Scripts;
-using Assets.Scripts.Gadget;
 using Assets.Scripts.Managers;
 using Assets.Scripts.UI;
-using Assets.Scripts.UI.Controls;
-using Assets.Scripts.UI.Mid.Elements;
 using ScenarioManagerLibrary;
 using ScenarioManagerLibrary.ScenarioEnvironmentNamespace;
 using UnityEngine;

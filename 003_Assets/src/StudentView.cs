@@ -5,7 +5,6 @@ using Assets.Scripts;
 using Assets.Scripts.Actions;
 using Assets.Scripts.Managers;
 using Assets.Scripts.UI;
-using Assets.Scripts.UI.Controls;
 using ScenarioManagerLibrary;
 using ScenarioManagerLibrary.LocalizationNamespace;
 using ScenarioManagerLibrary.ScenarioEnvironmentNamespace;

@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Assets.Scripts.Managers;
-using Assets.Scripts.Partials;
 using ScenarioManagerLibrary.LectureFlowNamespace;
-using ScenarioManagerLibrary.DisciplinesNamespace;
 using Assets.Scripts;
 using Assets.Scripts.Actions;
 using UnityEngine;

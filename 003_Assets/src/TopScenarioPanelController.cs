@@ -1,7 +1,6 @@
 using System.Globalization;
 using Assets.Scripts.Managers;
 using Assets.Scripts.UI;
-using KarmaManagers;
 using ScenarioManagerLibrary;
 using ScenarioManagerLibrary.LocalizationNamespace;
 using UnityEngine;
@@ -26,6 +25,6 @@ public class TopScenarioPanelController : UIElement
 
         // A listener is added on every call, so calling Initialize twice opens the info panel
         // twice per click.
-        ShowInfoButton.onClick.AddListener(() => InterfaceManager.ShowWindow(PanelTypes.ScenarioInfoPanel, null));
+        ShowInfoButton.onClick.AddListener(() => KarmaManagers.InterfaceManager.ShowWindow(PanelTypes.ScenarioInfoPanel, null));
     }
 }

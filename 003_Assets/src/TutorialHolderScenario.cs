@@ -1,5 +1,4 @@
 using Assets.Scripts;
-using KarmaManagers;
 using Plugins.Scripts.UI.Mobile;
 using ScenarioManagerLibrary;
 using ScenarioManagerLibrary.LocalizationNamespace;

@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using DG.Tweening;
-using OpenCvSharp.Utilities;
 using UnityEngine;
-using Action = OpenCvSharp.Utilities.Action;
 
 /// <summary>
 /// Holds a list of actions that Play steps through in order, plus a horizontal pan of one

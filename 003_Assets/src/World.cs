@@ -3,19 +3,16 @@ using Assets.Scripts;
 using Assets.Scripts.Actions;
 using Assets.Scripts.Avatars;
 using Assets.Scripts.Managers;
-using Assets.Scripts.Recorders;
 using Firebase.Analytics;
 using System.Collections;
 using System.Linq;
 using System.Text;
 using System.Xml.Serialization;
-using Plugins.Scripts.LevelDisplay.ScenarioParams;
 using Plugins.Scripts.UI.Mobile;
 using ScenarioManagerLibrary;
 using ScenarioManagerLibrary.ScenarioEnvironmentNamespace;
 using UnityEngine;
 using UnityStandardAssets.ImageEffects;
-using Ellipse = ScenarioManagerLibrary.VisualsNamespace.Ellipse;
 using Assets.Scripts.Session;
 using ScenarioManagerLibrary.LocalizationNamespace;
 using System.IO;
@@ -170,7 +167,7 @@ public class World : Photon.PunBehaviour
         if (!KarmaNetwork.IsConnected)
             IsSpecsReady = true;
 
-        KarmaAnalytics.PostScenarioStartedData(UnityGameState.Scenario.Name);
+        KarmaAnalytics.PostScenarioStartedData(UnityGameState.Scenario.Name, false);
     }
 
     protected void CreateScene()
@@ -604,7 +601,7 @@ public class World : Photon.PunBehaviour
             receivers.AddRange(PhotonNetwork.otherPlayers.Select(KarmaNetwork.GetId));
         }
         KarmaAnalytics.PostScenarioCompletedData(
-            UnityGameState.Scenario.Name, 0, report.LectureResult.Score);
+            UnityGameState.Scenario.Name, 0, report.LectureResult.Score, false);
         SnapshotManager.OnLectureEnd(receivers, report);
         FirebaseLogLectureEnd(SystemInfo.deviceUniqueIdentifier, report.Level, report.LectureResult.Score);
 

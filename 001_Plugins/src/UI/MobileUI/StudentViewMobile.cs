@@ -13,7 +13,7 @@ namespace UI.MobileUI
     /// </summary>
     public class StudentViewMobile : StudentView
     {
-        protected override PrefabType ActionButtonPrefabType => PrefabType.ActionIconMobile;
+        protected override PrefabType ActionButtonPrefabType => PrefabType.StudentPanelActionButtonMobile;
 
         private void OnEnable()
         {

@@ -12,6 +12,9 @@ namespace ScenarioManagerLibrary.Enums
         Standart,
         StudyGroup,
         UShape,
-        OShape
+        OShape,
+        FourCorners,
+        NoTwoCorners,
+        TwoLayers
     }
 }

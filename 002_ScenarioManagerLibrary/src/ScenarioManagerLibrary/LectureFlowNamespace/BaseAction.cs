@@ -3,9 +3,10 @@ using System.ComponentModel;
 using System.Linq;
 using System.Reflection;
 using System.Xml.Serialization;
-using LitJson;
+using Newtonsoft.Json;
 using ScenarioManagerLibrary.AISettingsNamespace;
 using ScenarioManagerLibrary.CommonNamespace;
+using EditorAttribute = ScenarioManagerLibrary.CommonNamespace.EditorAttribute;
 using ScenarioManagerLibrary.LocalizationNamespace;
 using ScenarioManagerLibrary.ScenarioEnvironmentNamespace;
 

@@ -13,6 +13,7 @@ namespace ScenarioManagerLibrary.LectureFlowNamespace
         /// <summary>
         /// Wrong sits after Extreme, so ordered comparisons must exclude it.
         /// </summary>
-        Wrong // it means a wrong technology, not a severity type
+        Wrong, // it means a wrong technology, not a severity type
+        VeryLow
     }
 }

@@ -1,5 +1,6 @@
 using System.ComponentModel;
 using ScenarioManagerLibrary.CommonNamespace;
+using EditorAttribute = ScenarioManagerLibrary.CommonNamespace.EditorAttribute;
 
 namespace ScenarioManagerLibrary.LectureFlowNamespace
 {

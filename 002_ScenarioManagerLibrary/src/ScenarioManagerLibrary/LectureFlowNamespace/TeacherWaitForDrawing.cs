@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using ScenarioManagerLibrary.CommonNamespace;
+using EditorAttribute = ScenarioManagerLibrary.CommonNamespace.EditorAttribute;
 using ScenarioManagerLibrary.LocalizationNamespace;
 using System.Xml.Serialization;
 

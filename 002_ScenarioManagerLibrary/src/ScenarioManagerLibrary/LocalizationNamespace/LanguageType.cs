@@ -60,6 +60,7 @@ namespace ScenarioManagerLibrary.LocalizationNamespace
         /// <summary>
         /// Implicit numbering means new languages must go after this last entry.
         /// </summary>
-        pIqaD
+        pIqaD,
+        Sinhala
     }
 }

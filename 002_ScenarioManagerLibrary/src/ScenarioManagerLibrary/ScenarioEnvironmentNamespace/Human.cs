@@ -2,7 +2,6 @@ using System.ComponentModel;
 using System.Xml.Serialization;
 using ScenarioManagerLibrary.AISettingsNamespace;
 using ScenarioManagerLibrary.CommonNamespace;
-using ScenarioManagerLibrary.ScenarioTypesNamespace;
 
 namespace ScenarioManagerLibrary.ScenarioEnvironmentNamespace
 {

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Xml.Serialization;
 using ScenarioManagerLibrary.AISettingsNamespace;
 using ScenarioManagerLibrary.VisualsNamespace;
-using ScenarioManagerLibrary.ScenarioTypesNamespace;
 using ScenarioManagerLibrary.CommonNamespace;
 using ScenarioManagerLibrary.ScenarioEnvironmentNamespace;
 

@@ -5,13 +5,12 @@ namespace Assets.Scripts
     using System.Linq;
     using Managers;
     using Actions;
-    using Easings;
-    using Managers.LectureManager;
     using ScenarioManagerLibrary;
     using ScenarioManagerLibrary.LectureFlowNamespace;
     using UnityEngine;
     using ScenarioManagerLibrary.ScenarioEnvironmentNamespace;
     using Managers.TabletApps;
+    using Tablet = Assets.Scripts.Managers.TabletApps.Tablet;
 
     /// <summary>
     /// Base for every avatar. The network owner, or any instance when offline, simulates it; other

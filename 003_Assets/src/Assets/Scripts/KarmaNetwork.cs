@@ -5,7 +5,6 @@ using Assets.Scripts.Actions;
 using ExitGames.Client.Photon;
 using Photon;
 using ScenarioManagerLibrary.LectureFlowNamespace;
-using ScenarioManagerLibrary.QuestionAnsweringNamespace;
 using ScenarioManagerLibrary.ScenarioEnvironmentNamespace;
 using UnityEngine;
 using UnityEngine.SceneManagement;

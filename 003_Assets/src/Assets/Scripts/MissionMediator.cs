@@ -200,7 +200,7 @@ namespace Assets.Scripts {
 
             if(_actionsToDeal.Count > 0 && CurrentActionToDealIndex < _actionsToDeal.Count) {
                 if(_actionsToDeal.Exists(ac => completedAction.Action.IsEqual(ac))) {
-                    if((completedAction.Action as StudentAction).DealedState == ActionDealedState.Dealed) {
+                    if((completedAction.Action as StudentAction).DealedState == ActionDealedState.DealedCorrectly) {
                         // Counts dealt student actions rather than removing them; completion needs
                         // as many dealt matches as the list holds.
                         CurrentActionToDealIndex++;

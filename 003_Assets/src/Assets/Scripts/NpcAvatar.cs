@@ -1,5 +1,4 @@
 using System;
-using Assets.Scripts.Activities;
 using Assets.Scripts.Actions;
 using ScenarioManagerLibrary;
 using ScenarioManagerLibrary.LectureFlowNamespace;

@@ -1,7 +1,6 @@
 namespace Assets.Scripts
 {
     using System.Collections;
-    using Easings;
     using Managers;
     using ScenarioManagerLibrary;
     using UnityEngine;

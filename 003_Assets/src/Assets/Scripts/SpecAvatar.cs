@@ -1,4 +1,3 @@
-using Assets.Scripts.Networking;
 using System.Collections;
 using UnityEngine;
 using UnityStandardAssets.Utility;

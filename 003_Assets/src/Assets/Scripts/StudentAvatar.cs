@@ -475,7 +475,7 @@ namespace Assets.Scripts
         public MindSnapshot UpdateMind(ExecutableAction execAction)
         {
             // Students outside the main environment are not affected and return an empty snapshot.
-            if (IsInVolume(Placement.MainEnvironment))
+            if (IsInVolume(Placement.Classroom))
             {
                 BaseAction targetForStudentAction = execAction.TargetExecutableAction?.Action;
                 int targetRepeatCount = 0;
@@ -519,7 +519,7 @@ namespace Assets.Scripts
         }
 
         [RPC]
-        public void OverrideMindWithSnapshot(MindSnapshot prms, string overlayText)
+        public void OverrideMindWithSnapshot(MindSnapshot prms, string overlayText = "")
         {
             if (Student != null)
             {
@@ -720,7 +720,7 @@ namespace Assets.Scripts
         {
             PrefabType iconName = (PrefabType) iconInt;
             // NONE never shows an icon, but the RPC is still buffered.
-            if (iconName == PrefabType.NONE) return;
+            if (iconName == PrefabType.None) return;
 
             ExecutableIcon.Show(KarmaResources.Load<Sprite>(iconName));
         }
@@ -786,18 +786,18 @@ namespace Assets.Scripts
 
             public override string ToString()
             {
-                string log = "\n[" + (_localizer.GetString(StringId.TIME)) + " : " + (int) _time + "] "
-                             + (_action != null ? _action.StringId.ToString() : _localizer.GetString(StringId.INITIAL)) + "\n";
+                string log = "\n[" + (_localizer.GetString(StringId.Time)) + " : " + (int) _time + "] "
+                             + (_action != null ? _action.StringId.ToString() : _localizer.GetString(StringId.Initial)) + "\n";
 
                 // Only stats that actually changed appear in the log.
                 if (!Mathf.Approximately((float) _update.Concentration, 0f))
-                    log += (_localizer.GetString(StringId.CONCENTRATION) + " :") + _update.Concentration.ToString("F") + "\n";
+                    log += (_localizer.GetString(StringId.Concentration) + " :") + _update.Concentration.ToString("F") + "\n";
 
                 if (!Mathf.Approximately((float) _update.Enjoyment, 0f))
-                    log += (_localizer.GetString(StringId.ENJOYMENT) + " :") + _update.Enjoyment.ToString("F") + "\n";
+                    log += (_localizer.GetString(StringId.Enjoyment) + " :") + _update.Enjoyment.ToString("F") + "\n";
 
                 if (!Mathf.Approximately((float) _update.Knowledge, 0f))
-                    log += (_localizer.GetString(StringId.KNOWLEDGE) + " :") + _update.Knowledge.ToString("F") + "\n";
+                    log += (_localizer.GetString(StringId.Knowledge) + " :") + _update.Knowledge.ToString("F") + "\n";
 
                 return log + "\n";
             }

@@ -2,15 +2,8 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using Assets.Scripts.Actions;
-using Assets.Scripts.Log;
-using Assets.Scripts.VisualModifier;
-using KarmaEvents;
-using Karma_Sounds;
-using KarmaUnity;
-using ScenarioManagerLibrary.KarmaCloudModels;
 using ScenarioManagerLibrary.LocalizationNamespace;
 using ScenarioManagerLibrary.ScenarioEnvironmentNamespace;
-using ScenarioManagerLibrary.ScenarioNamespace;
 using UnityEngine;
 
 namespace Assets.Scripts

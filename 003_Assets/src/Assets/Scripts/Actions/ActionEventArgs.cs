@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Karma.Avatars.Signs;
 
 namespace Assets.Scripts.Actions
 {

@@ -1,6 +1,3 @@
-using Karma.Avatars.Signs;
-using ScenarioManagerLibrary.AISettingsNamespace.Reasoner;
-using ScenarioManagerLibrary.Common;
 using ScenarioManagerLibrary.LectureFlowNamespace;
 using UnityEngine;
 

@@ -5,7 +5,7 @@ namespace Assets.Scripts.Actions
         public DrawOnBookExecutable()
         {
             Duration = 40;
-            Icon = ScenarioManagerLibrary.InterfaceNamespace.PrefabType.DrawOnBookBillboardIcon;
+            Icon = PrefabType.DrawOnBookBillboardIcon;
         }
 
         /// <summary>

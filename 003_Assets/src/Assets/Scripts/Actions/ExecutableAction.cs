@@ -3,8 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using ScenarioManagerLibrary.LectureFlowNamespace;
 using ScenarioManagerLibrary;
-using ScenarioManagerLibrary.AISettingsNamespace;
-using ScenarioManagerLibrary.AISettingsNamespace.Avatar;
 using ScenarioManagerLibrary.AISettingsNamespace.Reasoner;
 using ScenarioManagerLibrary.Common;
 using ScenarioManagerLibrary.LocalizationNamespace;

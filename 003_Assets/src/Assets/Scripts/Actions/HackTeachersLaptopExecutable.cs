@@ -1,4 +1,3 @@
-using ScenarioManagerLibrary.InterfaceNamespace;
 
 namespace Assets.Scripts.Actions
 {

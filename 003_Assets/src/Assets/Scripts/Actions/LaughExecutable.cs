@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using ScenarioManagerLibrary.Common;
-using ScenarioManagerLibrary.InterfaceNamespace;
 
 namespace Assets.Scripts.Actions
 {

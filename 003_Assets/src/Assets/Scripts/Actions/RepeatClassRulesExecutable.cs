@@ -1,4 +1,3 @@
-using ScenarioManagerLibrary.ScenarioEnvironmentNamespace.Misbehaviours;
 
 namespace Assets.Scripts.Actions
 {

@@ -30,7 +30,7 @@ namespace Assets.Scripts.Actions
             base.Completing();
             // A follow-up to repeat the rules is registered for the target when there is no target
             // action, or when it has not been dealt with.
-            if (TargetExecutableAction == null || ((StudentAction)TargetExecutableAction.Action).DealedState == ActionDealedState.Undone)
+            if (TargetExecutableAction == null || ((StudentAction)TargetExecutableAction.Action).DealedState == ActionDealedState.None)
             {
                 var repeatMisbehaviourAction = KarmaManagers.ActionFactory.CreateAction(typeof (RepeatClassRules), Target, TeacherActor);
                 KarmaManagers.EventManager.Register(null, repeatMisbehaviourAction);

@@ -27,7 +27,7 @@ namespace Assets.Scripts.Actions
                 if (studentAction != null)
                 {
                     var actionDealedState = studentAction.DealedState;
-                    if (Target is StudentAvatar && actionDealedState != ActionDealedState.Done)
+                    if (Target is StudentAvatar && actionDealedState != ActionDealedState.DealedCorrectly)
                     {
                         Target.AnimController.SetStudentAnimationWithDelayFrames(StudentAnim.Write, 2);
                     }

@@ -84,7 +84,7 @@ namespace Assets.Scripts.Actions
                     // on a correct deal.
                     TargetExecutableAction.Stop(ActionState.Failed);
                     TargetExecutableAction.ChildrenExecutables.ForEach(x => x.Stop(ActionState.Failed));
-                    ((StudentAction)(TargetExecutableAction.Action)).DealedState = ActionDealedState.Succeed;
+                    ((StudentAction)(TargetExecutableAction.Action)).DealedState = ActionDealedState.DealedCorrectly;
                     ActionResult = TeacherExecutableActionResult.DealedCorrectly;
 
                     if (Target.CurrentActions != null && Target.CurrentActions.Count > 0)
@@ -107,7 +107,7 @@ namespace Assets.Scripts.Actions
                 {
                     TargetExecutableAction.Stop(ActionState.Failed);
                     TargetExecutableAction.ChildrenExecutables.ForEach(x => x.Stop(ActionState.Failed));
-                    ((StudentAction)(TargetExecutableAction.Action)).DealedState = ActionDealedState.Failed;
+                    ((StudentAction)(TargetExecutableAction.Action)).DealedState = ActionDealedState.DealedWrong;
                     ActionResult = TeacherExecutableActionResult.DealedWrong;
                     // Zero feedback is sent here even when scoring is off. When the target still
                     // has actions and scoring is on, it is sent a second time below.

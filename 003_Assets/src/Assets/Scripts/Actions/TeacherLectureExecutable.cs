@@ -133,14 +133,14 @@ namespace Assets.Scripts.Actions
                 if (board_total > 0)
                 {
                     var text = Localizer.Instance.GetString(StringId.MISSIONTEXT_SEND_IMAGE_TABLET);
-                    tabletMissionWindow = (KarmaManagers.InterfaceManager as InterfaceManager).ShowMissionPopup(text, tablet_mission);
+                    tabletMissionWindow = (KarmaManagers.InterfaceManager as InterfaceManager).ShowMissionPopup(text, tablet_mission, false);
                     SessionRecorder.RecordMission($"Send image to tablets: {tablet_mission}", "Started");
                 }
 
                 if (tablet_total > 0)
                 {
                     var text = Localizer.Instance.GetString(StringId.MISSIONTEXT_SEND_IMAGE_BOARD);
-                    boardMissionWindow = (KarmaManagers.InterfaceManager as InterfaceManager).ShowMissionPopup(text, board_mission);
+                    boardMissionWindow = (KarmaManagers.InterfaceManager as InterfaceManager).ShowMissionPopup(text, board_mission, false);
                     SessionRecorder.RecordMission($"Show image on board: {board_mission}", "Started");
                 }
             }
@@ -250,7 +250,7 @@ namespace Assets.Scripts.Actions
                     ActionResult = TeacherExecutableActionResult.LectureFailed;
                     break;
             }
-            audioPlayer?.Stop();
+            audioPlayer.Stop();
         }
 
     }

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using ScenarioManagerLibrary.LectureFlowNamespace;
 using UnityEngine;
-using ScenarioManagerLibrary.PlanLibraryNamespace;
 using ScenarioManagerLibrary.Enums;
 using ScenarioManagerLibrary.LocalizationNamespace;
 using Assets.Scripts.Managers;
@@ -34,7 +33,7 @@ namespace Assets.Scripts.Actions
         {
             base.Starting();
 
-            if (InterLevelData.ScenarioEnvironment.Classroom.CurrentState != ClassroomState.LECTURE)
+            if (InterLevelData.ScenarioEnvironment.Classroom.CurrentState != (int)ClassroomState.Standart)
             {
                 CoroutineStarter.StartCoroutine(this.WaitALittle());
                 KarmaManagers.EventManager.BlackScreenFlash(2);
@@ -53,7 +52,7 @@ namespace Assets.Scripts.Actions
             Actor.transform.rotation = Quaternion.LookRotation(classroomBackHorz, Vector3.up);
             // The classroom state switches to lecture only after the move, so later lecture checks
             // see the new position.
-            KarmaManagers.EventManager.ClassroomChangeState(new ClassroomChangeParams() { ClasroomState = ClassroomState.LECTURE });
+            KarmaManagers.EventManager.ClassroomChangeState(new ClassroomChangeParams() { ClasroomState = ClassroomState.Standart });
         }
     }
 }

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using ScenarioManagerLibrary.LectureFlowNamespace;
 using UnityEngine;
-using ScenarioManagerLibrary.PlanLibraryNamespace;
 using ScenarioManagerLibrary.Enums;
 using ScenarioManagerLibrary.LocalizationNamespace;
 using Assets.Scripts.Managers;
@@ -32,7 +31,7 @@ namespace Assets.Scripts.Actions
         {
             base.Starting();
             
-            if (InterLevelData.ScenarioEnvironment.Classroom.CurrentState != ClassroomState.LECTURE)
+            if (InterLevelData.ScenarioEnvironment.Classroom.CurrentState != (int)ClassroomState.Standart)
             {
                 CoroutineStarter.StartCoroutine(this.WaitALittle(KarmaManagers.EventManager, KarmaManagers.ActionFactory));
                 KarmaManagers.EventManager.BlackScreenFlash(2);
@@ -49,7 +48,7 @@ namespace Assets.Scripts.Actions
         {
             yield return new WaitForSeconds(1.0f);
             Actor.transform.position = GameObject.Find("PresentationSlot").transform.position;
-            eventManager.ClassroomChangeState(new ClassroomChangeParams() { ClasroomState = ClassroomState.LECTURE });
+            eventManager.ClassroomChangeState(new ClassroomChangeParams() { ClasroomState = ClassroomState.Standart });
         }
     }
 }

@@ -1,7 +1,6 @@
 using System;
 using ScenarioManagerLibrary.LectureFlowNamespace;
 using UnityEngine;
-using ScenarioManagerLibrary.PlanLibraryNamespace;
 using ScenarioManagerLibrary.ScenarioEnvironmentNamespace;
 using ScenarioManagerLibrary.Enums;
 using ScenarioManagerLibrary;

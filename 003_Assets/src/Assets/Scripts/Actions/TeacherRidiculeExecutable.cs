@@ -1,6 +1,5 @@
 using ScenarioManagerLibrary.LectureFlowNamespace;
 using UnityEngine;
-using ScenarioManagerLibrary.PlanLibraryNamespace;
 using ScenarioManagerLibrary.Enums;
 using ScenarioManagerLibrary.LocalizationNamespace;
 using Assets.Scripts.Managers;
@@ -18,7 +17,7 @@ namespace Assets.Scripts.Actions
 
         public override string ToString()
         {
-            return Localizer.Instance.GetString(StringId.RIDICULE);
+            return Localizer.Instance.GetString(StringId.Ridicule);
         }
     }
 }

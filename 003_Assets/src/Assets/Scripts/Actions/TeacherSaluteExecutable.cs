@@ -1,6 +1,5 @@
 using ScenarioManagerLibrary.LectureFlowNamespace;
 using ScenarioManagerLibrary.LocalizationNamespace;
-using ScenarioManagerLibrary.PlanLibraryNamespace;
 
 namespace Assets.Scripts.Actions
 {

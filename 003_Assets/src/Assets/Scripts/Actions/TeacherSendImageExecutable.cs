@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using ScenarioManagerLibrary.LectureFlowNamespace;
 using UnityEngine;
-using ScenarioManagerLibrary.PlanLibraryNamespace;
 using ScenarioManagerLibrary.Enums;
 using ScenarioManagerLibrary.LocalizationNamespace;
 using Assets.Scripts.Managers;

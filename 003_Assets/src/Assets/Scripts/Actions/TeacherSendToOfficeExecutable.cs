@@ -1,7 +1,6 @@
 using System;
 using ScenarioManagerLibrary.LectureFlowNamespace;
 using UnityEngine;
-using ScenarioManagerLibrary.PlanLibraryNamespace;
 using ScenarioManagerLibrary.ScenarioEnvironmentNamespace;
 using ScenarioManagerLibrary;
 using System.Linq;
@@ -54,7 +53,7 @@ namespace Assets.Scripts.Actions
                 foreach (var student in students)
                 {
                     // Only students inside the classroom volume lose concentration and enjoyment.
-                    if (student.IsInVolume(Placement.CLASSROOM))
+                    if (student.IsInVolume(Placement.Classroom))
                     {
                         var mind = student.Student.GetMindSnapshot();
 

@@ -1,6 +1,5 @@
 using ScenarioManagerLibrary.LectureFlowNamespace;
 using UnityEngine;
-using ScenarioManagerLibrary.PlanLibraryNamespace;
 using ScenarioManagerLibrary.Enums;
 using ScenarioManagerLibrary;
 using ScenarioManagerLibrary.LocalizationNamespace;

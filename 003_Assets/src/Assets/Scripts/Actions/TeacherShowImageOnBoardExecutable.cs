@@ -1,7 +1,6 @@
 using System;
 using ScenarioManagerLibrary.LectureFlowNamespace;
 using UnityEngine;
-using ScenarioManagerLibrary.PlanLibraryNamespace;
 using ScenarioManagerLibrary.Enums;
 using ScenarioManagerLibrary.LocalizationNamespace;
 using Assets.Scripts.Managers;

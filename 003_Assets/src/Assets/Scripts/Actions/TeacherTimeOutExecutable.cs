@@ -1,6 +1,5 @@
 using ScenarioManagerLibrary.LectureFlowNamespace;
 using UnityEngine;
-using ScenarioManagerLibrary.PlanLibraryNamespace;
 using ScenarioManagerLibrary.LocalizationNamespace;
 using Assets.Scripts.Managers;
 

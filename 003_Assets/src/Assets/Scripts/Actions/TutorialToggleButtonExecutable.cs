@@ -16,12 +16,12 @@ namespace Assets.Scripts.Actions
             foreach (string buttonName in _baseAction.Buttons)
             {
                 PanelTypes panelType = Util.GetEnum<PanelTypes>(buttonName);
-                KarmaManagers.InterfaceManager.SetButton(panelType, _baseAction.ToggleType == TutorialToggleType.Show );
+                KarmaManagers.InterfaceManager.SetButton(panelType, _baseAction.ToggleType == TutorialToggleType.Enable );
             }
 
             foreach( string button in _baseAction.LectureButtons )
             {
-                KarmaManagers.InterfaceManager.SetActivityButtonActive( button, _baseAction.ToggleType == TutorialToggleType.Show );
+                KarmaManagers.InterfaceManager.SetActivityButtonActive( button, _baseAction.ToggleType == TutorialToggleType.Enable );
             }
 
             base.Starting();

@@ -9,7 +9,7 @@ namespace Assets.Scripts.Actions
     {
         public override void Starting()
         {
-            ( Actor as TeacherAvatar ).InteractionEnabled = ActionAs<TutorialToggleInteraction>().ToggleType == TutorialToggleType.Show;
+            ( Actor as TeacherAvatar ).InteractionEnabled = ActionAs<TutorialToggleInteraction>().ToggleType == TutorialToggleType.Enable;
 
             base.Starting();
         }

@@ -13,7 +13,7 @@ namespace Assets.Scripts.Actions
         {
             TutorialTogglePanelButtons baseAction = ActionAs<TutorialTogglePanelButtons>();
             PanelTypes panelType = Util.GetEnum<PanelTypes>(baseAction.PanelType);
-            KarmaManagers.InterfaceManager.TogglePanelButtons(panelType, baseAction.ToggleType == TutorialToggleType.Show, baseAction.PanelButtons);
+            KarmaManagers.InterfaceManager.TogglePanelButtons(panelType, baseAction.ToggleType == TutorialToggleType.Enable, baseAction.PanelButtons);
         }
     }
 }

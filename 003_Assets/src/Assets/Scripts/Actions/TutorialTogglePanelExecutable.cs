@@ -25,7 +25,7 @@ namespace Assets.Scripts.Actions
             UseKarmaTime = false;
             _baseAction = ActionAs<TutorialTogglePanel>();
 
-            if( _baseAction.ToggleType == TutorialToggleType.Show )
+            if( _baseAction.ToggleType == TutorialToggleType.Enable )
             {
                 TutorialRect panelTutorialRect = _baseAction.TutorialRect;
 

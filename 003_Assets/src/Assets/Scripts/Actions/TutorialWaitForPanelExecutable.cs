@@ -19,7 +19,7 @@ namespace Assets.Scripts.Actions
             _baseAction = ActionAs<TutorialWaitForPanel>();
             PanelTypes panelType = Util.GetEnum<PanelTypes>( _baseAction.PanelType );
 
-            if( _baseAction.ToggleType == TutorialToggleType.Show )
+            if( _baseAction.ToggleType == TutorialToggleType.Enable )
             {
                 // The handler is never unsubscribed, so it keeps running after the step ends.
                 KarmaManagers.InterfaceManager.PanelOpened +=

@@ -22,7 +22,7 @@ namespace Assets.Scripts.Actions
 
             GameObject arrowGO = KarmaResources.Load<GameObject>( PrefabType.UiArrow );
             // Show the arrow
-            if( baseAction.ToggleType == TutorialToggleType.Show )
+            if( baseAction.ToggleType == TutorialToggleType.Enable )
             {
                 GameObject newHighlight = Object.Instantiate(arrowGO);
                 newHighlight.name = "Highlight";

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Assets.Scripts.Actions;
 using UnityEngine;
-using ScenarioManagerLibrary.AISettingsNamespace;
 using ScenarioManagerLibrary.ScenarioEnvironmentNamespace;
 using Debug = UnityEngine.Debug;
 using Random = System.Random;
@@ -260,7 +259,7 @@ namespace Assets.Scripts.Managers
                 // Only students inside the class volume count. Students who are out of the room do
                 // not lower or raise the averages.
                 var inClassStudents =
-                    (IEnumerable<StudentAvatar>)_studentAvatars.Where(a => a.IsInVolume(Placement.Class));
+                    (IEnumerable<StudentAvatar>)_studentAvatars.Where(a => a.IsInVolume(Placement.Classroom));
                 var inClassStudentCount = 0;
 
                 foreach (var student in inClassStudents)
@@ -326,7 +325,7 @@ namespace Assets.Scripts.Managers
         /// </summary>
         public void UpdateStudentMinds(int deltaConcentration, int deltaEnjoyment, int deltaKnowledge)
         {
-            var students = _studentAvatars.Where(x => x.IsInVolume(Placement.Class));
+            var students = _studentAvatars.Where(x => x.IsInVolume(Placement.Classroom));
 
             foreach (var student in students)
             {

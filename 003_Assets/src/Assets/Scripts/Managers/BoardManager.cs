@@ -3,14 +3,10 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using Assets.Scripts.Actions;
-using Assets.Scripts.CustomLibrary;
 using Assets.Scripts.Managers.BoardApps;
 using Assets.Scripts.Managers.TabletApps;
 using Assets.Scripts.UI.Mid.Tablet;
 using ScenarioManagerLibrary;
-using ScenarioManagerLibrary.Common.AppResources;
-using ScenarioManagerLibrary.Common.InterLevelData;
-using ScenarioManagerLibrary.Common.Model;
 using ScenarioManagerLibrary.LectureFlowNamespace;
 using UnityEngine;
 using SmartBoard = Assets.Scripts.Managers.TabletApps.SmartBoard;
@@ -82,7 +78,7 @@ namespace Assets.Scripts.Managers
             // is not hooked to the quit handler.
             _smartBoard.LoadApp((SmartBoardApplication)CreateApplication(typeof(SmartBoardOperatingSystemApp), null,
                 false));
-            _smartBoardGO.GetComponent<SmartBoardView>()._board = _smartBoard;
+            _smartBoardGO.GetComponent<Assets.Scripts.UI.SmartBoardView>()._board = _smartBoard;
             // Starts from the scene's current screen texture until the first capture replaces it.
             SmartBoardTexture = _classroomObjectsManager.SmartBoardScreen;
 
@@ -117,7 +113,7 @@ namespace Assets.Scripts.Managers
                 BoardType boardType = ((OpenBoard)args.ExecutableAction.Action).BoardType;
 
                 // Any board type other than Smart is treated as the black board.
-                if (boardType == BoardType.Smart) this.ShowSmartBoard();
+                if (boardType == BoardType.SmartBoard) this.ShowSmartBoard();
                 else this.ShowBlackBoard();
             }
 
@@ -125,7 +121,7 @@ namespace Assets.Scripts.Managers
             {
                 BoardType boardType = ((CloseBoard)args.ExecutableAction.Action).BoardType;
 
-                if (boardType == BoardType.Smart) this.CloseSmartBoard();
+                if (boardType == BoardType.SmartBoard) this.CloseSmartBoard();
                 else this.CloseBlackBoard();
             }
 

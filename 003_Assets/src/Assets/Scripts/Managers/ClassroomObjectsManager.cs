@@ -2,10 +2,8 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using Assets.Scripts.Wrappers;
 using ScenarioManagerLibrary.Enums;
 using ScenarioManagerLibrary.ScenarioEnvironmentNamespace;
-using ScenarioManagerLibrary.ScenarioNamespace;
 using ScenarioManagerLibrary.VisualsNamespace;
 using UnityEngine;
 using Object = UnityEngine.Object;
@@ -50,19 +48,19 @@ namespace Assets.Scripts.Managers
             Transform waypoints = classGO.transform.Find("Waypoints_Lecture");
             if (waypoints)
             {
-                _waypoints.Add(ClassroomState.Lecture, new List<Transform>());
+                _waypoints.Add(ClassroomState.Standart, new List<Transform>());
                 foreach (Transform variable in waypoints)
                 {
-                    _waypoints[ClassroomState.Lecture].Add(variable);
+                    _waypoints[ClassroomState.Standart].Add(variable);
                 }
             }
             waypoints = classGO.transform.Find("Waypoints_GroupWork");
             if (waypoints)
             {
-                _waypoints.Add(ClassroomState.GroupWork, new List<Transform>());
+                _waypoints.Add(ClassroomState.StudyGroup, new List<Transform>());
                 foreach (Transform variable in waypoints)
                 {
-                    _waypoints[ClassroomState.GroupWork].Add(variable);
+                    _waypoints[ClassroomState.StudyGroup].Add(variable);
                 }
             }
             waypoints = classGO.transform.Find("Waypoints_UShape");
@@ -311,7 +309,7 @@ namespace Assets.Scripts.Managers
                     chair.rotation = _desks[i].rotation;
                 }
                 
-                if (changeParams.ClasroomState == ClassroomState.GroupWork)
+                if (changeParams.ClasroomState == ClassroomState.StudyGroup)
                 {
                     foreach (StudentAvatar npcAvatar in _npcAvatars.Values.Where(av => av is StudentAvatar && ((StudentAvatar)av).IsInVolume(Placement.Specialization)))
                     {

@@ -515,7 +515,7 @@ namespace Assets.Scripts.Managers
             // with that Id gets the entry even if the same action ran earlier.
             var rec = _lectureRecord.ActionRecords.FirstOrDefault(x => x.ExecutableAction.Action.Id == suspendedAction.Action.Id);
             if (rec != null)
-                rec.SuspendTimes.Add(new Tuple<float, bool>(KarmaTime.Time, true));
+                rec.SuspendTimes.Add(new ScenarioManagerLibrary.CommonNamespace.Tuple<float, bool>(KarmaTime.Time, true));
             else
                 Debug.LogError(string.Concat("ActionSuspended Error : Couldn't find record with baseAction ID : " + suspendedAction.Action.Id));
         }
@@ -530,7 +530,7 @@ namespace Assets.Scripts.Managers
 
             var rec = _lectureRecord.ActionRecords.FirstOrDefault(x => x.ExecutableAction.Action.Id == resumedAction.Action.Id);
             if (rec != null)
-                rec.SuspendTimes.Add(new Tuple<float, bool>(KarmaTime.Time, false));
+                rec.SuspendTimes.Add(new ScenarioManagerLibrary.CommonNamespace.Tuple<float, bool>(KarmaTime.Time, false));
             else
                 Debug.LogError(string.Concat("ActionResumed Error : Couldn't find record with baseAction : " + resumedAction.Action.Id));
         }
@@ -656,14 +656,14 @@ namespace Assets.Scripts.Managers
             return buttons;
         }
 
-        private Func<List<Tuple<string, int>>> GetMissionsList()
+        private Func<List<ScenarioManagerLibrary.CommonNamespace.Tuple<string, int>>> GetMissionsList()
         {
-            Func<List<Tuple<string, int>>> a =
+            Func<List<ScenarioManagerLibrary.CommonNamespace.Tuple<string, int>>> a =
                 () =>
                 {
                     var completedMissions =
                         _lectureRecord.MissionRecords.Where(x => x.MissionState != MissionState.Inactive).ToList();
-                    return completedMissions.Select(mission => new Tuple<string, int>(mission.Mission.MissionText,
+                    return completedMissions.Select(mission => new ScenarioManagerLibrary.CommonNamespace.Tuple<string, int>(mission.Mission.MissionText,
                         (int)mission.MissionState)).ToList();
                 };
             return a;

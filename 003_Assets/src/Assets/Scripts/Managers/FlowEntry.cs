@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Assets.Scripts.Actions;
-using Assets.Scripts.Utilities;
-using Assets.Scripts.Utilities.Extentions;
 using ScenarioManagerLibrary.LectureFlowNamespace;
 using TeacherParams = ScenarioManagerLibrary.ScenarioEnvironmentNamespace.TeacherParams;
 

@@ -7,7 +7,6 @@ using Assets.Scripts.Session;
 using LitJson;
 using ScenarioManagerLibrary.CommonNamespace;
 using ScenarioManagerLibrary.LectureFlowNamespace;
-using TriggerPack;
 using UnityEngine;
 
 namespace Assets.Scripts.Managers
@@ -56,8 +55,8 @@ namespace Assets.Scripts.Managers
 			triggersActionsTupleList.AddRange(flow.TriggersActions);
 			List<TriggerMissionTuple> triggersMissionsTupleList = flow.TriggersMissions;
 
-			var triggersActionsList = new Dictionary<Tuple<Guid, List<TriggerMediator>>, List<ExecutableAction>>();
-			var triggersMissionsList = new Dictionary<Tuple<Guid, List<TriggerMediator>>, MissionMediator>();
+			var triggersActionsList = new Dictionary<ScenarioManagerLibrary.CommonNamespace.Tuple<Guid, List<TriggerMediator>>, List<ExecutableAction>>();
+			var triggersMissionsList = new Dictionary<ScenarioManagerLibrary.CommonNamespace.Tuple<Guid, List<TriggerMediator>>, MissionMediator>();
 
 			var allActions = new List<ExecutableAction>();
 
@@ -91,7 +90,7 @@ namespace Assets.Scripts.Managers
 					}
 				}
 
-				triggersActionsList.Add(new Tuple<Guid, List<TriggerMediator>>(taTuple.Id, mediators), lea);
+				triggersActionsList.Add(new ScenarioManagerLibrary.CommonNamespace.Tuple<Guid, List<TriggerMediator>>(taTuple.Id, mediators), lea);
 				allActions.AddRange(lea);
 			}
 			foreach (TriggerMissionTuple tmTuple in triggersMissionsTupleList) {
@@ -101,11 +100,11 @@ namespace Assets.Scripts.Managers
 				}
 				var mm = new MissionMediator(tmTuple.Mission);
 
-				triggersMissionsList.Add(new Tuple<Guid, List<TriggerMediator>>(tmTuple.Id, mediators), mm);
+				triggersMissionsList.Add(new ScenarioManagerLibrary.CommonNamespace.Tuple<Guid, List<TriggerMediator>>(tmTuple.Id, mediators), mm);
 			}
 
 			//Funcion que pasa todas las acciones lectivas de un flow a la lista de espera para que se lancen en e momento designado y lanza las acciones a los mediadores
-			foreach (KeyValuePair<Tuple<Guid,List<TriggerMediator>>, List<ExecutableAction>> pair in triggersActionsList) {
+			foreach (KeyValuePair<ScenarioManagerLibrary.CommonNamespace.Tuple<Guid,List<TriggerMediator>>, List<ExecutableAction>> pair in triggersActionsList) {
 				foreach (TriggerMediator mediator in pair.Key.Item2) {
 					// Every mediator is handed all actions, all missions and the live listener
 					// list, so its check can look at entries registered after this point.
@@ -120,7 +119,7 @@ namespace Assets.Scripts.Managers
 				}
 			}
 			
-			foreach (KeyValuePair<Tuple<Guid,List<TriggerMediator>>, MissionMediator> pair in triggersMissionsList) {
+			foreach (KeyValuePair<ScenarioManagerLibrary.CommonNamespace.Tuple<Guid,List<TriggerMediator>>, MissionMediator> pair in triggersMissionsList) {
 				foreach (TriggerMediator mediator in pair.Key.Item2) {
 					mediator.SetCheckFunction(allActions, triggersMissionsList.Values.ToList(), _npcAvatars, _teacherAvatar, _listeners);
 				}

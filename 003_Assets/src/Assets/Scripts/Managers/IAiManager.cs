@@ -1,4 +1,3 @@
-using Assets.Scripts.Walkthroughs;
 
 namespace Assets.Scripts.Managers
 {

@@ -1,5 +1,3 @@
-using Assets.Scripts.Logging;
-using Managers.TabletManagers;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;

@@ -2,7 +2,6 @@ using Assets.Scripts.UI;
 using UnityEngine;
 using Assets.Scripts.Managers.TabletApps;
 using Assets.Scripts.Actions;
-using Assets.Scripts.Actions.Triggers;
 
 namespace Assets.Scripts.Managers
 {

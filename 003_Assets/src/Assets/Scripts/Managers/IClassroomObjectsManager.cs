@@ -1,10 +1,7 @@
-using Assets.Scripts.AI;
-using Assets.Scripts.Misbehaviours;
 using System;
 using UnityEngine;
 using ScenarioManagerLibrary.ScenarioEnvironmentNamespace;
 using System.Collections.Generic;
-using Sequence = Assets.Scripts.AI.Sequence;
 using ScenarioManagerLibrary.Enums;
 
 namespace Assets.Scripts.Managers

@@ -1,5 +1,4 @@
 using Assets.Scripts.Actions;
-using Assets.Scripts.AI;
 using Assets.Scripts.Managers.TabletApps;
 using Assets.Scripts.UI;
 using ScenarioManagerLibrary;

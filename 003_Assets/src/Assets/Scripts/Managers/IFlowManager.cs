@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Assets.Scripts.Actions;
 using ScenarioManagerLibrary.LectureFlowNamespace;
-using Managers.TabletManagers;
 
 namespace Assets.Scripts.Managers
 {

@@ -1,6 +1,5 @@
 using Assets.Scripts.Actions;
 using Assets.Scripts.UI;
-using ScenarioManaging;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -8,7 +7,6 @@ using ScenarioManagerLibrary.Enums;
 using ScenarioManagerLibrary.CommonNamespace;
 using ScenarioManagerLibrary.LectureFlowNamespace;
 using ScenarioManagerLibrary.ScenarioEnvironmentNamespace;
-using Managers.TabletManagers;
 
 namespace Assets.Scripts.Managers
 {
@@ -165,7 +163,7 @@ namespace Assets.Scripts.Managers
         /// Unlike ShowWindow and CloseWindow, element has no default, so callers pass null
         /// explicitly when no element applies.
         /// </summary>
-        bool IsWindowOpen(PanelTypes panelType, UIElement element);
+        bool IsWindowOpen(PanelTypes panelType, UIElement element = null);
 
         void SetButton(PanelTypes buttonType, bool buttonEnable);
 
@@ -206,7 +204,7 @@ namespace Assets.Scripts.Managers
         /// Takes a function rather than a list, so the missions are read whenever it is invoked,
         /// not when it is set.
         /// </summary>
-        void SetMissionsList(Func<List<Tuple<string, int>>> getMissionsList);
+        void SetMissionsList(Func<List<ScenarioManagerLibrary.CommonNamespace.Tuple<string, int>>> getMissionsList);
 
         // Show a student panel controller
         void ShowStudent(StudentAvatar student, List<ActionButton> actions, PanelTypes panelType);

@@ -1,4 +1,3 @@
-using Assets.Scripts.Misbehaviours;
 using ScenarioManagerLibrary.ScenarioEnvironmentNamespace;
 
 namespace Assets.Scripts.Managers

@@ -2,8 +2,6 @@ using System;
 using System.Collections;
 using System.Linq;
 using Assets.Scripts.Actions;
-using Assets.Scripts.Loaders;
-using Assets.Scripts.Observers;
 using ScenarioManagerLibrary.LectureFlowNamespace;
 using ScenarioManagerLibrary.ScenarioEnvironmentNamespace;
 using UnityEngine;

@@ -5,7 +5,6 @@ using System.Linq;
 using Assets.Scripts.Actions;
 using Assets.Scripts.UI;
 using Assets.Scripts.UI.Mid.Tablet;
-using Assets.Scripts.UI.Top;
 using Photon;
 using ScenarioManagerLibrary.ScenarioEnvironmentNamespace;
 using ScenarioManagerLibrary.VisualsNamespace;

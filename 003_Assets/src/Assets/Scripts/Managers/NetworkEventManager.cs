@@ -116,6 +116,52 @@ namespace Assets.Scripts.Managers
             return null;
         }
 
+        public void Update()
+        {
+        }
+
+        public SaveData GetSaveState(int time)
+        {
+            return null;
+        }
+
+        public void InitNavigation(List<Transform> wps)
+        {
+        }
+
+        public List<Vector3> GetPath(Vector3 origin, Vector3 target)
+        {
+            return new List<Vector3>();
+        }
+
+        public void SetClassParameters(TeacherParams teacher)
+        {
+            this._interfaceManager.SetClassParameters(teacher);
+        }
+
+        public void ClassroomChangeState(ClassroomChangeParams changeParams)
+        {
+        }
+
+        public void StudentParamsUpdated(MindSnapshot prms, Student student)
+        {
+            this._interfaceManager.StudentParamsUpdated(prms, student);
+        }
+
+        public void ShowLecture(TeacherExecutableAction teacherExec)
+        {
+            this._interfaceManager.ShowLecture(teacherExec);
+        }
+
+        public void AddLecture(ExecutableAction execAction)
+        {
+        }
+
+        public void FireAction(ExecutableAction action)
+        {
+            Register(null, action);
+        }
+
         #endregion
 
         #region Implementation of IWorld

@@ -392,6 +392,10 @@ namespace Assets.Scripts.Managers
         {
         }
 
+        public void FillSliders()
+        {
+        }
+
 
         public void ShowTechTooltip(ITechExecutable techExecutable)
         {

@@ -1,6 +1,5 @@
 using Assets.Scripts.Actions;
 using Assets.Scripts.UI;
-using ScenarioManagerLibrary.CommonNamespace;
 using System;
 using UnityEngine.UI;
 using System.Collections.Generic;
@@ -11,6 +10,7 @@ using ScenarioManagerLibrary.LectureFlowNamespace;
 using System.Linq;
 using Object = UnityEngine.Object;
 using Assets.Scripts.Managers.TabletApps;
+using Tablet = Assets.Scripts.Managers.TabletApps.Tablet;
 using UnityEngine.EventSystems;
 using DG.Tweening;
 
@@ -460,6 +460,23 @@ namespace Assets.Scripts.Managers
         public void ClearWaitTeacherPanel()
         {
             CloseWindow(PanelTypes.WaitTeacherStart, null);
+        }
+
+        public void DisableWaitSpecsPanel()
+        {
+        }
+
+        public void OnGameSpeedChanged(float timeScale)
+        {
+            _topController.OnGameSpeedChanged(timeScale);
+        }
+
+        public void ShowTutorialArrow(string highlightedButtonName)
+        {
+        }
+
+        public void CompleteTutorial()
+        {
         }
 
         public void SetTutorialFreeRoamAction(Action action)

@@ -8,7 +8,6 @@ using Assets.Scripts.Avatars;
 using ScenarioManagerLibrary.LectureFlowNamespace;
 using ScenarioManagerLibrary.ScenarioEnvironmentNamespace;
 using System.Reflection;
-using ScenarioManagerLibrary.AISettingsNamespace.Reasoner;
 using ScenarioManagerLibrary.LocalizationNamespace;
 
 namespace Assets.Scripts.Managers

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Assets.Scripts.Actions;
 using Assets.Scripts.Actions.Interfaces;
-using Assets.Scripts.Helpers;
 using Assets.Scripts.Managers.TabletApps;
 using ScenarioManagerLibrary.LectureFlowNamespace;
 using UnityEngine;

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using ICSharpCode.SharpZipLib.Core;
 using UnityEngine;
 
 namespace Assets.Scripts.Managers

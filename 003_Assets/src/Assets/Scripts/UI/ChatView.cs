@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 
-using Assets.Scripts.Common.Extensions;
 using Assets.Scripts.Managers;
 
 using ScenarioManagerLibrary.LectureFlowNamespace;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Assets.Scripts.Common.Extensions;
 using ScenarioManagerLibrary.LocalizationNamespace;
 using UnityEngine;
 using UnityEngine.UI;

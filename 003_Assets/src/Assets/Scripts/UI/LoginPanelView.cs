@@ -49,7 +49,7 @@ namespace Assets.Scripts.UI {
             _passwordContainer      = _bottomMiddleContainer.Find("Password");
             var usernameTitleText = _userNameContainer.Find("Title").GetComponent <Text>();
             var passwordTitleText = _passwordContainer.Find("Title").GetComponent <Text>();
-            usernameTitleText.text = Localizer.Instance.GetString(StringId.EMAIL);
+            usernameTitleText.text = Localizer.Instance.GetString(StringId.Email);
             passwordTitleText.text = Localizer.Instance.GetString(StringId.PASSWORD);
             _userNameInputField = _userNameContainer.Find("InputField").GetComponent <InputField>();
             _passwordInputField = _passwordContainer.Find("InputField").GetComponent <InputField>();
@@ -108,7 +108,7 @@ namespace Assets.Scripts.UI {
                 
             });
             Text quitButtonLabel = _quitButton.transform.Find("Text").GetComponent <Text>();
-            quitButtonLabel.text = Localizer.Instance.GetString(StringId.QUIT);
+            quitButtonLabel.text = Localizer.Instance.GetString(StringId.Quit);
         }
 
         private void OnLoginButtonClicked() {

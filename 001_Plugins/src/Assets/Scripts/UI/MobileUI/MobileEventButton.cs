@@ -38,7 +38,7 @@ namespace Assets.Scripts.UI.MobileUI
             if (teacherLecture != null)
             {
                 var techType = GetTechType(teacherLecture.ImageRequirements);
-                BoardEventGameObject.gameObject.SetActive(techType == Actions.TechType.Board ||
+                BoardEventGameObject.gameObject.SetActive(techType == Actions.TechType.SmartBoard ||
                                                           techType == Actions.TechType.Both);
                 TabletEventGameObject.gameObject.SetActive(techType == Actions.TechType.Tablet ||
                                                            techType == Actions.TechType.Both);
@@ -75,7 +75,7 @@ namespace Assets.Scripts.UI.MobileUI
 
             if (requirements.All(x => x.TechType == "FileBrowserApp"))
             {
-                return Actions.TechType.Board;
+                return Actions.TechType.SmartBoard;
             }
 
             if (requirements.All(x => x.TechType != "FileBrowserApp"))

@@ -2,7 +2,6 @@ using System.Collections;
 using Assets.Scripts;
 using Assets.Scripts.Managers;
 using Assets.Scripts.UI;
-using ScenarioManagerLibrary.CommonNamespace;
 using UnityEngine;
 using UnityEngine.UI;
 using ScenarioManagerLibrary.LocalizationNamespace;
@@ -146,7 +145,7 @@ namespace Plugins.Scripts.UI.Mobile
         public void About()
         {
             InformationPanel.Show(StringId.MainMenu_About,
-                    Localizer.Instance.GetString(StringId.MainMenu_AboutText), MainMenuInformationPanel.ButtonState.OneActive,
+                    Localizer.Instance.GetString(StringId.MainMenu_AboutText), MainMenuInformationPanel.ButtonState.Visible,
                     Localizer.Instance.GetString(StringId.MainMenu_Ok),
                     () => { InformationPanel.Hide(); });
         }
@@ -157,7 +156,7 @@ namespace Plugins.Scripts.UI.Mobile
             {
                 // Once a request was made, a second button appears and the text changes to a
                 // repeat request.
-                MainMenuInformationPanel.ButtonState multiplayerButtonState = _wasMultiplayerPermissionRequested ? MainMenuInformationPanel.ButtonState.TwoActive : MainMenuInformationPanel.ButtonState.OneActive;
+                MainMenuInformationPanel.ButtonState multiplayerButtonState = _wasMultiplayerPermissionRequested ? MainMenuInformationPanel.ButtonState.Visible : MainMenuInformationPanel.ButtonState.Visible;
                 string buttonText = _wasMultiplayerPermissionRequested ? Localizer.Instance.GetString(StringId.MainMenu_RepeatRequestPermission) : Localizer.Instance.GetString(StringId.MainMenu_RequestPermission);
 
                 InformationPanel.Show(Localizer.Instance.GetString(StringId.MainMenu_NoMultiplayerRights),

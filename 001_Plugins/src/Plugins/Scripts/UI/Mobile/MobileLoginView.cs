@@ -55,13 +55,13 @@ namespace Plugins.Scripts.UI.Mobile
         private Button _facebookLoginButton;
 
         private float _lastConfirmationMailSent;
-        private ScreenOrientation _defaultOrientation;
+        private UnityEngine.ScreenOrientation _defaultOrientation;
         private Sequence _warningSequence;
 
         private void Start()
         {
             _defaultOrientation = Screen.orientation;
-            Screen.orientation = ScreenOrientation.Portrait;
+            Screen.orientation = UnityEngine.ScreenOrientation.Portrait;
 
             _warning.gameObject.SetActive(false);
             _blackScreen.SetActive(false);

@@ -10,7 +10,6 @@ using DG.Tweening;
 using ScenarioManagerLibrary;
 using ScenarioManagerLibrary.LocalizationNamespace;
 using ScenarioManagerLibrary.ScenarioEnvironmentNamespace;
-using ScenarioManagerLibrary.TaskNamespace.AtomicTasks;
 using UI.MobileUI;
 using UnityEngine;
 using UnityEngine.UI;
@@ -150,7 +149,7 @@ namespace Plugins.Scripts.UI.Mobile
         {
             // For built-in scenarios the button is named by ScenarioId; for custom ones it is
             // named by Name.
-            var newButtonGo = Instantiate(KarmaResources.Load<GameObject>(PrefabType.SetupScenarioMobile), root);
+            var newButtonGo = Instantiate(KarmaResources.Load<GameObject>(PrefabType.SetupMobileScenarioButton), root);
             if (!isCustomScenario)
             {
 
@@ -273,7 +272,7 @@ namespace Plugins.Scripts.UI.Mobile
             {
                 _defaultScenarioSelected = true;
                 InterLevelData.EditorGameState = cachedGs;
-                InterLevelData.UnityGameState = KarmaUtils.GetUnityGameState(cachedGs, InterLevelData.GameId);
+                InterLevelData.UnityGameState = KarmaUtils.GetUnityGameState(cachedGs, InterLevelData.GameId, isCustomScenario);
                 OnGameStateChanged(isCustomScenario);
             }
 
@@ -303,7 +302,7 @@ namespace Plugins.Scripts.UI.Mobile
                 }
             }
 
-            GameObject scenarioView = (GameObject)Instantiate(Resources.Load(KarmaResources.GetPath(PrefabType.ScenarioView)));
+            GameObject scenarioView = (GameObject)Instantiate(Resources.Load(KarmaResources.GetPath(PrefabType.SetupScenarioView)));
             scenarioView.GetComponent<ScenarioView>().Init(InterLevelData.EditorGameState.Scenario.ReadableName, InterLevelData.EditorGameState.Scenario.Description);
             if (GameStateChanged != null)
             {

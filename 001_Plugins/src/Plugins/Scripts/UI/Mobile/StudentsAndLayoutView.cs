@@ -1,9 +1,8 @@
 using System.Linq;
-using Assets.Scripts.DynamicAssetLoading;
+using ScenarioManagerLibrary.Enums;
 using ScenarioManagerLibrary.ScenarioEnvironmentNamespace;
 using UnityEngine;
 using UnityEngine.UI;
-using Color = ScenarioManagerLibrary.ScenarioEnvironmentNamespace.Color;
 
 namespace Plugins.Scripts.UI.Mobile
 {
@@ -38,7 +37,7 @@ namespace Plugins.Scripts.UI.Mobile
         public void Refresh()
         {
             // Any state not listed falls back to the flat-colors layout.
-            var layoutId = InterLevelData.EditorGameState.Scenario.ClassroomState switch
+            var layoutId = (ClassroomState)InterLevelData.EditorGameState.Scenario.ClassroomState switch
             {
                 ClassroomState.FourCorners => ScenarioManagerLibrary.LocalizationNamespace.StringId.Classroom_4_Colors,
                 ClassroomState.NoTwoCorners => ScenarioManagerLibrary.LocalizationNamespace.StringId.Classroom_No_2_Colors,

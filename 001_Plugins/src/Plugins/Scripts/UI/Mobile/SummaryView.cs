@@ -1,6 +1,4 @@
 using System.Text.RegularExpressions;
-using ScenarioManagerLibrary.UIData;
-using ScenarioManagerLibrary.UIData.Interaction;
 using UnityEngine;
 using UnityEngine.UI;
 using Object = UnityEngine.Object;

@@ -1,7 +1,6 @@
 using Assets.Scripts.Managers.TabletApps;
 using ScenarioManagerLibrary;
 using ScenarioManagerLibrary.Common.AppResources;
-using ScenarioManagerLibrary.Common.Model;
 using ScenarioManagerLibrary.LectureFlowNamespace;
 
 namespace Assets.Scripts.Managers.BoardApps

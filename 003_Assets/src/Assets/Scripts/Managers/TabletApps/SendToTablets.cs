@@ -1,6 +1,4 @@
 using Assets.Scripts.Avatars;
-using ScenarioManagerLibrary.Common;
-using ScenarioManagerLibrary.Common.AppResources;
 using ScenarioManagerLibrary.LectureFlowNamespace;
 
 namespace Assets.Scripts.Managers.TabletApps

@@ -1,6 +1,5 @@
 using Assets.Scripts.Managers;
 using Assets.Scripts.UI;
-using Assets.Scripts.Widgets.Droppable;
 using UnityEngine;
 
 namespace Assets.Scripts.UI.Mid.Tablet {

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+namespace Assets.Scripts.Managers
+{
+    public delegate void OnChatReceived(string msg, Color color, MessageType type);
+}

@@ -1,0 +1,4 @@
+namespace Assets.Scripts.Managers
+{
+    public delegate void OnChatSend(string msg, MessageType type);
+}

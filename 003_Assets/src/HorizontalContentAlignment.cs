@@ -1,0 +1,7 @@
+public enum HorizontalContentAlignment
+{
+    Left,
+    Center,
+    Right,
+    Stretch,
+}

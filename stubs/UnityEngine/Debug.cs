@@ -1,0 +1,22 @@
+// Stand-in for the Unity engine (UnityEngine.Debug): log lines to the console; drawing helpers draw nothing.
+using System;
+
+namespace UnityEngine
+{
+    public static class Debug
+    {
+        public static bool isDebugBuild { get { return true; } }
+
+        public static void Log(object message) { Console.WriteLine(message); }
+
+        public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
+
+        public static void LogError(object message) { Console.WriteLine("Error: " + message); }
+
+        public static void LogException(Exception exception) { Console.WriteLine("Exception: " + exception); }
+
+        public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
+
+        public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
+    }
+}

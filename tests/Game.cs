@@ -1,0 +1,53 @@
+using System;
+using System.IO;
+using Assets.Scripts;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+// The engine stand-in and the game keep static state: the tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Starts the game for a test as the host does: a fresh engine on the shipped data (copied beside the tests)
+/// and an empty persistent folder.
+/// </summary>
+internal static class Game
+{
+    public const string MenuScene = "MobileMenuScene";
+
+    public static string DataPath => Path.Combine(AppContext.BaseDirectory, "Assets");
+
+    public static string StreamingAssets => Path.Combine(DataPath, "StreamingAssets");
+
+    /// <summary>
+    /// The persistent folder of this test run. ApiManager keeps the path it first sees for the whole process
+    /// (its static constructor, which also makes the Save folder), so every test uses this one folder.
+    /// </summary>
+    public static readonly string Persistent = Path.Combine(Path.GetTempPath(), "classroom-tests", Guid.NewGuid().ToString("N"));
+
+    /// <summary>A fresh engine on the shipped data with the persistent folder emptied; returns that folder.</summary>
+    public static string NewEngine()
+    {
+        StandIn.Player.Reset();
+        if (Directory.Exists(Persistent))
+        {
+            Directory.Delete(Persistent, true);
+        }
+
+        Directory.CreateDirectory(Path.Combine(Persistent, "Save"));
+        StandIn.Player.Configure(DataPath, StreamingAssets, Persistent);
+        return Persistent;
+    }
+
+    /// <summary>The boot scene's scripts on a GameObject, run until the menu scene is loaded.</summary>
+    public static void Boot()
+    {
+        KarmaUtils.CachedEnvironments.Clear();
+        KarmaUtils.CachedEnvironmentIcons.Clear();
+        var boot = new GameObject("Loader");
+        boot.AddComponent<KarmaResources>();
+        boot.AddComponent<Loader>();
+        Assert.True(StandIn.Player.RunUntil(() => SceneManager.GetActiveScene().name == MenuScene, 3000), "the menu scene was never loaded");
+    }
+}
