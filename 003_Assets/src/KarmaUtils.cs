@@ -943,7 +943,7 @@ public static class KarmaUtils
         string text = File.ReadAllText(path);
         // Rejects files whose summary length claim reaches the end of the text, since there would
         // be no report body left to parse.
-        if (reportLength >= text.Length - 1)
+        if (reportLength + 10 >= text.Length - 1)
         {
             Debug.LogWarning("Invalid report");
             return null;

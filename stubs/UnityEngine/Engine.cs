@@ -25,6 +25,15 @@ namespace UnityEngine
 
         internal static void Register(GameObject go) { objects.Add(go); }
 
+        // A prefab: the tree leaves the scene (no messages, not found), and its root is active in the copies made of it.
+        internal static void MakeAsset(GameObject go)
+        {
+            List<GameObject> tree = new List<GameObject>();
+            Collect(go, tree);
+            foreach (GameObject g in tree) objects.Remove(g);
+            go.activeRaw = true;
+        }
+
         internal static GameObject[] AllGameObjects() { return objects.ToArray(); }
 
         static IEnumerable<MonoBehaviour> Behaviours()
@@ -468,11 +477,11 @@ namespace UnityEngine
                 if (!go.destroyed && go.transform.parent == null && !go.keepOnLoad) DestroyNow(go);
         }
 
+        // A new start of the player's scenes: the scene's objects go at once; DontDestroyOnLoad ones stay, as they
+        // do for the whole life of a player (static holders such as the game's CoroutineStarter keep them).
         internal static void Reset()
         {
-            foreach (GameObject go in objects.ToArray())
-                if (!go.destroyed && go.transform.parent == null) DestroyNow(go);
-            objects.Clear();
+            DestroyScene();
             coroutines.Clear();
             invokes.Clear();
             destroyQueue.Clear();

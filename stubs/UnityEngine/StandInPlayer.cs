@@ -30,12 +30,22 @@ namespace StandIn
             return done();
         }
 
+        // An asset that only the Unity editor holds, built in code by a test, for Resources.Load(path) to find. A GameObject
+        // becomes a prefab: built inactive (so its scripts don't wake), it leaves the scene and its copies are active.
+        public static void AddResource(string path, UnityEngine.Object asset)
+        {
+            Resources.Add(path, asset);
+        }
+
+        // A fresh start: the scene's objects are destroyed at once (DontDestroyOnLoad ones live as long as the player),
+        // and time, the active scene and the in-memory PlayerPrefs start over.
         public static void Reset()
         {
             Engine.Reset();
             Time.ResetClocks();
             UnityEngine.SceneManagement.SceneManager.ResetScene();
             PlayerPrefs.Unload();
+            Resources.ClearAdded();
         }
     }
 }

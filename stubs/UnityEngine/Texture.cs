@@ -156,6 +156,9 @@ namespace UnityEngine
 
         internal Material(Shader shader) { this.shader = shader; }
 
+        // For Instantiate (a copy of a material), which fills in the fields.
+        Material() { }
+
         public Shader shader { get; set; }
 
         public Texture mainTexture { get; set; }

@@ -86,7 +86,7 @@ namespace Assets.Scripts.Session
         /// <param name="action">Quit early, END, Speed Up</param>
         public static void RecordGameState(string action)
         {
-            if (action != "Game quit early" && action != "Game end" && _gameSpeed == KarmaTime.TimeScale) return;
+            if (action != "Game quit early" && action != "Game ended" && _gameSpeed == KarmaTime.TimeScale) return;
             if (_record == null) StartRecord();
             var record = new GameStateRecord
             {

@@ -132,7 +132,7 @@ namespace Plugins.Scripts.UI.Mobile
             var json = File.ReadAllText(path);
             // This rejects files whose text is too short for the stated offset, so that Substring
             // cannot throw.
-            if (reportLength >= json.Length - 1)
+            if (reportLength + 10 >= json.Length - 1)
             {
                 Debug.LogWarning("Invalid report");
                 return null;

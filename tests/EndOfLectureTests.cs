@@ -1,0 +1,312 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using Assets.Scripts;
+using Assets.Scripts.Actions;
+using Assets.Scripts.Managers;
+using Plugins.Scripts.UI.Mobile;
+using ScenarioManagerLibrary.LocalizationNamespace;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>
+/// End of a lecture: EventManager.OnLectureEnd scores the lecture record, the score view saves the report, ReportsView
+/// lists and opens it, and a better score is kept as progress. The classroom and UI prefabs (which World.Init and the
+/// InterfaceManager instantiate) don't exist here, so the managers' lecture state is set as World.Init leaves it.
+/// </summary>
+public class EndOfLectureTests
+{
+    // A finished lecture: the shipped scenario selected as the menu selects it, a teacher with the given class
+    // averages, and an event manager holding the lecture's record.
+    private class Lecture
+    {
+        public EventManager Events;
+        public LectureRecord Record;
+        public UiHost Ui;
+        public string Persistent;
+
+        public EndGameReport End()
+        {
+            return Events.OnLectureEnd();
+        }
+    }
+
+    // The interface manager's part at the end: CompleteLecture shows the mobile score window and hands it the report.
+    public class UiHost : DispatchProxy
+    {
+        public MobileScoreView Score;
+        public int Parts;
+        public bool TutorialShown;
+
+        protected override object Invoke(MethodInfo method, object[] args)
+        {
+            if (method.Name == "CompleteLecture") Score.SetResults((EndGameReport)args[0]);
+            if (method.Name == "CompleteTutorial") TutorialShown = true;
+            if (method.Name == "get_CompletedTutorialPartCount") return Parts;
+            return method.ReturnType.IsValueType && method.ReturnType != typeof(void) ? Activator.CreateInstance(method.ReturnType) : null;
+        }
+    }
+
+    private static Lecture StartLecture(int concentration, int enjoyment, int knowledge, params string[] activities)
+    {
+        var lecture = new Lecture { Persistent = Game.NewEngine() };
+        Game.Boot();
+        var language = Localizer.Instance.CurrentLanguage.ToString();
+        var gameState = KarmaUtils.LoadScenario(Path.Combine(Game.StreamingAssets, "Scenarios", language, "1", "gameState.xml"));
+        KarmaUtils.SetEnvironment(gameState);
+        InterLevelData.GameTier = gameState.Type;
+        InterLevelData.EditorGameState = gameState;
+        InterLevelData.UnityGameState = KarmaUtils.GetUnityGameState(gameState, -1, false);
+        var state = InterLevelData.UnityGameState;
+
+        var teacher = new GameObject("Teacher").AddComponent<TeacherAvatar>();
+        teacher.Teacher = state.Teacher;
+        teacher.Teacher.TeacherParams.ConcentrationAvg = concentration;
+        teacher.Teacher.TeacherParams.EnjoymentAvg = enjoyment;
+        teacher.Teacher.TeacherParams.KnowledgeAvg = knowledge;
+        state.TeacherAvatar = teacher;
+        KarmaManagers.TimelineView = new GameObject("MobileTimeline").AddComponent<MobileTimelineView>();
+
+        lecture.Record = state.LectureRecord;
+        foreach (var activity in activities)
+            lecture.Record.ActionRecords.Add(Activity(activity, teacher));
+
+        lecture.Ui = (UiHost)(object)DispatchProxy.Create<IInterfaceManager, UiHost>();
+        lecture.Ui.Score = ScoreWindow();
+        lecture.Events = (EventManager)RuntimeHelpers.GetUninitializedObject(typeof(EventManager));
+        SetField(lecture.Events, "_state", state);
+        SetField(lecture.Events, "_interfaceManager", lecture.Ui);
+        SetField(lecture.Events, "_teacherAvatar", teacher);
+        SetField(lecture.Events, "_lectureRecord", lecture.Record);
+        return lecture;
+    }
+
+    // "TeacherMidBook@70:CompletedBoard": the lesson's executable, started at second 70, its tech task completed on the board.
+    private static ActionRecord Activity(string spec, TeacherAvatar teacher)
+    {
+        var parts = spec.Split('@', ':');
+        var exec = (TeacherLectureExecutable)Activator.CreateInstance(typeof(TeacherLectureExecutable).Assembly.GetType("Assets.Scripts.Actions." + parts[0] + "Executable"));
+        exec.Actor = teacher;
+        if (parts.Length > 2) exec.TechState = (LectureTechState)Enum.Parse(typeof(LectureTechState), parts[2]);
+        var start = int.Parse(parts[1]);
+        return new ActionRecord { StartTime = start, FinishTime = start + 20, ExecutableAction = exec };
+    }
+
+    // The mobile score window with the children the scene gives it.
+    private static MobileScoreView ScoreWindow()
+    {
+        var view = new GameObject("Panel_MobileScore").AddComponent<MobileScoreView>();
+        view.RibbonGameObject = new GameObject("Ribbon");
+        view.LevelInfoText = new GameObject("LevelInfo").AddComponent<Text>();
+        view.GeneralScoreValue = new GameObject("Score").AddComponent<Text>();
+        view.Stars = Enumerable.Range(0, 3).Select(i => new GameObject("Star").AddComponent<Image>()).ToList();
+        view.Concentration = new GameObject("Concentration").AddComponent<Image>();
+        view.Enjoyment = new GameObject("Enjoyment").AddComponent<Image>();
+        view.Knowledge = new GameObject("Knowledge").AddComponent<Image>();
+        view.ConcentrationValue = new GameObject("ConcentrationValue").AddComponent<Text>();
+        view.EnjoymentValue = new GameObject("EnjoymentValue").AddComponent<Text>();
+        view.KnowledgeValue = new GameObject("KnowledgeValue").AddComponent<Text>();
+        view.ConcentrationIcons = new List<Sprite> { null, null, null };
+        view.EnjoymentIcons = new List<Sprite> { null, null, null };
+        view.KnowledgeIcons = new List<Sprite> { null, null, null };
+        return view;
+    }
+
+    // The menu's reports page: a scroll list whose content holds the inactive row template (name, date, open button).
+    private static ReportsView ReportsPage(ScoreView scoreView)
+    {
+        var go = new GameObject("ReportsView");
+        go.SetActive(false);
+        var scroll = new GameObject("Scroll").AddComponent<ScrollRect>();
+        scroll.viewport = (RectTransform)new GameObject("Viewport", typeof(RectTransform)).transform;
+        scroll.viewport.sizeDelta = new Vector2(400, 250);
+        scroll.content = (RectTransform)new GameObject("Content", typeof(RectTransform)).transform;
+        var row = new GameObject("Row", typeof(RectTransform), typeof(Image));
+        ((RectTransform)row.transform).sizeDelta = new Vector2(400, 100);
+        row.transform.SetParent(scroll.content, false);
+        new GameObject("Name", typeof(Text)).transform.SetParent(row.transform, false);
+        new GameObject("Date", typeof(Text)).transform.SetParent(row.transform, false);
+        new GameObject("Open", typeof(Button)).transform.SetParent(row.transform, false);
+
+        var view = go.AddComponent<ReportsView>();
+        SetField(view, "_elementsScroll", scroll);
+        SetField(view, "_colors", new[] { Color.white, Color.black });
+        SetField(view, "_elementPrefab", row);
+        SetField(view, "_sendPanel", new GameObject("SendPanel"));
+        SetField(view, "_okButton", new GameObject("Ok").AddComponent<Button>());
+        SetField(view, "_saveResponseText", new GameObject("Response").AddComponent<Text>());
+        view.ScoreView = scoreView;
+        return view;
+    }
+
+    // The full report window: the prefab's panels, texts and graphs (with their axes) as objects of their types.
+    private static ScoreView ReportWindow()
+    {
+        var view = new GameObject("ScoreView").AddComponent<ScoreView>();
+        view.LessonActionPrefab = new GameObject("LessonAction");
+        Fill(view.LessonActionPrefab.AddComponent<ScorePanelActionEntry>());
+        Fill(view);
+        view.techAnalysisGraph.sliceLabels.SetList(new[] { string.Empty, string.Empty });
+        view.gameObject.SetActive(false);
+        return view;
+    }
+
+    private static void Fill(Component component)
+    {
+        foreach (var field in component.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+        {
+            if (field.GetValue(component) != null || !field.IsPublic && !field.IsDefined(typeof(SerializeField))) continue;
+            if (field.FieldType == typeof(GameObject)) field.SetValue(component, new GameObject(field.Name));
+            else if (field.FieldType == typeof(RectTransform)) field.SetValue(component, new GameObject(field.Name, typeof(RectTransform)).transform);
+            else if (field.FieldType == typeof(Transform)) field.SetValue(component, new GameObject(field.Name).transform);
+            else if (typeof(Component).IsAssignableFrom(field.FieldType) && !field.FieldType.IsAbstract)
+            {
+                var child = new GameObject(field.Name).AddComponent(field.FieldType);
+                field.SetValue(component, child);
+                if (child is WMG_Graph_Manager) Fill(child);
+            }
+        }
+    }
+
+    private static void SetField(object target, string name, object value)
+    {
+        target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(target, value);
+    }
+
+    private static float StoredScore(int level)
+    {
+        var info = InterLevelData.AppConfig.LevelInfos.Infos.FirstOrDefault(x => x.Level == level);
+        return info == null ? 0 : info.Score;
+    }
+
+    private static string ProgressFile(Lecture lecture)
+    {
+        return Path.Combine(lecture.Persistent, "Save", "UserProgress.json");
+    }
+
+    [Fact]
+    public void LectureEndScoresSavesTheReportReportsViewOpensItAndTheNextLevelUnlocks()
+    {
+        // intro 2 types (30) + middle 1 (15) + outro 1 (15) + board task (10) = 70 points; averages 60, 80, 70 -> 70.
+        var lecture = StartLecture(60, 80, 70,
+            "TeacherIntroQuestion@5", "TeacherIntroHistory@30", "TeacherMidBook@70", "TeacherOutroQuiz@200:CompletedBoard");
+        var teacher = InterLevelData.UnityGameState.TeacherAvatar;
+        lecture.Record.ActionRecords.Add(new ActionRecord { StartTime = 40, FinishTime = 45, ExecutableAction = new TeacherFocusExecutable { Action = new ScenarioManagerLibrary.LectureFlowNamespace.TeacherFocus(), Actor = teacher } });
+        Assert.Equal(0, KarmaUtils.GetLevel());
+
+        var report = lecture.End();
+
+        Assert.Equal(70, report.LectureResult.Score);
+        Assert.EndsWith("70/100", lecture.Ui.Score.GeneralScoreValue.text);
+        Assert.Equal(70f, StoredScore(1));
+        Assert.Contains("\"Score\":70", File.ReadAllText(ProgressFile(lecture)));
+        Assert.Equal(1, KarmaUtils.GetLevel());
+
+        var saved = Directory.GetFiles(KarmaUtils.ReportsSaveDir, "*.csr").Single();
+        var scoreView = ReportWindow();
+        var page = ReportsPage(scoreView);
+        page.gameObject.SetActive(true);
+        StandIn.Player.Frame();
+
+        var content = ((ScrollRect)typeof(ReportsView).GetField("_elementsScroll", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(page)).content;
+        var first = content.GetChild(1);
+        Assert.Equal(Path.GetFileNameWithoutExtension(saved), first.GetChild(0).GetComponentInChildren<Text>().text);
+        Assert.Equal(report.Date, first.GetChild(1).GetComponentInChildren<Text>().text);
+
+        var read = ReportsView.LoadReport(saved);
+        Assert.Equal(report.ScenarioName, read.ScenarioName);
+        Assert.Equal(70, read.LectureResult.Score);
+        Assert.Equal(report.LectureResult.ActivityResults.Select(a => a.Type + a.TechState), read.LectureResult.ActivityResults.Select(a => a.Type + a.TechState));
+        Assert.All(read.LectureResult.ActivityResults, a => Assert.IsType<TeacherLectureActionResult>(a));
+        Assert.IsType<TeacherActionResult>(read.LectureResult.ActionResults.Single());
+        Assert.Equal(1, read.LectureResult.FocusCount);
+        Assert.Equal(report.LectureResult.TeacherSnapshots.Last().x, read.LectureResult.TeacherSnapshots.Last().x);
+
+        first.GetChild(2).GetComponentInChildren<Button>().onClick.Invoke();
+        Assert.True(scoreView.gameObject.activeSelf);
+        Assert.Equal("70/100", scoreView.ScoreText.text);
+        Assert.Equal(report.ScenarioName, scoreView.ScenarioNameText.text);
+    }
+
+    [Theory]
+    // 15 points a distinct valid lesson type in its phase (intro < 60 s, middle < 180 s, outro after), at most 30 a phase.
+    [InlineData(0, 0, 0, 4, "TeacherIntroQuestion@0", "TeacherIntroQuestion@30")]
+    [InlineData(60, 80, 70, 76, "TeacherIntroQuestion@0", "TeacherIntroHistory@10", "TeacherIntroDailyLife@20", "TeacherMidBook@60", "TeacherMidEbook@90", "TeacherMidConcrete@120", "TeacherOutroHomework@180", "TeacherOutroQuiz@300")]
+    [InlineData(100, 100, 100, 70, "TeacherOutroQuiz@59", "TeacherIntroQuestion@60", "TeacherMidBook@180")]
+    // 10 more points once a board or tablet task is completed.
+    [InlineData(50, 50, 50, 42, "TeacherMidBook@100:CompletedTablet")]
+    [InlineData(50, 50, 50, 42, "TeacherMidBook@100:CompletedBoard")]
+    [InlineData(50, 50, 50, 39, "TeacherMidBook@100:Failed")]
+    // 30% of the points plus 70% of the mean of the class averages, truncated.
+    [InlineData(90, 30, 45, 38)]
+    public void ScoreComesFromTheLessonTypesPerPhaseTheTechTaskAndTheClassAverages(int concentration, int enjoyment, int knowledge, int score, params string[] activities)
+    {
+        var lecture = StartLecture(concentration, enjoyment, knowledge, activities);
+
+        Assert.Equal(score, lecture.End().LectureResult.Score);
+    }
+
+    [Fact]
+    public void TutorialScoresItsCompletedPartsAndSavesNoReport()
+    {
+        var lecture = StartLecture(90, 90, 90, "TeacherIntroQuestion@0");
+        InterLevelData.UnityGameState.Scenario.ScoreDisabled = true;
+        InterLevelData.GameTier = "Tutorial";
+        lecture.Ui.Parts = 3;
+
+        lecture.End();
+
+        Assert.True(lecture.Ui.TutorialShown);
+        Assert.Equal(75, lecture.Record.Score);
+        Assert.Equal(75f, StoredScore(1));
+        Assert.False(Directory.Exists(KarmaUtils.ReportsSaveDir));
+    }
+
+    [Theory]
+    [InlineData(60, 70)]
+    [InlineData(70, 70)]
+    [InlineData(80, 80)]
+    public void ProgressIsKeptOnlyWhenTheScoreBeatsTheStoredOne(float stored, float kept)
+    {
+        // Scores 70, as in the first test.
+        var lecture = StartLecture(60, 80, 70,
+            "TeacherIntroQuestion@5", "TeacherIntroHistory@30", "TeacherMidBook@70", "TeacherOutroQuiz@200:CompletedBoard");
+        ApiManager.SendProgress(new LevelInfo { Level = 1, Score = stored, ApplicationUserId = InterLevelData.AppConfig.UserInfo.Id });
+        var before = File.ReadAllText(ProgressFile(lecture));
+
+        lecture.End();
+
+        Assert.Equal(kept, StoredScore(1));
+        Assert.Equal(kept > stored, File.ReadAllText(ProgressFile(lecture)) != before);
+    }
+
+    [Theory]
+    [InlineData(4)]    // inside the length prefix
+    [InlineData(30)]   // inside the summary
+    [InlineData(-1)]   // the summary without the report
+    public void ReportFileCutShortIsReportedNotOpened(int cut)
+    {
+        var lecture = StartLecture(60, 80, 70, "TeacherIntroQuestion@5");
+        lecture.End();
+        var path = Directory.GetFiles(KarmaUtils.ReportsSaveDir, "*.csr").Single();
+        var text = File.ReadAllText(path);
+        var summaryLength = int.Parse(text.Substring(0, 10));
+        File.WriteAllText(path, text.Substring(0, cut < 0 ? 10 + summaryLength : cut));
+        var log = new StringWriter();
+        var console = System.Console.Out;
+        System.Console.SetOut(log);
+        try
+        {
+            Assert.Null(ReportsView.LoadReport(path));
+        }
+        finally
+        {
+            System.Console.SetOut(console);
+        }
+        Assert.Contains("Invalid report", log.ToString());
+    }
+}

@@ -1,0 +1,164 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Runtime.CompilerServices;
+using Assets.Scripts;
+using Assets.Scripts.Actions;
+using Assets.Scripts.Managers;
+using ScenarioManagerLibrary.LectureFlowNamespace;
+using ScenarioManagerLibrary.LocalizationNamespace;
+using ScenarioManagerLibrary.ScenarioEnvironmentNamespace;
+using ScenarioManagerLibrary.VisualsNamespace;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// J8, J10, J11: GameScene's lecture, with the managers World.Init creates. The classroom, teacher and UI prefabs
+/// exist only in the Unity editor: the test builds the scene objects they hold, and the UI is the project's
+/// NullInterfaceManager without its prefab-loading constructor.
+/// </summary>
+public class LectureRuntimeTests
+{
+    /// <summary>World.Update's part once the lecture has started.</summary>
+    private class LectureClock : MonoBehaviour
+    {
+        private void Update() { KarmaManagers.EventManager.Update(); }
+    }
+
+    private static GameObject Child(GameObject parent, string path)
+    {
+        foreach (var name in path.Split('/'))
+        {
+            var next = parent.transform.Find(name);
+            if (next == null) { var go = new GameObject(name); go.transform.SetParent(parent.transform); next = go.transform; }
+            parent = next.gameObject;
+        }
+        return parent;
+    }
+
+    /// <summary>The shipped scenario (with the given flow, if any) run as World.Init starts it; returns the teacher.</summary>
+    private static TeacherAvatar StartLecture(LectureFlow flow = null)
+    {
+        Game.NewEngine();
+        Game.Boot();
+        var path = Path.Combine(Game.StreamingAssets, "Scenarios", Localizer.Instance.CurrentLanguage.ToString(), "1", "gameState.xml");
+        var gameState = InterLevelData.ScenarioManager.LoadGameStateByStr(File.ReadAllText(path));
+        if (flow != null) gameState.Scenario.Flow = flow;
+        var state = InterLevelData.UnityGameState = KarmaUtils.GetUnityGameState(gameState, -1, false);
+
+        // The scene's (or the menu's kept) audio manager, which the avatars and the clock join.
+        new GameObject("AudioManager").AddComponent<AudioManager>();
+
+        // CreateScene: the classroom prefab's objects and the teacher prefab.
+        var classroomView = new GameObject("Classroom");
+        Child(classroomView, "SpecBounds").AddComponent<BoxCollider>();
+        foreach (var name in new[] { "TeacherStart", "PresentationSlot", "CorridorSlot", "ClassroomBack", "Waypoints_Lecture", "ogr_masalari", "ogr_sandalyeleri" })
+            Child(classroomView, name);
+        var board = new GameObject("Akilli_Tahta");
+        Child(board, "ekran2/SpecSmartBoardScreen");
+        Child(board, "ekran1/SpecBlackBoardScreen");
+        var classroom = new Classroom { Visual = new ClassroomVisual { ClassRoomStates = new List<ClassRoomState> { new ClassRoomState { SeatLocations = new List<SeatLocation>(), DeskLocations = new List<DeskLocation>() } } } };
+        KarmaManagers.ClassroomObjectsManager = new ClassroomObjectsManager(classroom, classroomView, state.NpcAvatars);
+
+        var teacherView = new GameObject("Teacher2");
+        Child(teacherView, "ItemSlots");
+        Child(teacherView, "Camera").AddComponent<Camera>().gameObject.AddComponent<UnityStandardAssets.ImageEffects.VignetteAndChromaticAberration>();
+        teacherView.AddComponent<Animator>();
+        teacherView.AddComponent<AudioSource>();
+        teacherView.AddComponent<UnityStandardAssets.Characters.FirstPerson.FirstPersonController>();
+        teacherView.AddComponent<AvatarController>();
+        var teacher = state.TeacherAvatar = teacherView.AddComponent<TeacherAvatar>();
+        teacher.AvatarId = -1;
+        teacher.Teacher = state.Teacher;
+
+        var world = new GameObject("World");
+        world.AddComponent<KarmaTime>();
+        state.AmbientAvatar = world.AddComponent<AmbientAvatar>();
+
+        // World.Init's managers, in its order.
+        KarmaManagers.ActionFactory = new ActionFactory();
+        KarmaManagers.InterfaceManager = (NullInterfaceManager)RuntimeHelpers.GetUninitializedObject(typeof(NullInterfaceManager));
+        KarmaManagers.ChatRelay = world.AddComponent<ChatRelay>();
+        KarmaManagers.EventManager = new EventManager();
+
+        // OnScenarioStartClicked: the clock runs and World.Update drives the event manager.
+        KarmaTime.IsPaused = false;
+        world.AddComponent<LectureClock>();
+        return teacher;
+    }
+
+    [Fact]
+    public void ALessonFromTheListIsBuiltFiredAndCompletedOnTheTeacher()
+    {
+        var teacher = StartLecture();
+        var scenario = InterLevelData.UnityGameState.Scenario;
+        var lesson = scenario.RewardingSettings.Actions.First(a => a.GetType() == scenario.LecturePlan.AvailableLessons[0]);
+
+        var exec = KarmaManagers.ActionFactory.CreateAction(lesson, teacher);
+        KarmaManagers.EventManager.FireAction(exec);
+
+        Assert.IsType<TeacherIntroQuestionExecutable>(exec);
+        Assert.Contains(exec, teacher.CurrentActions);
+        Assert.True(StandIn.Player.RunUntil(() => exec.State == ActionState.Success, 4000), "the lesson never completed");
+        Assert.DoesNotContain(exec, teacher.CurrentActions);
+        Assert.Contains(exec, teacher.History.GetActions());
+    }
+
+    /// <summary>A flow of one lesson (a short one) on a time trigger, and the given missions.</summary>
+    private static LectureFlow Flow(float lessonTime, params TriggerMissionTuple[] missions)
+    {
+        var flow = new LectureFlow { TriggersActions = new List<TriggerActionsTuple>(), TriggersMissions = missions.ToList() };
+        flow.LectureActions.Add(new TriggerActionsTuple
+        {
+            Triggers = { new TimeTrigger { Time = lessonTime } },
+            Actions = { new TeacherIntroQuestion { Text = "Who has shared a pizza?", Duration = 1, ActorId = -1 } }
+        });
+        return flow;
+    }
+
+    private static bool HasStarted(TeacherAvatar teacher)
+    {
+        return teacher.History.GetActions().Any(e => e.Action is TeacherIntroQuestion);
+    }
+
+    [Fact]
+    public void AFlowLessonStartsAtItsTriggerTimeAndNotBefore()
+    {
+        var teacher = StartLecture(Flow(2));
+
+        Assert.True(StandIn.Player.RunUntil(() => KarmaTime.Time >= 1.9f, 200));
+        Assert.False(HasStarted(teacher));
+        Assert.True(StandIn.Player.RunUntil(() => HasStarted(teacher), 20));
+        Assert.InRange(KarmaTime.Time, 2f, 2.05f);
+    }
+
+    [Fact]
+    public void AMissionStartsOnItsTriggerAndSucceedsWhenItsRequiredLessonCompletes()
+    {
+        var mission = new Mission { MissionText = "Ask the class a question.", Timeout = 30 };
+        mission.RequiredActions.Add(new TeacherIntroQuestion { ActorId = -1 });
+        var teacher = StartLecture(Flow(2, new TriggerMissionTuple { Triggers = { new TimeTrigger { Time = 1 } }, Mission = mission }));
+        var records = InterLevelData.UnityGameState.LectureRecord.MissionRecords;
+
+        Assert.True(StandIn.Player.RunUntil(() => KarmaTime.Time >= 0.9f, 100));
+        Assert.Empty(records);
+        Assert.True(StandIn.Player.RunUntil(() => records.Count == 1, 20));
+        Assert.Equal(MissionState.Active, records[0].MissionState);
+        Assert.True(StandIn.Player.RunUntil(() => records[0].MissionState != MissionState.Active, 300), "the mission never ended");
+        Assert.Equal(MissionState.Succesful, records[0].MissionState);
+        Assert.True(records[0].Success);
+    }
+
+    [Fact]
+    public void EveryLibraryActionMapsToAnExecutable()
+    {
+        // ActionFactory builds the executable that KarmaUtils names with its parameterless constructor.
+        var missing = typeof(BaseAction).Assembly.GetTypes()
+            .Where(t => typeof(BaseAction).IsAssignableFrom(t) && !t.IsAbstract)
+            .Select(t => KarmaUtils.GetExecutableType((BaseAction)Activator.CreateInstance(t)) ?? t)
+            .Where(t => !typeof(ExecutableAction).IsAssignableFrom(t) || t.GetConstructor(Type.EmptyTypes) == null)
+            .Select(t => t.Name).ToList();
+        Assert.Empty(missing);
+    }
+}

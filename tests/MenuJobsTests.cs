@@ -1,0 +1,475 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Assets.Scripts;
+using Assets.Scripts.Managers;
+using Assets.Scripts.UI;
+using Plugins.Scripts.UI.Mobile;
+using ScenarioManagerLibrary;
+using ScenarioManagerLibrary.LocalizationNamespace;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>The menu-side jobs (login, menu, overview, tutorials, settings, multiplayer) as the scenes would join them.</summary>
+public class MenuJobsTests
+{
+    internal static T Add<T>(string name, GameObject parent = null) where T : Component
+    {
+        var go = new GameObject(name, typeof(RectTransform));
+        if (parent != null) go.transform.SetParent(parent.transform, false);
+        return go.GetComponent<T>() ?? go.AddComponent<T>();
+    }
+
+    internal static GameObject Child(string name, GameObject parent = null, params Type[] components)
+    {
+        var go = new GameObject(name, new[] { typeof(RectTransform) }.Concat(components).ToArray());
+        if (parent != null) go.transform.SetParent(parent.transform, false);
+        return go;
+    }
+
+    internal static void Set(object target, string field, object value)
+    {
+        var type = target.GetType();
+        FieldInfo f = null;
+        for (; f == null && type != null; type = type.BaseType)
+            f = type.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+        f.SetValue(target, value);
+    }
+
+    // The folder the local API writes the user into.
+    internal static string SaveFolder => Path.Combine(Game.Persistent, "Save");
+
+    internal static void WriteLocalUser(int trialDaysLeft, bool emailConfirmed)
+    {
+        File.WriteAllText(Path.Combine(SaveFolder, "UserData.json"),
+            "{\"Id\":\"42\",\"Name\":\"Ayse\",\"Surname\":\"Kaya\",\"Email\":\"ayse@example\",\"EmailConfirmed\":" +
+            (emailConfirmed ? "true" : "false") + ",\"TrialDaysLeft\":" + trialDaysLeft + ",\"HasMultiplayerPermission\":false}");
+    }
+
+    // ---- J2 login ----
+
+    [Fact]
+    public void Login_ReadsTheLocalUserAndOpensTheMenu()
+    {
+        Game.NewEngine();
+        Game.Boot();
+        WriteLocalUser(14, true);
+        SceneManager.LoadScene("LoginScene");
+        StandIn.Player.Frame();
+        InterLevelData.AppConfig.UserInfo = null;
+
+        var login = new GameObject("SilentLogin").AddComponent<SilentLogin>();
+        login.UserMail = Add<Text>("Mail");
+        login.UserName = Add<Text>("Name");
+        login.UserSur = Add<Text>("Surname");
+        login.ErrorText = Add<Text>("Error");
+        login.LoadingScreen = Child("Loading");
+        login.UserMail.text = "ayse@example";
+        login.UserName.text = "Ayse";
+        login.UserSur.text = "Kaya";
+
+        login.FirstLogin();
+
+        Assert.True(StandIn.Player.RunUntil(() => SceneManager.GetActiveScene().name == Game.MenuScene, 300));
+        Assert.Equal("42", InterLevelData.AppConfig.UserInfo.Id);
+        Assert.Equal("ayse@example", PlayerPrefs.GetString("Email"));
+    }
+
+    [Fact]
+    public void Login_WithTooShortFieldsStopsBeforeAnyRequest()
+    {
+        Game.NewEngine();
+        Game.Boot();
+        var login = new GameObject("SilentLogin").AddComponent<SilentLogin>();
+        login.UserMail = Add<Text>("Mail");
+        login.UserName = Add<Text>("Name");
+        login.UserSur = Add<Text>("Surname");
+        login.ErrorText = Add<Text>("Error");
+        login.LoadingScreen = Child("Loading");
+        login.LoadingScreen.SetActive(false);
+        login.UserMail.text = "ayse@example";
+        login.UserName.text = "A";
+        login.UserSur.text = "Kaya";
+
+        login.FirstLogin();
+
+        Assert.NotEmpty(login.ErrorText.text);
+        Assert.False(login.LoadingScreen.activeSelf);
+        Assert.Equal(string.Empty, PlayerPrefs.GetString("Email"));
+    }
+
+    private static MobileLoginView NewMobileLoginView()
+    {
+        var go = new GameObject("Login");
+        go.SetActive(false);
+        var view = go.AddComponent<MobileLoginView>();
+        Set(view, "_userNameField", Add<InputField>("User"));
+        Set(view, "_passwordField", Add<InputField>("Password"));
+        Set(view, "_loginButton", Add<Button>("LoginButton"));
+        Set(view, "_rememberMeToggle", Add<Toggle>("Remember"));
+        Set(view, "_forgotPasswordButton", Add<Button>("Forgot"));
+        Set(view, "_blackScreen", Child("Black"));
+        Set(view, "_warning", (RectTransform)Child("Warning").transform);
+        Set(view, "_warningText", Add<Text>("WarningText"));
+        go.SetActive(true);
+        StandIn.Player.Frame();
+        return view;
+    }
+
+    [Theory]
+    [InlineData(-1, true, StringId.DemoEndedLoginMsg)]
+    [InlineData(14, false, StringId.LoginWithEmailConfirm)]
+    public void Login_RefusesAnExpiredTrialOrAnUnconfirmedEmail(int trialDaysLeft, bool emailConfirmed, StringId message)
+    {
+        Game.NewEngine();
+        Game.Boot();
+        WriteLocalUser(trialDaysLeft, emailConfirmed);
+        SceneManager.LoadScene("LoginScene");
+        StandIn.Player.Frame();
+        InterLevelData.AppConfig.UserInfo = null;
+        var view = NewMobileLoginView();
+
+        view.DoExternalLogin(new ExternalLoginResult { Status = true, Info = new ExternalLoginInfo { Email = "ayse@example" } });
+        StandIn.Player.Frames(20);
+
+        var warningText = (Text)typeof(MobileLoginView).GetField("_warningText", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(view);
+        Assert.Equal(Localizer.Instance.GetString(message), warningText.text);
+        Assert.Null(InterLevelData.AppConfig.UserInfo);
+        Assert.Equal("LoginScene", SceneManager.GetActiveScene().name);
+    }
+
+    [Fact]
+    public void Login_WithPasswordAndNoServerShowsTheRequestError()
+    {
+        Game.NewEngine();
+        Game.Boot();
+        SceneManager.LoadScene("LoginScene");
+        StandIn.Player.Frame();
+        InterLevelData.AppConfig.UserInfo = null;
+        var view = NewMobileLoginView();
+        var button = (Button)typeof(MobileLoginView).GetField("_loginButton", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(view);
+
+        button.onClick.Invoke();
+        StandIn.Player.Frames(5);
+
+        var warningText = (Text)typeof(MobileLoginView).GetField("_warningText", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(view);
+        Assert.False(string.IsNullOrEmpty(warningText.text));
+        Assert.True(button.interactable);
+        Assert.Null(InterLevelData.AppConfig.UserInfo);
+    }
+
+    // ---- J3 menu ----
+
+    internal static MenuNavigator NewNavigator(MenuType start, out RectTransform[] pages, out GameObject loadingScreen)
+    {
+        var go = new GameObject("MenuNavigator", typeof(RectTransform));
+        go.SetActive(false);
+        var nav = go.AddComponent<MenuNavigator>();
+        var entryType = typeof(MenuNavigator).GetNestedType("MenuEntry", BindingFlags.NonPublic);
+        var types = Enum.GetValues(typeof(MenuType)).Cast<MenuType>().Where(t => t != MenuType.None).ToArray();
+        var entries = Array.CreateInstance(entryType, types.Length);
+        pages = new RectTransform[types.Length];
+        for (int i = 0; i < types.Length; i++)
+        {
+            var entry = Activator.CreateInstance(entryType);
+            pages[i] = (RectTransform)Child(types[i].ToString()).transform;
+            Set(entry, "RectTransform", pages[i]);
+            Set(entry, "Type", types[i]);
+            Set(entry, "Next", i + 1 < types.Length ? types[i + 1] : MenuType.None);
+            Set(entry, "Prev", i > 0 ? types[i - 1] : MenuType.None);
+            entries.SetValue(entry, i);
+        }
+        loadingScreen = Child("Loading");
+        loadingScreen.SetActive(false);
+        Set(nav, "_menus", entries);
+        Set(nav, "_startingMenu", start);
+        Set(nav, "_nextButton", Add<Button>("Next"));
+        Set(nav, "_prevButton", Add<Button>("Prev"));
+        Set(nav, "_loadingScreen", loadingScreen);
+        Set(nav, "_loaderPanel", Child("Loader"));
+        go.SetActive(true);
+        return nav;
+    }
+
+    [Fact]
+    public void Menu_PagesMoveAsProceedSays()
+    {
+        Game.NewEngine();
+        var nav = NewNavigator(MenuType.Intro, out var pages, out _);
+        MenuType from = MenuType.None, to = MenuType.None;
+        Action<MenuType, MenuType> onNavigate = (a, b) => { from = a; to = b; };
+        MenuNavigator.NavigationEvent += onNavigate;
+        try
+        {
+            nav.NextButton.onClick.Invoke();
+            StandIn.Player.Frames(60);
+            Assert.Equal(MenuType.Players, nav.CurrentMenu);
+            Assert.Equal((MenuType.Intro, MenuType.Players), (from, to));
+            Assert.True(pages[(int)MenuType.Players].gameObject.activeSelf);
+            Assert.False(pages[(int)MenuType.Intro].gameObject.activeSelf);
+
+            nav.PrevButton.onClick.Invoke();
+            StandIn.Player.Frames(60);
+            Assert.Equal(MenuType.Intro, nav.CurrentMenu);
+
+            MenuNavigator.Proceed(false, MenuType.Reports);
+            StandIn.Player.Frames(60);
+            Assert.Equal(MenuType.Reports, nav.CurrentMenu);
+            Assert.True(pages[(int)MenuType.Reports].gameObject.activeSelf);
+            Assert.False(pages[(int)MenuType.Intro].gameObject.activeSelf);
+
+            // The last page has no Next: nothing moves.
+            MenuNavigator.Proceed();
+            Assert.Equal(MenuType.Reports, nav.CurrentMenu);
+        }
+        finally
+        {
+            MenuNavigator.NavigationEvent -= onNavigate;
+        }
+    }
+
+    [Fact]
+    public void Menu_CustomNextActionReplacesNavigationUntilTheNextMove()
+    {
+        Game.NewEngine();
+        var nav = NewNavigator(MenuType.Intro, out _, out var loading);
+        int runs = 0;
+
+        MenuNavigator.SetCustomNextAction(() => runs++);
+        nav.NextButton.onClick.Invoke();
+        Assert.Equal(1, runs);
+        Assert.Equal(MenuType.Intro, nav.CurrentMenu);
+        Assert.True(loading.activeSelf);
+        Assert.False(nav.gameObject.activeSelf);
+
+        nav.gameObject.SetActive(true);
+        MenuNavigator.Proceed(false, MenuType.Players);
+        nav.NextButton.onClick.Invoke();
+        Assert.Equal(1, runs);
+        Assert.Equal(MenuType.Scenarios, nav.CurrentMenu);
+    }
+
+    private static (Button mute, Button soundOn) NewSoundButtons<T>(Func<GameObject, T> add, Action<T, Button, Button> wire) where T : Component
+    {
+        var go = new GameObject("Options");
+        go.SetActive(false);
+        var c = add(go);
+        var mute = Add<Button>("Mute");
+        var on = Add<Button>("SoundOn");
+        wire(c, mute, on);
+        go.SetActive(true);
+        StandIn.Player.Frame();
+        return (mute, on);
+    }
+
+    [Fact]
+    public void Menu_MuteOptionIsKeptInPlayerPrefs()
+    {
+        Game.NewEngine();
+        new GameObject("Audio").AddComponent<AudioManager>();
+        var first = NewSoundButtons(g => g.AddComponent<MainMenuOptions>(), (o, m, s) => { o.MuteSoundButton = m; o.SoundOnButton = s; });
+        Assert.True(first.soundOn.gameObject.activeSelf);
+
+        first.soundOn.onClick.Invoke();
+        Assert.Equal(0f, PlayerPrefs.GetFloat("MasterAudio", 1f));
+
+        // A later menu (or the in-game sound controller) comes up muted.
+        var second = NewSoundButtons(g => g.AddComponent<SoundController>(), (o, m, s) => { o.MuteSoundButton = m; o.SoundOnButton = s; });
+        Assert.True(second.mute.gameObject.activeSelf);
+        Assert.False(second.soundOn.gameObject.activeSelf);
+
+        second.mute.onClick.Invoke();
+        Assert.True(PlayerPrefs.GetFloat("MasterAudio", 0f) > 0f);
+        Assert.True(AudioManager.Instance.MasterAudioLevel > 0f);
+    }
+
+    // ---- J14 settings and audio ----
+
+    [Fact]
+    public void Settings_VolumesAreKeptInPlayerPrefs()
+    {
+        Game.NewEngine();
+        Game.Boot();
+        var audio = new GameObject("Audio").AddComponent<AudioManager>();
+        var go = new GameObject("Settings");
+        go.SetActive(false);
+        var settings = go.AddComponent<SettingsView>();
+        settings.MasterAudioSlider = Add<Slider>("Master");
+        settings.LessonMethodsAudioSlider = Add<Slider>("Lesson");
+        settings.TextSettingsLabel = Add<Text>("Label");
+        go.SetActive(true);
+
+        settings.MasterAudioSlider.value = 0.25f;
+        settings.LessonMethodsAudioSlider.value = 0.5f;
+        Assert.Equal(0.125f, AudioManager.Instance.GetAudioLevel(AudioManager.AUDIO_LESSON_METHOD));
+        UnityEngine.Object.Destroy(audio.gameObject);
+        StandIn.Player.Frame();
+
+        new GameObject("Audio").AddComponent<AudioManager>();
+        Assert.Equal(0.25f, AudioManager.Instance.MasterAudioLevel);
+        Assert.Equal(0.5f, AudioManager.Instance.GetAudioLevelRaw(AudioManager.AUDIO_LESSON_METHOD));
+    }
+
+    // ---- J5 overview ----
+
+    // Scenarios are parsed on a worker thread: frames are stepped until it is done or 10 s have passed.
+    internal static bool RunUntilInRealTime(Func<bool> done)
+    {
+        var watch = System.Diagnostics.Stopwatch.StartNew();
+        while (!done() && watch.ElapsedMilliseconds < 10000)
+        {
+            StandIn.Player.Frame();
+            System.Threading.Thread.Sleep(1);
+        }
+        return done();
+    }
+
+    internal static GameState LoadScenario1()
+    {
+        GameState loaded = null;
+        var path = InterLevelData.StreamingAssetsPath + "/Scenarios/" + Localizer.Instance.CurrentLanguage + "/1/gameState.xml";
+        CoroutineStarter.StartCoroutine(KarmaUtils.LoadScenarioAsync(path, (gs, cancelled) => loaded = gs));
+        Assert.True(RunUntilInRealTime(() => loaded != null), "scenario 1 was not loaded");
+        return loaded;
+    }
+
+    [Fact]
+    public void Overview_ShowsTheChosenScenarioAndItsStudents()
+    {
+        Game.NewEngine();
+        Game.Boot();
+        var gameState = LoadScenario1();
+        InterLevelData.EditorGameState = gameState;
+        InterLevelData.UnityGameState = KarmaUtils.GetUnityGameState(gameState, -1, false);
+
+        var summaryGo = new GameObject("Summary");
+        summaryGo.AddComponent<CollapsableContentHolder>();
+        var summary = summaryGo.AddComponent<SummaryView>();
+        Set(summary, "_content", Add<Text>("SummaryText"));
+        summary.Refresh();
+        var summaryText = ((Text)typeof(SummaryView).GetField("_content", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(summary)).text;
+        Assert.StartsWith("<b>" + InterLevelData.UnityGameState.Scenario.ReadableName + "</b>\n", summaryText);
+
+        var planGo = new GameObject("Plan");
+        planGo.AddComponent<CollapsableContentHolder>();
+        var plan = planGo.AddComponent<PlanView>();
+        Set(plan, "_content", Add<Text>("PlanText"));
+        plan.Refresh();
+        var planText = ((Text)typeof(PlanView).GetField("_content", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(plan)).text;
+        var groups = InterLevelData.UnityGameState.Scenario.Flow.LectureActions;
+        Assert.Equal(groups.Count, planText.Split('\n').Count(l => l.Trim().Length > 0));
+        Assert.StartsWith("1- " + Localizer.Instance.GetString(groups[0].Actions[0].StringId).Trim(), planText);
+
+        var layoutGo = new GameObject("Students");
+        layoutGo.AddComponent<CollapsableContentHolder>();
+        var layout = layoutGo.AddComponent<StudentsAndLayoutView>();
+        var parent = Child("StudentsParent");
+        var template = Add<StudentEntry>("StudentEntry", parent);
+        Set(template, "_image", Add<Image>("Icon", template.gameObject));
+        Set(template, "_text", Add<Text>("Name", template.gameObject));
+        var stats = Child("Stats", template.gameObject);
+        Set(template, "_statsParent", stats.transform);
+        var stat = Add<StatEntry>("Stat", stats);
+        Set(stat, "_fill", Add<Image>("Fill", stat.gameObject));
+        Set(stat, "_text", Add<Text>("StatName", stat.gameObject));
+        Set(template, "_statPrefab", stat);
+        template.gameObject.SetActive(false);
+        Set(layout, "_studentsParent", parent.transform);
+        Set(layout, "_layoutImage", Add<Image>("LayoutImage"));
+        Set(layout, "_layoutText", Add<Text>("LayoutText"));
+        Set(layout, "_studentEntryPrefab", template);
+        summaryGo.SetActive(false);
+        planGo.SetActive(false);
+        layoutGo.SetActive(false);
+        layout.Refresh();
+        layout.Refresh();
+        StandIn.Player.Frame();
+
+        var students = InterLevelData.ScenarioEnvironment.Classroom.Students;
+        var entries = parent.GetComponentsInChildren<StudentEntry>();
+        Assert.Equal(students.Count, entries.Length);
+        Assert.Equal(students[0].FullName, entries[0].GetComponentsInChildren<Text>()[0].text);
+        Assert.Equal(5, entries[0].GetComponentsInChildren<StatEntry>().Length);
+    }
+
+    [Fact]
+    public void Overview_NextStartsTheChosenScenario()
+    {
+        Game.NewEngine();
+        Game.Boot();
+        var gameState = LoadScenario1();
+        InterLevelData.EditorGameState = gameState;
+        InterLevelData.UnityGameState = KarmaUtils.GetUnityGameState(gameState, -1, false);
+        var nav = NewNavigator(MenuType.Plan, out _, out var loading);
+        var details = new GameObject("Details");
+        details.SetActive(false);
+        var view = details.AddComponent<ScenarioDetailsView>();
+        var title = Add<Text>("Title");
+        Set(view, "_title", title);
+        details.SetActive(true);
+        Assert.EndsWith(gameState.Scenario.ReadableName, title.text);
+
+        nav.NextButton.onClick.Invoke();
+
+        Assert.True(loading.activeSelf);
+        Assert.True(StandIn.Player.RunUntil(() => SceneManager.GetActiveScene().name == "GameScene", 500), "the game scene was never loaded");
+        Assert.Equal(gameState.Scenario.Name, InterLevelData.UnityGameState.Scenario.Name);
+    }
+
+    // ---- J13 tutorials ----
+
+    [Fact]
+    public void Tutorial_ScenarioStartsOnTheTutorialEnvironment()
+    {
+        Game.NewEngine();
+        Game.Boot();
+        InterLevelData.ScenarioEnvironment = KarmaUtils.CachedEnvironments.First(e => e.School.Name != "Tutorial");
+        var go = new GameObject("TutorialHolder");
+        go.SetActive(false);
+        var holder = go.AddComponent<TutorialHolderScenario>();
+        Set(holder, "scenario", "1");
+        Set(holder, "loadingBar", Child("LoadingBar"));
+        var startButton = Add<Button>("Start", go);
+        startButton.gameObject.AddComponent<TutorialHolderStartButton>();
+        go.SetActive(true);
+        Assert.True(RunUntilInRealTime(() => typeof(TutorialHolderScenario).GetField("gameState", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(holder) != null));
+
+        startButton.onClick.Invoke();
+
+        Assert.Equal("Tutorial", InterLevelData.ScenarioEnvironment.School.Name);
+        Assert.Equal(0, InterLevelData.ScenarioEnvironment.Classroom.InitialState);
+        Assert.True(StandIn.Player.RunUntil(() => SceneManager.GetActiveScene().name == "GameScene", 500), "the game scene was never loaded");
+    }
+
+    [Fact]
+    public void Tutorial_DoesNothingUntilItsScenarioHasLoaded()
+    {
+        Game.NewEngine();
+        Game.Boot();
+        var classroom = KarmaUtils.CachedEnvironments.First(e => e.School.Name != "Tutorial");
+        InterLevelData.ScenarioEnvironment = classroom;
+        var go = new GameObject("TutorialHolder");
+        go.SetActive(false);
+        var holder = go.AddComponent<TutorialHolderScenario>();
+        Set(holder, "scenario", "missing");
+        var loadingBar = Child("LoadingBar");
+        Set(holder, "loadingBar", loadingBar);
+        go.SetActive(true);
+        var log = new StringWriter();
+        var old = System.Console.Out;
+        System.Console.SetOut(TextWriter.Synchronized(log));
+        try { RunUntilInRealTime(() => log.ToString().Contains("Tutorial scenario could not be found")); }
+        finally { System.Console.SetOut(old); }
+        Assert.Contains("Tutorial scenario could not be found: missing", log.ToString());
+
+        holder.StartTutorial();
+        StandIn.Player.Frames(50);
+
+        Assert.True(loadingBar.activeSelf);
+        Assert.Same(classroom, InterLevelData.ScenarioEnvironment);
+        Assert.Equal(Game.MenuScene, SceneManager.GetActiveScene().name);
+    }
+}

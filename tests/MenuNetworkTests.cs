@@ -1,0 +1,243 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Assets.Plugins.Scripts;
+using Assets.Scripts;
+using Assets.Scripts.Managers;
+using Assets.Scripts.Session;
+using Assets.Scripts.UI;
+using ScenarioManagerLibrary.LocalizationNamespace;
+using UnityEngine;
+using UnityEngine.Analytics;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>Multiplayer, Kinect, session records, analytics and remote config, on the stand-ins for the missing hosts.</summary>
+public class MenuNetworkTests
+{
+    private static string Captured(Action run)
+    {
+        var old = System.Console.Out;
+        var log = new StringWriter();
+        System.Console.SetOut(TextWriter.Synchronized(log));
+        try { run(); }
+        finally { System.Console.SetOut(old); }
+        return log.ToString();
+    }
+
+    private static GameObject WithText(string name, GameObject parent, params Type[] components)
+    {
+        var go = MenuJobsTests.Child(name, parent, components);
+        MenuJobsTests.Add<Text>(name + "Label", go);
+        return go;
+    }
+
+    // ---- J16 multiplayer ----
+
+    [Fact]
+    public void Multiplayer_FailedConnectionTurnsToRetrying()
+    {
+        Game.NewEngine();
+        Game.Boot();
+        typeof(PhotonNetwork).GetField("_peerState", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, PeerState.PeerCreated);
+        var go = new GameObject("MultiplayerMenu");
+        go.SetActive(false);
+        var view = go.AddComponent<MultiplayerMenuView>();
+        view.CreateGameButton = WithText("Create", go, typeof(Button));
+        view.JoinGameButton = WithText("Join", go, typeof(Button));
+        view.JoinButtonsMenu = MenuJobsTests.Child("JoinMenu", go);
+        view.JoinButtonsParent = MenuJobsTests.Child("JoinParent", go);
+        view.RefreshButton = WithText("Refresh", go, typeof(Button));
+        view.BackButton = WithText("Back", go, typeof(Button));
+        view.LogoutButton = WithText("Logout", go, typeof(Button));
+        view.CreatingRoomText = WithText("Creating", go);
+        var user = MenuJobsTests.Add<LoggedInUserView>("User", go);
+        user.NameText = MenuJobsTests.Add<Text>("Name", user.gameObject);
+        user.SurnameText = MenuJobsTests.Add<Text>("Surname", user.gameObject);
+        user.EmailText = MenuJobsTests.Add<Text>("Email", user.gameObject);
+        view.LoggedInUserView = user.gameObject;
+        view.RoomNameView = MenuJobsTests.Child("RoomName", go);
+        view.RoomNameInputField = WithText("RoomInput", go, typeof(InputField));
+        view.RoomNameOkButton = WithText("RoomOk", go, typeof(Button));
+        view.RoomNameBackButton = WithText("RoomBack", go, typeof(Button));
+        view.RoomButtonPressedLoading = MenuJobsTests.Child("RoomLoading", go);
+        view.LoginStatusText = MenuJobsTests.Add<Text>("Status", go);
+        go.AddComponent<MultiplayerMenu>();
+        go.SetActive(true);
+
+        StandIn.Player.Frames(3);
+        Assert.False(PhotonNetwork.connected);
+        Assert.StartsWith(Localizer.Instance.GetString(StringId.KR_STR_CONNECTING), view.LoginStatusText.text);
+        Assert.False(view.CreateGameButton.activeSelf);
+
+        Assert.True(StandIn.Player.RunUntil(() => view.BackButton.activeSelf, 1000), "never left the connecting state");
+        StandIn.Player.Frame();
+        Assert.StartsWith(Localizer.Instance.GetString(StringId.KR_STR_RETRYING_CONNECTION), view.LoginStatusText.text);
+        Assert.False(view.CreateGameButton.activeSelf);
+    }
+
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void Chat_LineGoesThroughTheRelayLocally(bool isSystemMessage)
+    {
+        Game.NewEngine();
+        Game.Boot();
+        var go = new GameObject("ChatRelay");
+        go.AddComponent<PhotonView>();
+        var relay = go.AddComponent<ChatRelay>();
+        relay.PlayerName = "Ayse";
+        string received = null;
+        Color color = Color.white;
+        relay.OnChatReceived += (msg, col, type) => { received = msg; color = col; };
+
+        relay.SendChat("merhaba", isSystemMessage, MessageType.Chat);
+
+        var sender = isSystemMessage ? Localizer.Instance.GetString(StringId.SystemChatName) : "Ayse";
+        Assert.Equal(sender + ": merhaba", received);
+        Assert.Equal(isSystemMessage ? new Color(0.5f, 0, 0) : Color.black, color);
+    }
+
+    // ---- J18 Kinect ----
+
+    [Fact]
+    public void Kinect_ZoomGestureGivesDeltasForItsUserOnly()
+    {
+        Game.NewEngine();
+        var listener = new GameObject("Zoom").AddComponent<KinectZoomGestureListener>();
+        listener.userIndex = 1;
+        var deltas = new System.Collections.Generic.List<float>();
+        KinectZoomGestureListener.ZoomProgressHandler onZoom = d => deltas.Add(d);
+        KinectZoomGestureListener.OnZoomProgress += onZoom;
+        try
+        {
+            var joint = default(KinectInterop.JointType);
+            listener.GestureInProgress(7, 1, KinectGestures.Gestures.ZoomIn, 0.6f, joint, new Vector3(0, 0, 0.40f));
+            listener.GestureInProgress(7, 1, KinectGestures.Gestures.ZoomIn, 0.7f, joint, new Vector3(0, 0, 0.45f));
+            listener.GestureInProgress(7, 1, KinectGestures.Gestures.ZoomIn, 0.3f, joint, new Vector3(0, 0, 0.90f));
+            listener.GestureInProgress(7, 0, KinectGestures.Gestures.ZoomIn, 0.8f, joint, new Vector3(0, 0, 0.90f));
+            listener.GestureCompleted(7, 1, KinectGestures.Gestures.ZoomIn, joint, Vector3.zero);
+            listener.GestureInProgress(7, 1, KinectGestures.Gestures.ZoomOut, 0.8f, joint, new Vector3(0, 0, 0.30f));
+
+            Assert.Single(deltas);
+            Assert.Equal(5f, deltas[0], 3);
+        }
+        finally
+        {
+            KinectZoomGestureListener.OnZoomProgress -= onZoom;
+        }
+    }
+
+    // ---- J20 session records ----
+
+    [Fact]
+    public void SessionRecorder_WritesTheSessionAndTheUploadEndsInAnError()
+    {
+        var persistent = Game.NewEngine();
+        var dataPath = Path.Combine(persistent, "Data");
+        Directory.CreateDirectory(dataPath);
+        StandIn.Player.Configure(dataPath, Game.StreamingAssets, persistent);
+        typeof(SessionRecorder).GetField("_record", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+
+        SessionRecorder.RecordExecutable("Scold", "Teacher", "Ali");
+        SessionRecorder.RecordMission("Show image on board: fractions", "Success");
+        SessionRecorder.RecordLectureFlow("Lecture added", "Lecture");
+        var log = Captured(() =>
+        {
+            SessionRecorder.RecordGameState("Game ended");
+            SessionRecorder.StopRecord();
+            System.Threading.SpinWait.SpinUntil(() => false, 300);
+        });
+
+        var record = new XmlDataProvider().Load<SessionRecorder.Record>(Path.Combine(dataPath, "sessionRecordTest"));
+        Assert.Equal("Ali", record.Executables.Single().Target);
+        Assert.Equal("Success", record.Missions.Single().Status);
+        Assert.Equal("Lecture", record.LectureFlows.Single().Name);
+        Assert.Equal("Game ended", record.GameStates.Single().Action);
+        Assert.Contains("no network", log);
+    }
+
+    [Fact]
+    public void SessionRecorder_RecordsAGameStateOnlyWhenTheSpeedChangesOrTheGameEnds()
+    {
+        Game.NewEngine();
+        typeof(SessionRecorder).GetField("_record", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+        SessionRecorder.RecordGameState("Game speed changed");
+        SessionRecorder.RecordGameState("Game speed changed");
+        SessionRecorder.RecordGameState("Game quit early");
+        SessionRecorder.RecordGameState("Game ended");
+
+        var record = (SessionRecorder.Record)typeof(SessionRecorder).GetField("_record", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+        var actions = record.GameStates.Select(g => g.Action).ToList();
+        Assert.Equal(new[] { "Game quit early", "Game ended" }, actions.Skip(actions.Count - 2));
+        Assert.True(actions.Count(a => a == "Game speed changed") <= 1);
+    }
+
+    // ---- J21 analytics ----
+
+    [Fact]
+    public void Analytics_ScenarioEventsAreLogged()
+    {
+        Game.NewEngine();
+        AnalyticsResult started = AnalyticsResult.InvalidData, completed = AnalyticsResult.InvalidData;
+        var log = Captured(() =>
+        {
+            started = KarmaAnalytics.PostScenarioStartedData("1", false);
+            completed = KarmaAnalytics.PostScenarioCompletedData("1", 3, 80, false);
+            Firebase.Analytics.FirebaseAnalytics.LogEvent(Firebase.Analytics.FirebaseAnalytics.EventTutorialBegin);
+        });
+
+        Assert.Equal(AnalyticsResult.Ok, started);
+        Assert.Equal(AnalyticsResult.Ok, completed);
+        Assert.Contains("ScenarioStarted", log);
+        Assert.Contains("ScenarioCompleted", log);
+        Assert.Contains("tutorial_begin", log);
+    }
+
+    [Fact]
+    public void Analytics_ANonNumericScenarioIdIsNotSent()
+    {
+        Game.NewEngine();
+        var results = new AnalyticsResult[3];
+        var log = Captured(() =>
+        {
+            results[0] = KarmaAnalytics.PostScenarioStartedData("Tutorial", false);
+            results[1] = KarmaAnalytics.PostScenarioAbortedData("Tutorial", 30, true);
+            results[2] = KarmaAnalytics.PostScenarioCompletedData("Tutorial", 1, 10, true);
+        });
+
+        Assert.All(results, r => Assert.Equal(AnalyticsResult.InvalidData, r));
+        Assert.DoesNotContain("Analytics event", log);
+    }
+
+    // ---- J22 remote config ----
+
+    [Fact]
+    public void RemoteConfig_WithNoNetworkKeepsItsDefaults()
+    {
+        Game.NewEngine();
+        RemoteConfig.Init();
+        StandIn.Player.Frames(5);
+
+        Assert.Equal(16, RemoteConfig.configList.MaxLevelLookup(PlayerPrefs.GetString("Email")));
+        Assert.StartsWith("https://", RemoteConfig.configList.Lookup("feedbacklink"));
+        Assert.StartsWith("https://", RemoteConfig.configList.Lookup("unlocklink"));
+        Assert.Equal(string.Empty, RemoteConfig.configList.Lookup("missing"));
+    }
+
+    [Theory]
+    [InlineData("ayse@example", 3)]
+    [InlineData("ali@example", 16)]
+    [InlineData(null, 16)]
+    public void RemoteConfig_MaxLevelForAnEmailOverridesTheGeneralOne(string email, int expected)
+    {
+        var list = new RemoteConfig.RemoteConfigList(new[]
+        {
+            new RemoteConfig.JsonObj { Key = "max_level", Value = "16" },
+            new RemoteConfig.JsonObj { Key = "max_level:ayse@example", Value = "3" }
+        });
+
+        Assert.Equal(expected, list.MaxLevelLookup(email));
+    }
+}
