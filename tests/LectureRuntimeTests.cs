@@ -2,15 +2,20 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Runtime.CompilerServices;
 using Assets.Scripts;
 using Assets.Scripts.Actions;
 using Assets.Scripts.Managers;
+using Assets.Scripts.Managers.BoardApps;
+using Assets.Scripts.UI;
+using Assets.Scripts.UI.Mid.Tablet;
 using ScenarioManagerLibrary.LectureFlowNamespace;
 using ScenarioManagerLibrary.LocalizationNamespace;
 using ScenarioManagerLibrary.ScenarioEnvironmentNamespace;
 using ScenarioManagerLibrary.VisualsNamespace;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
@@ -56,8 +61,8 @@ public class LectureRuntimeTests
         foreach (var name in new[] { "TeacherStart", "PresentationSlot", "CorridorSlot", "ClassroomBack", "Waypoints_Lecture", "ogr_masalari", "ogr_sandalyeleri" })
             Child(classroomView, name);
         var board = new GameObject("Akilli_Tahta");
-        Child(board, "ekran2/SpecSmartBoardScreen");
-        Child(board, "ekran1/SpecBlackBoardScreen");
+        Child(board, "ekran2/SpecSmartBoardScreen").AddComponent<MeshRenderer>();
+        Child(board, "ekran1/SpecBlackBoardScreen").AddComponent<MeshRenderer>();
         var classroom = new Classroom { Visual = new ClassroomVisual { ClassRoomStates = new List<ClassRoomState> { new ClassRoomState { SeatLocations = new List<SeatLocation>(), DeskLocations = new List<DeskLocation>() } } } };
         KarmaManagers.ClassroomObjectsManager = new ClassroomObjectsManager(classroom, classroomView, state.NpcAvatars);
 
@@ -160,5 +165,94 @@ public class LectureRuntimeTests
             .Where(t => !typeof(ExecutableAction).IsAssignableFrom(t) || t.GetConstructor(Type.EmptyTypes) == null)
             .Select(t => t.Name).ToList();
         Assert.Empty(missing);
+    }
+
+    private static GameObject UiChild(GameObject parent, string path)
+    {
+        foreach (var name in path.Split('/'))
+        {
+            var next = parent.transform.Find(name);
+            if (next == null) { var go = new GameObject(name, typeof(RectTransform)); go.transform.SetParent(parent.transform); next = go.transform; }
+            parent = next.gameObject;
+        }
+        return parent;
+    }
+
+    private static void SetField(object target, string name, object value)
+    {
+        const BindingFlags any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
+        var field = target.GetType().GetField(name, any);
+        if (field != null) field.SetValue(target, value);
+        else target.GetType().GetProperty(name, any).SetValue(target, value);
+    }
+
+    /// <summary>A UI prefab as the editor holds it: built inactive, filled, then registered under its Resources path.</summary>
+    private static GameObject Prefab(string path, Action<GameObject> fill)
+    {
+        var go = new GameObject(path.Split('/').Last(), typeof(RectTransform));
+        go.SetActive(false);
+        fill(go);
+        StandIn.Player.AddResource(path, go);
+        return go;
+    }
+
+    /// <summary>The prefabs BoardManager loads: both board panels, the window frame and the apps it opens.</summary>
+    private static void BoardPrefabs()
+    {
+        Prefab("Prefabs/UIPrefabs/SmartBoardPrefab", go =>
+        {
+            var view = go.AddComponent<SmartBoardView>();
+            SetField(view, "_appHolder", UiChild(go, "SmartBoardAppHolder"));
+            SetField(view, "_cursor", UiChild(go, "Cursor"));
+        });
+        Prefab("Prefabs/UIPrefabs/BlackBoardPrefab", go =>
+        {
+            go.AddComponent<BlackBoardView>();
+            UiChild(go, "BlackBoardAppHolder");
+        });
+        Prefab("Prefabs/UIPrefabs/BoardAppWrapper", go =>
+        {
+            go.AddComponent<BoardAppWrapperView>();
+            UiChild(go, "BoardApplicationWindow/WindowAppArea");
+            UiChild(go, "BoardApplicationWindow/WindowAppTopBar/TopBarRightSide/WindowAppCloseButton").AddComponent<Button>();
+            UiChild(go, "BoardApplicationWindow/WindowAppTopBar/TopBarLeftSide/WindowAppHeader").AddComponent<Text>();
+        });
+        // The desktop's and the black board app's own view scripts are not in the sources: their base view stands.
+        Prefab("Prefabs/UIPrefabs/AppPrefabs/SmartBoardOperatingSystemAppPrefab", go => go.AddComponent<BoardAppView>());
+        Prefab("Prefabs/UIPrefabs/AppPrefabs/BlackBoardAppPrefab", go => go.AddComponent<BoardAppView>());
+        Prefab("Prefabs/UIPrefabs/AppPrefabs/InternetBrowserAppPrefab", go =>
+        {
+            var view = go.AddComponent<InternetBrowserAppView>();
+            UiChild(go, "Window").AddComponent<Image>();
+            var art = new Texture2D(8, 8);
+            SetField(view, "_connectedImage", Sprite.Create(art, new Rect(0, 0, 8, 8), Vector2.zero));
+            SetField(view, "_notConnectedImage", Sprite.Create(art, new Rect(0, 0, 8, 8), Vector2.zero));
+        });
+    }
+
+    [Fact]
+    public void ABoardAppRunByTheLessonOpensInAWindowOnTheSmartBoard()
+    {
+        var teacher = StartLecture();
+        BoardPrefabs();
+        // The UI root as NullInterfaceManager's constructor leaves it (its score panel aside).
+        var ui = new GameObject("UIPrefab", typeof(RectTransform));
+        UiChild(ui, "NewCanvas/MidView");
+        SetField(KarmaManagers.InterfaceManager, "_uiRoot", ui);
+        SetField(KarmaManagers.InterfaceManager, "Windows", new Dictionary<PanelTypes, List<UIElement>>());
+        KarmaManagers.BoardManager = new BoardManager();
+
+        KarmaManagers.EventManager.FireAction(KarmaManagers.ActionFactory.CreateAction(new OpenBoard { BoardType = BoardType.SmartBoard, ActorId = -1 }, teacher));
+        KarmaManagers.EventManager.FireAction(KarmaManagers.ActionFactory.CreateAction(new RunBoardApplication { ApplicationName = "InternetBrowserApp", ActorId = -1 }, teacher));
+        StandIn.Player.Frames(2);
+
+        var board = ui.transform.Find("NewCanvas/MidView/Panel_SmartBoard");
+        Assert.True(board.gameObject.activeInHierarchy, "the smart board was not shown");
+        var window = board.Find("SmartBoardAppHolder/BoardAppWrapper(Clone)");
+        Assert.Equal("InternetBrowserApp", window.Find("BoardApplicationWindow/WindowAppTopBar/TopBarLeftSide/WindowAppHeader").GetComponent<Text>().text);
+        var app = window.Find("BoardApplicationWindow/WindowAppArea/InternetBrowserApp");
+        Assert.True(app.gameObject.activeInHierarchy, "the app's view was not drawn");
+        var shown = board.GetComponent<SmartBoardView>()._board.Apps().OfType<SmartBoardAppWrapper>().Single();
+        Assert.IsType<InternetBrowserApp>(shown.Application);
     }
 }

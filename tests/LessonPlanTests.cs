@@ -2,6 +2,7 @@ using System.IO;
 using System.Linq;
 using Assets.Scripts.UI.MobileUI;
 using Assets.Scripts.UI.ScenarioSetup;
+using Plugins.Scripts.UI.Mobile;
 using ScenarioManagerLibrary.LectureFlowNamespace;
 using ScenarioManagerLibrary.LocalizationNamespace;
 using TMPro;
@@ -12,13 +13,14 @@ using Xunit;
 
 /// <summary>
 /// The lesson plan editor (J6) on the shipped scenario's plan (intro 60, mid 120, outro 60: the whole 240 of the lesson).
-/// The scene's objects are made here; the flow elements and palette buttons the editor makes from its prefabs
-/// (which only the Unity project holds) are made here as those prefabs would give them.
+/// The scene's objects are made here, and the three prefabs the editor instantiates (method button, event button,
+/// flow element), which only the Unity project holds, are built here as those prefabs hold them.
 /// </summary>
 public class LessonPlanTests
 {
     private sealed class Scene
     {
+        public LessonPlanPanel Panel;
         public MobileLessonFlowView FlowView;
         public Transform[] Sections;
         public MobileLessonDropTrashHandler Trash;
@@ -33,42 +35,67 @@ public class LessonPlanTests
         return go;
     }
 
-    /// <summary>The shipped scenario as the editor's game state and the lesson plan screen showing its flow.</summary>
+    /// <summary>The prefabs under the paths KarmaResources gives them (UI/...), built inactive as assets are.</summary>
+    private static void AddPrefabs()
+    {
+        var method = Node("MobileTeachingMethodButton", null, false);
+        method.AddComponent<Button>().targetGraphic = method.AddComponent<Image>();
+        var methodButton = method.AddComponent<MobileTeachingMethodButton>();
+        methodButton.Icon = Node("Icon", method).AddComponent<Image>();
+        methodButton.TitleText = Node("Title", method).AddComponent<Text>();
+        StandIn.Player.AddResource("UI/MobileTeachingMethodButton", method);
+
+        var evt = Node("MobileEventButton", null, false);
+        evt.AddComponent<Button>().targetGraphic = evt.AddComponent<Image>();
+        evt.AddComponent<MobileLessonDragHandler>();
+        var eventButton = evt.AddComponent<MobileEventButton>();
+        eventButton.Icon = Node("Icon", evt).AddComponent<Image>();
+        eventButton.Title = Node("Title", evt).AddComponent<Text>();
+        eventButton.BoardEventGameObject = Node("Board", evt);
+        eventButton.TabletEventGameObject = Node("Tablet", evt);
+        StandIn.Player.AddResource("UI/MobileEventButton", evt);
+
+        var element = Node("MobileLessonFlowElement", null, false);
+        element.AddComponent<Image>();
+        element.AddComponent<MobileLessonDragHandler>();
+        var flowElement = element.AddComponent<MobileLessonFlowElement>();
+        flowElement.Icon = Node("Icon", element).AddComponent<Image>();
+        flowElement.Title = Node("Title", element).AddComponent<Text>();
+        StandIn.Player.AddResource("UI/MobileLessonFlowElement", element);
+    }
+
+    /// <summary>The shipped scenario as the editor's game state and the lesson plan panel opened on it.</summary>
     private static Scene OpenShippedPlan()
     {
         Game.NewEngine();
         Game.Boot();
         var path = Path.Combine(Game.StreamingAssets, "Scenarios", Localizer.Instance.CurrentLanguage.ToString(), "1", "gameState.xml");
         InterLevelData.EditorGameState = InterLevelData.ScenarioManager.LoadGameState(path);
+        AddPrefabs();
 
         var canvas = Node("Canvas", null);
         canvas.AddComponent<Canvas>();
         canvas.AddComponent<CanvasScaler>().referenceResolution = new Vector2(1920, 1080);
 
-        // The panel's sound is the one the handlers play; its OnEnable lists the methods from a prefab, so it stays off here.
         var panelGo = Node("LessonPlanPanel", canvas, false);
         var panel = panelGo.AddComponent<LessonPlanPanel>();
+        panel.enabled = false;
         panel.ConfirmButton = Node("Confirm", panelGo).AddComponent<Button>();
         panel.DiscardButton = Node("Discard", panelGo).AddComponent<Button>();
-        panel.enabled = false;
-        panelGo.SetActive(true);
+        panel.LessonMethodContent = Node("MethodList", panelGo).transform;
 
-        var eventView = Node("EventView", panelGo).AddComponent<MobileEventView>();
-        eventView.EventHolder = eventView.transform;
-        eventView.DescriptionText = Node("Description", panelGo).AddComponent<Text>();
+        panel.EventContentView = Node("EventView", panelGo).AddComponent<MobileEventView>();
+        panel.EventContentView.EventHolder = panel.EventContentView.transform;
+        panel.EventContentView.DescriptionText = Node("Description", panelGo).AddComponent<Text>();
 
-        var cursorHolder = Node("TimeHandler", panelGo, false);
-        cursorHolder.AddComponent<MobileTimeHandler>().TimeCursor = Node("TimeCursor", cursorHolder);
-        cursorHolder.SetActive(true);
+        Node("TimeHandler", panelGo).AddComponent<MobileTimeHandler>().TimeCursor = Node("TimeCursor", panelGo);
 
-        var boxGo = Node("MessageBox", panelGo, false);
-        var box = boxGo.AddComponent<MobileLessonPlanMessageBox>();
-        box.MessageBoxGo = Node("Box", boxGo, false);
+        var box = Node("MessageBox", panelGo).AddComponent<MobileLessonPlanMessageBox>();
+        box.MessageBoxGo = Node("Box", box.gameObject, false);
         box.MessageText = Node("Text", box.MessageBoxGo).AddComponent<TextMeshProUGUI>();
-        boxGo.SetActive(true);
 
-        var viewGo = Node("LessonFlowView", panelGo, false);
-        var view = viewGo.AddComponent<MobileLessonFlowView>();
+        var viewGo = Node("LessonFlowView", panelGo);
+        var view = panel.LessonFlowView = viewGo.AddComponent<MobileLessonFlowView>();
         view.LessonFlowElementHolder = viewGo.transform;
         view.TrashHandler = Node("Trash", panelGo).AddComponent<MobileLessonDropTrashHandler>();
         view.DragTint = Node("DragTint", panelGo);
@@ -76,30 +103,20 @@ public class LessonPlanTests
         var names = new[] { "StartSection", "MidSection", "EndSection" };
         for (var i = 0; i < 3; i++)
         {
-            var section = Node(names[i], viewGo);
-            section.AddComponent<MobileLessonDropHandler>().LessonPlanSlot = slots[i];
+            var section = Node(names[i], viewGo).AddComponent<MobileLessonDropHandler>();
+            section.LessonPlanSlot = slots[i];
             view.SectionHolders.Add(section.transform);
             var helper = Node("DropHelper" + i, viewGo).AddComponent<MobileDropHelper>();
-            helper.Init(section.GetComponent<MobileLessonDropHandler>());
+            helper.Init(section);
             view.DropHelpers.Add(helper);
         }
-        viewGo.SetActive(true);
 
-        // The elements MobileLessonFlowView.Init makes for the flow, one per lecture in its slot's section.
-        foreach (var tuple in InterLevelData.EditorGameState.Scenario.Flow.LectureActions)
-        {
-            var action = (TeacherLecture)tuple.Actions[0];
-            var element = Node(tuple.Name, view.SectionHolders[(int)action.LessonPlanSlot - 1].gameObject);
-            element.AddComponent<Image>();
-            element.AddComponent<MobileLessonDragHandler>();
-            var flowElement = element.AddComponent<MobileLessonFlowElement>();
-            flowElement.Icon = Node("Icon", element).AddComponent<Image>();
-            flowElement.Title = Node("Title", element).AddComponent<Text>();
-            flowElement.Lesson = new FlowEntryLesson(action, tuple.Triggers[0], tuple);
-        }
-
-        StandIn.Player.Frame();
-        return new Scene { FlowView = view, Sections = view.SectionHolders.ToArray(), Trash = view.TrashHandler, MessageBox = box };
+        // Awake first, then the panel is opened (OnEnable): the engine stand-in would run OnEnable inside Awake's
+        // AddComponent<AudioSource>, before Awake keeps that source for PlayButtonClick.
+        panelGo.SetActive(true);
+        panel.enabled = true;
+        StandIn.Player.Frames(2);
+        return new Scene { Panel = panel, FlowView = view, Sections = view.SectionHolders.ToArray(), Trash = view.TrashHandler, MessageBox = box };
     }
 
     /// <summary>A drag from <paramref name="dragged"/> dropped on <paramref name="target"/>, as the event system passes it.</summary>
@@ -109,6 +126,16 @@ public class LessonPlanTests
         foreach (var handler in dragged.GetComponents<IBeginDragHandler>()) handler.OnBeginDrag(data);
         target.OnDrop(data);
         foreach (var handler in dragged.GetComponents<IEndDragHandler>()) handler.OnEndDrag(data);
+        StandIn.Player.Frame();
+    }
+
+    /// <summary>A tap on the method's button in the list, then its first event dragged onto the section's drop helper.</summary>
+    private static void DropMethod<T>(Scene scene, int section)
+    {
+        scene.Panel.LessonMethodContent.GetComponentsInChildren<MobileTeachingMethodButton>()
+            .First(b => b.Lecturetype == typeof(T)).GetComponent<Button>().onClick.Invoke();
+        StandIn.Player.Frame();
+        DragAndDrop(scene.Panel.EventContentView.EventButtons[0].gameObject, scene.FlowView.DropHelpers[section]);
     }
 
     private static string[] Plan(LectureFlow flow) =>
@@ -116,14 +143,18 @@ public class LessonPlanTests
                                         + ":" + t.Actions[0].Duration + "@" + t.Triggers[0].Time).ToArray();
 
     [Fact]
-    public void TrashingAMethodLeavesAPlanOfTwoThatSavesAndLoadsBackInOrder()
+    public void APlanOfTwoMethodsDroppedOnTheTimelineSavesAndLoadsBackInOrder()
     {
         var scene = OpenShippedPlan();
+        foreach (var section in scene.Sections) DragAndDrop(section.GetChild(0).gameObject, scene.Trash);
+        Assert.Empty(InterLevelData.EditorGameState.Scenario.Flow.LectureActions);
 
-        DragAndDrop(scene.Sections[1].GetChild(0).gameObject, scene.Trash);
+        // The mid lesson first, then the intro before it: the intro takes time 0 and moves the mid lesson to 60.
+        DropMethod<TeacherMidBook>(scene, 1);
+        DropMethod<TeacherIntroQuestion>(scene, 0);
 
         var flow = InterLevelData.EditorGameState.Scenario.Flow;
-        Assert.Equal(new[] { "Intro:TeacherIntroQuestion:Introduction:60@0", "Outro:TeacherOutroQuiz:MeasurementAndEvaluation:60@180" }, Plan(flow));
+        Assert.Equal(new[] { "TeacherIntroQuestion:TeacherIntroQuestion:Introduction:60@0", "TeacherMidBook:TeacherMidBook:Learning_TeachingProcess:120@60" }, Plan(flow));
 
         // The desktop editor's save (a numbered file under Predefined/<scenario>), read back as the program reads a plan.
         if (Directory.Exists("Predefined")) Directory.Delete("Predefined", true);
@@ -141,20 +172,27 @@ public class LessonPlanTests
         var scene = OpenShippedPlan();
         var before = Plan(InterLevelData.EditorGameState.Scenario.Flow);
 
-        // A palette button for the mid lesson, as MobileEventView makes it from its prefab.
-        var buttonGo = Node("EventButton", scene.FlowView.transform.parent.Find("EventView").gameObject);
-        buttonGo.AddComponent<Button>().targetGraphic = buttonGo.AddComponent<Image>();
-        buttonGo.AddComponent<MobileLessonDragHandler>();
-        var eventButton = buttonGo.AddComponent<MobileEventButton>();
-        eventButton.BoardEventGameObject = Node("Board", buttonGo);
-        eventButton.TabletEventGameObject = Node("Tablet", buttonGo);
-        eventButton.Init(new FlowEntryLesson(InterLevelData.EditorGameState.Scenario.RewardingSettings.Actions.First(a => a is TeacherMidBook)));
-        StandIn.Player.Frame();
-
-        DragAndDrop(buttonGo, scene.Sections[1].GetComponent<MobileLessonDropHandler>());
+        DropMethod<TeacherMidBook>(scene, 1);
 
         Assert.Equal(before, Plan(InterLevelData.EditorGameState.Scenario.Flow));
+        Assert.Equal(1, scene.Sections[1].childCount);
         Assert.True(scene.MessageBox.MessageBoxGo.activeSelf);
         Assert.Equal(Localizer.Instance.GetString(StringId.MOBILE_NO_MORE_TIME), scene.MessageBox.MessageText.text);
+    }
+
+    [Fact]
+    public void DiscardRestoresThePlanTheOpenedPanelKept()
+    {
+        var scene = OpenShippedPlan();
+        var nav = MenuJobsTests.NewNavigator(MenuType.LessonPlan, out _, out _);
+        var before = Plan(InterLevelData.EditorGameState.Scenario.Flow);
+        DragAndDrop(scene.Sections[1].GetChild(0).gameObject, scene.Trash);
+        Assert.NotEqual(before, Plan(InterLevelData.EditorGameState.Scenario.Flow));
+
+        scene.Panel.DiscardButton.onClick.Invoke();
+        StandIn.Player.Frames(2);
+
+        Assert.Equal(before, Plan(InterLevelData.EditorGameState.Scenario.Flow));
+        Assert.Equal(MenuType.Plan, nav.CurrentMenu);
     }
 }

@@ -1,8 +1,7 @@
 using System;
-using System.Collections;
 using System.IO;
 using System.Linq;
-using System.Reflection;
+using Assets.Plugins.Scripts;
 using Assets.Scripts;
 using Plugins.Scripts.UI.Mobile;
 using ScenarioManagerLibrary;
@@ -14,81 +13,114 @@ using static MenuJobsTests;
 
 /// <summary>
 /// J4/J7: the level grid (ScenarioSelectionMobile, SetupMobileScenarioButton) and the start (ScenarioDetailsView).
-/// The grid's button prefab and scenario view prefab are editor assets: the test builds the button as the prefab holds it
-/// and starts the grid's click coroutine itself.
+/// The grid's button prefab and the scenario view prefab are editor assets: the test builds them as the prefabs hold them
+/// and registers them under their KarmaResources paths.
 /// </summary>
 public class ScenarioSelectionTests
 {
     // Frames enough for LoadScenarioAsync's background parse (frames here take no real time).
     private const int Parse = 100000;
 
-    // The button prefab's parts that SetupMobileScenarioButton.Init reads.
-    private static SetupMobileScenarioButton NewButton(ScenarioInfo info, int index)
+    // The prefabs the selection instantiates (PrefabType.SetupMobileScenarioButton and SetupScenarioView).
+    private static void AddPrefabs()
     {
-        var root = Child("ScenarioButtonMobile", null, typeof(Animator));
-        var anim = Child("anim", root, typeof(Button));
+        var button = new GameObject("ScenarioButtonMobile", typeof(RectTransform));
+        button.SetActive(false);
+        button.AddComponent<Animator>();
+        var anim = Child("anim", button, typeof(Button));
         Child("Loader", anim);
         Add<Text>("Title", anim);
-        var button = root.AddComponent<SetupMobileScenarioButton>();
-        button.LevelText = Add<Text>("Level", root);
-        button.ScenarioIcon = Add<Image>("Icon", root);
-        button.LockImage = Child("Lock", root);
-        button.ScorePanel = Child("Stars", root);
-        button.Init(info, info.ScenarioId.ToString(), index);
-        return button;
+        var setup = button.AddComponent<SetupMobileScenarioButton>();
+        setup.LevelText = Add<Text>("Level", button);
+        setup.ScenarioIcon = Add<Image>("Icon", button);
+        setup.LockImage = Child("Lock", button);
+        setup.ScorePanel = Child("Stars", button);
+        StandIn.Player.AddResource(KarmaResources.GetPath(PrefabType.SetupMobileScenarioButton), button);
+
+        var view = new GameObject("ScenarioView", typeof(RectTransform));
+        view.SetActive(false);
+        var scenarioView = view.AddComponent<ScenarioView>();
+        scenarioView.Title = Add<Text>("Title", view);
+        scenarioView.StuffHolder = Child("Stuff", view).transform;
+        StandIn.Player.AddResource(KarmaResources.GetPath(PrefabType.SetupScenarioView), view);
     }
 
-    private static ScenarioSelectionMobile NewGrid()
+    // The menu scene as it holds the grid (on the Scenarios page) and the details view (on the ReadyToPlay page).
+    private static ScenarioSelectionMobile NewMenu(out MenuNavigator nav)
     {
+        nav = NewNavigator(MenuType.Scenarios, out var pages, out _);
+        var details = Child("Details", pages[(int)MenuType.ReadyToPlay].gameObject);
+        Set(details.AddComponent<ScenarioDetailsView>(), "_title", Add<Text>("Title", details));
+
         var go = new GameObject("ScenarioSelection");
         go.SetActive(false);
         var grid = go.AddComponent<ScenarioSelectionMobile>();
         grid.LoadingScreen = Child("Loading");
         grid.ButtonPositions = Child("ButtonPositions");
+        for (int i = 0; i < 3; i++) Child("Slot" + i, grid.ButtonPositions);
         grid.MoreScenariosPanel = Child("MoreScenarios");
+        grid.MoreScenariosPanel.SetActive(false);
         grid.ContactButton = Add<Button>("Contact");
         go.SetActive(true);
+        Assert.True(StandIn.Player.RunUntil(() => grid.GetButton(0) != null, 100), "the grid made no button");
         return grid;
     }
 
-    // What a click on an open level starts (ScenarioSelectionMobile.OnScenarioLoaded).
-    private static void Click(ScenarioSelectionMobile grid, SetupMobileScenarioButton button, string gameStatePath, ScenarioInfo info)
+    private static void Click(SetupMobileScenarioButton button)
     {
-        var clicked = typeof(ScenarioSelectionMobile).GetMethod("OnScenarioButtonClicked", BindingFlags.Instance | BindingFlags.NonPublic);
-        grid.StartCoroutine((IEnumerator)clicked.Invoke(grid, new object[] { button, gameStatePath, string.Empty, info, false }));
+        button.transform.Find("anim").GetComponent<Button>().onClick.Invoke();
     }
 
-    private static ScenarioInfos LoadList()
+    // A shipped file or folder (in the copy beside the tests) hidden while the body runs.
+    private static void Hidden(string path, Action body)
     {
-        ScenarioInfos infos = null;
-        CoroutineStarter.StartCoroutine(KarmaUtils.LoadScenarioList(InterLevelData.FinishedScenarioName, "Level 1", x => infos = x));
-        Assert.True(StandIn.Player.RunUntil(() => infos != null, 100));
-        return infos;
+        path = Path.Combine(Game.StreamingAssets, path);
+        bool folder = Directory.Exists(path);
+        if (folder) Directory.Move(path, path + ".hidden"); else File.Move(path, path + ".hidden");
+        try
+        {
+            body();
+        }
+        finally
+        {
+            if (folder) Directory.Move(path + ".hidden", path); else File.Move(path + ".hidden", path);
+        }
     }
 
-    [Fact]
-    public void PickingTheFirstLevelLoadsItsGameStateAndStartsTheGameScene()
+    private static void Boot()
+    {
+        Game.Boot();
+        AddPrefabs();
+        InterLevelData.EditorGameState = null;
+        InterLevelData.UnityGameState = null;
+    }
+
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void PickingTheFirstLevelLoadsItsGameStateAndStartsTheGameScene(bool imageMissing)
     {
         Game.NewEngine();
-        Game.Boot();
-        var info = LoadList().ScenarioInfoList.Single();
-        var button = NewButton(info, 0);
+        Boot();
+        var grid = NewMenu(out var nav);
+        var button = grid.GetButton(0);
         Assert.False(button.IsLockedLevel);
 
-        Click(NewGrid(), button, Path.Combine(Game.StreamingAssets, "Scenarios", "Turkish", "1") + "/gameState.xml", info);
-        Assert.True(StandIn.Player.RunUntil(() => InterLevelData.UnityGameState != null, Parse), "the scenario was never chosen");
+        Click(button);
+        Assert.True(StandIn.Player.RunUntil(() => nav.CurrentMenu == MenuType.Plan, Parse), "the menu never moved on");
         Assert.Equal("Kesirlere Giriş", InterLevelData.EditorGameState.Scenario.ReadableName);
         Assert.Same(button.GameState, InterLevelData.EditorGameState);
         Assert.Equal(InterLevelData.EditorGameState.Scenario.ClassroomState, InterLevelData.ScenarioEnvironment.Classroom.InitialState);
+        Assert.NotEmpty(UnityEngine.Object.FindObjectOfType<ScenarioView>().Title.text);
 
-        var nav = NewNavigator(MenuType.ReadyToPlay, out _, out _);
-        var details = new GameObject("Details");
-        details.SetActive(false);
-        Set(details.AddComponent<ScenarioDetailsView>(), "_title", Add<Text>("Title"));
-        details.SetActive(true);
-        nav.NextButton.onClick.Invoke();
+        MenuNavigator.Proceed(type: MenuType.ReadyToPlay);
+        Action start = () =>
+        {
+            nav.NextButton.onClick.Invoke();
+            Assert.True(StandIn.Player.RunUntil(() => SceneManager.GetActiveScene().name == "GameScene", 500), "the game scene was never loaded");
+        };
+        if (imageMissing) Hidden("Scenarios/Turkish/1/img/fractions.png", start); else start();
 
-        Assert.True(StandIn.Player.RunUntil(() => SceneManager.GetActiveScene().name == "GameScene", 500), "the game scene was never loaded");
         Assert.Equal("1", InterLevelData.UnityGameState.Scenario.Name);
         Assert.Equal("Level 1", InterLevelData.EditorGameState.Type);
         Assert.True(InterLevelData.UnityGameState.HasResource("fractions.png"));
@@ -99,10 +131,16 @@ public class ScenarioSelectionTests
     {
         var persistent = Game.NewEngine();
         File.WriteAllText(Path.Combine(persistent, "Save", "UserProgress.json"), "{\"Infos\":[{\"Level\":1,\"Score\":60},{\"Level\":2,\"Score\":40}]}");
-        Game.Boot();
-        var info = LoadList().ScenarioInfoList.Single();
+        Boot();
+        var info = new ScenarioInfo { ScenarioId = 1, Name = "Kesirler", Type = "Level 1", Level = 1 };
+        var prefab = KarmaResources.Load<GameObject>(PrefabType.SetupMobileScenarioButton);
 
-        var buttons = Enumerable.Range(0, 3).Select(i => NewButton(info, i)).ToArray();
+        var buttons = Enumerable.Range(0, 3).Select(i =>
+        {
+            var button = UnityEngine.Object.Instantiate(prefab).GetComponent<SetupMobileScenarioButton>();
+            button.Init(info, "1", i);
+            return button;
+        }).ToArray();
 
         Assert.Equal(new[] { false, false, true }, buttons.Select(b => b.IsLockedLevel));
         Assert.Equal(new[] { false, false, true }, buttons.Select(b => b.LockImage.activeSelf));
@@ -111,29 +149,43 @@ public class ScenarioSelectionTests
     }
 
     [Fact]
+    public void ALevelPastTheRemoteMaxLevelOpensTheUnlockPanelInstead()
+    {
+        Game.NewEngine();
+        Boot();
+        RemoteConfig.configList = new RemoteConfig.RemoteConfigList(new[] { new RemoteConfig.JsonObj { Key = "max_level", Value = "0" } });
+        var grid = NewMenu(out var nav);
+
+        Click(grid.GetButton(0));
+        StandIn.Player.Frames(100);
+
+        Assert.True(grid.MoreScenariosPanel.activeSelf);
+        Assert.Null(InterLevelData.EditorGameState);
+        Assert.Equal(MenuType.Scenarios, nav.CurrentMenu);
+    }
+
+    [Fact]
     public void AMissingScenarioFileIsLoggedAndNothingStarts()
     {
         Game.NewEngine();
-        Game.Boot();
-        InterLevelData.EditorGameState = null;
-        InterLevelData.UnityGameState = null;
-        var info = new ScenarioInfo { ScenarioId = 99, Name = "Yok", Type = "Level 1", Level = 1 };
-        var button = NewButton(info, 0);
+        Boot();
+        var grid = NewMenu(out var nav);
         var log = new StringWriter();
         var console = Console.Out;
         Console.SetOut(log);
         try
         {
-            Click(NewGrid(), button, Path.Combine(Game.StreamingAssets, "Scenarios", "Turkish", "99") + "/gameState.xml", info);
-            Assert.True(StandIn.Player.RunUntil(() => button == null, Parse), "the button was never removed");
+            Hidden("Scenarios/Turkish/1", () => Click(grid.GetButton(0)));
+            StandIn.Player.Frames(100);
         }
         finally
         {
             Console.SetOut(console);
         }
 
-        Assert.Contains("GameState couldn't be parsed : 99", log.ToString());
+        Assert.Contains("Couldn't find scenario file with id : 1", log.ToString());
         Assert.Null(InterLevelData.EditorGameState);
+        Assert.Equal(MenuType.Scenarios, nav.CurrentMenu);
         Assert.Equal(Game.MenuScene, SceneManager.GetActiveScene().name);
     }
 }

@@ -129,7 +129,7 @@ public class StudentAiTests
         return students;
     }
 
-    /// <summary>A student as the classroom file makes it, with the reasoner AiManager gives it on the shipped data, at 50/50/50.</summary>
+    /// <summary>A student (average personality) with the reasoner AiManager gives it on the shipped data, its mind at 50/50/50.</summary>
     private static Student NewStudent()
     {
         var data = new SimpleReasonerData();
@@ -187,57 +187,27 @@ public class StudentAiTests
         Assert.True(Count(student, misbehaviours, type) < before * 3 / 4);
     }
 
+    // MindTests holds each kind's effect and the main deal results; these are the rules it leaves out.
     [Theory]
-    [InlineData("misbehaviour", 0f, false, 42, 54, 50)]
-    [InlineData("misbehaviour far", 5f, false, 46, 52, 50)]
-    [InlineData("misbehaviour", 0f, true, 34, 58, 50)]
-    [InlineData("student", 0f, false, 52, 50, 51)]
-    [InlineData("lecture", 0f, false, 48, 49, 54)]
-    [InlineData("idle", 0f, false, 46, 48, 50)]
-    [InlineData("deal", 0f, false, 56, 48, 50)]
-    public void AnActionMovesTheMindByItsKind(string kind, float distance, bool forced, int concentration, int enjoyment, int knowledge)
+    [InlineData(5f, false, 46, 52)] // five units away: half the effect
+    [InlineData(0f, true, 34, 58)]  // forced: twice the effect
+    public void DistanceDividesAndForcingDoublesAMisbehavioursEffect(float distance, bool forced, int concentration, int enjoyment)
     {
         var student = NewStudent();
-        BaseAction action = kind.StartsWith("misbehaviour") ? new Sleep { IsMisbehaviour = true }
-            : kind == "student" ? new FocusedLesson()
-            : kind == "lecture" ? new TeacherMidBook()
-            : kind == "idle" ? (BaseAction)new TeacherIdle() : new TeacherSayName();
 
-        var mind = student.UpdateMind(new MindUpdateParams
-        {
-            AppliedAction = action,
-            TargetAction = kind == "deal" ? new Sleep { IsMisbehaviour = true } : null,
-            DistanceToAction = distance,
-            IsForced = forced,
-            DeltaTime = 2
-        });
+        var mind = student.UpdateMind(new MindUpdateParams { AppliedAction = new Sleep { IsMisbehaviour = true }, DistanceToAction = distance, IsForced = forced, DeltaTime = 2 });
 
-        Assert.Equal((concentration, enjoyment, knowledge), (mind.Concentration, mind.Enjoyment, mind.Knowledge));
+        Assert.Equal((concentration, enjoyment, 50), (mind.Concentration, mind.Enjoyment, mind.Knowledge));
     }
 
     [Theory]
-    [InlineData(typeof(Sleep), typeof(TeacherSayName), 1, 60)]
-    [InlineData(typeof(Sleep), typeof(TeacherLookAtStudent), -1, 48)]
-    [InlineData(typeof(Sleep), typeof(TeacherYell), -1, 48)]
-    [InlineData(typeof(Sleep), typeof(TeacherIntroQuestion), 0, 50)]
-    [InlineData(typeof(FocusedLesson), typeof(TeacherSayName), 0, 50)]
-    public void ADealsResultFollowsTheReasonerData(Type target, Type deal, int result, int concentration)
+    [InlineData(typeof(TeacherLookAtStudent), -1, 48)] // a deal in the data, but not one of Sleep's correct deals
+    [InlineData(typeof(TeacherIntroQuestion), 0, 50)]  // a teacher action the data does not list as a deal
+    public void ADealNotListedForTheMisbehaviourIsNotCorrect(Type deal, int result, int concentration)
     {
         var student = NewStudent();
 
-        Assert.Equal(result, student.ApplyDealMethod((BaseAction)Activator.CreateInstance(deal), (BaseAction)Activator.CreateInstance(target)));
+        Assert.Equal(result, student.ApplyDealMethod((BaseAction)Activator.CreateInstance(deal), new Sleep { IsMisbehaviour = true }));
         Assert.Equal(concentration, student.GetMindSnapshot().Concentration);
-    }
-
-    [Fact]
-    public void ADisabledOrUnknownActionIsNeverChosen()
-    {
-        var student = NewStudent();
-        var actions = new List<StudentAction> { new Daydream { IsMisbehaviour = true }, new Yell { IsMisbehaviour = true }, new Sleep { IsMisbehaviour = true } };
-        var random = new System.Random(11);
-
-        var chosen = Enumerable.Range(0, 300).Select(_ => student.Decide(actions, new TeacherParams(), 0, random)).Distinct();
-
-        Assert.Equal(new[] { typeof(Sleep) }, chosen);
     }
 }

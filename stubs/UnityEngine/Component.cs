@@ -51,7 +51,7 @@ namespace UnityEngine
             {
                 if (isEnabled == value) return;
                 isEnabled = value;
-                if (owner != null) Engine.Refresh(owner);
+                if (owner != null) Engine.Refresh(owner, this as MonoBehaviour);
             }
         }
 

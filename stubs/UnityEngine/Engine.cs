@@ -85,29 +85,30 @@ namespace UnityEngine
         internal static void Refresh(GameObject go)
         {
             if (go.destroyed) return;
-            foreach (Component c in go.components.ToArray())
-            {
-                MonoBehaviour mb = c as MonoBehaviour;
-                if (mb == null || mb.destroyed) continue;
-                if (!mb.awoken && go.activeInHierarchy)
-                {
-                    mb.awoken = true;
-                    Send(mb, "Awake");
-                }
-                bool live = mb.awoken && !mb.destroyed && mb.enabled && go.activeInHierarchy;
-                if (live && !mb.liveEnabled)
-                {
-                    mb.liveEnabled = true;
-                    Send(mb, "OnEnable");
-                }
-                else if (!live && mb.liveEnabled)
-                {
-                    mb.liveEnabled = false;
-                    Send(mb, "OnDisable");
-                }
-                if (!go.activeInHierarchy) StopCoroutines(mb, null);
-            }
+            foreach (Component c in go.components.ToArray()) Refresh(go, c as MonoBehaviour);
             foreach (Transform child in go.transform.children.ToArray()) Refresh(child.gameObject);
+        }
+
+        internal static void Refresh(GameObject go, MonoBehaviour mb)
+        {
+            if (mb == null || mb.destroyed) return;
+            if (!mb.awoken && go.activeInHierarchy)
+            {
+                mb.awoken = true;
+                Send(mb, "Awake");
+            }
+            bool live = mb.awoken && !mb.destroyed && mb.enabled && go.activeInHierarchy;
+            if (live && !mb.liveEnabled)
+            {
+                mb.liveEnabled = true;
+                Send(mb, "OnEnable");
+            }
+            else if (!live && mb.liveEnabled)
+            {
+                mb.liveEnabled = false;
+                Send(mb, "OnDisable");
+            }
+            if (!go.activeInHierarchy) StopCoroutines(mb, null);
         }
 
         // ---- components ----
@@ -123,7 +124,8 @@ namespace UnityEngine
             c.owner = go;
             InitSerialized(c, 0);
             go.components.Add(c);
-            if (refresh) Refresh(go);
+            // Only the new component wakes, as in Unity (a script adding a component in its Awake isn't enabled early).
+            if (refresh) Refresh(go, c as MonoBehaviour);
             return c;
         }
 

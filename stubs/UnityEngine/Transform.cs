@@ -75,7 +75,8 @@ namespace UnityEngine
         public Transform Find(string n)
         {
             Transform t = this;
-            foreach (string part in n.Split('/'))
+            // Empty segments (a trailing or doubled '/') are skipped.
+            foreach (string part in n.Split(new[] { '/' }, System.StringSplitOptions.RemoveEmptyEntries))
             {
                 Transform next = null;
                 foreach (Transform c in t.children)
