@@ -78,10 +78,10 @@ public class EndOfLectureTests
         lecture.Ui = (UiHost)(object)DispatchProxy.Create<IInterfaceManager, UiHost>();
         lecture.Ui.Score = ScoreWindow();
         lecture.Events = (EventManager)RuntimeHelpers.GetUninitializedObject(typeof(EventManager));
-        SetField(lecture.Events, "_state", state);
-        SetField(lecture.Events, "_interfaceManager", lecture.Ui);
-        SetField(lecture.Events, "_teacherAvatar", teacher);
-        SetField(lecture.Events, "_lectureRecord", lecture.Record);
+        Scene.Set(lecture.Events, "_state", state);
+        Scene.Set(lecture.Events, "_interfaceManager", lecture.Ui);
+        Scene.Set(lecture.Events, "_teacherAvatar", teacher);
+        Scene.Set(lecture.Events, "_lectureRecord", lecture.Record);
         return lecture;
     }
 
@@ -133,12 +133,12 @@ public class EndOfLectureTests
         new GameObject("Open", typeof(Button)).transform.SetParent(row.transform, false);
 
         var view = go.AddComponent<ReportsView>();
-        SetField(view, "_elementsScroll", scroll);
-        SetField(view, "_colors", new[] { Color.white, Color.black });
-        SetField(view, "_elementPrefab", row);
-        SetField(view, "_sendPanel", new GameObject("SendPanel"));
-        SetField(view, "_okButton", new GameObject("Ok").AddComponent<Button>());
-        SetField(view, "_saveResponseText", new GameObject("Response").AddComponent<Text>());
+        Scene.Set(view, "_elementsScroll", scroll);
+        Scene.Set(view, "_colors", new[] { Color.white, Color.black });
+        Scene.Set(view, "_elementPrefab", row);
+        Scene.Set(view, "_sendPanel", new GameObject("SendPanel"));
+        Scene.Set(view, "_okButton", new GameObject("Ok").AddComponent<Button>());
+        Scene.Set(view, "_saveResponseText", new GameObject("Response").AddComponent<Text>());
         view.ScoreView = scoreView;
         return view;
     }
@@ -170,11 +170,6 @@ public class EndOfLectureTests
                 if (child is WMG_Graph_Manager) Fill(child);
             }
         }
-    }
-
-    private static void SetField(object target, string name, object value)
-    {
-        target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(target, value);
     }
 
     private static float StoredScore(int level)
@@ -212,7 +207,7 @@ public class EndOfLectureTests
         page.gameObject.SetActive(true);
         StandIn.Player.Frame();
 
-        var content = ((ScrollRect)typeof(ReportsView).GetField("_elementsScroll", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(page)).content;
+        var content = Scene.Get<ScrollRect>(page, "_elementsScroll").content;
         var first = content.GetChild(1);
         Assert.Equal(Path.GetFileNameWithoutExtension(saved), first.GetChild(0).GetComponentInChildren<Text>().text);
         Assert.Equal(report.Date, first.GetChild(1).GetComponentInChildren<Text>().text);

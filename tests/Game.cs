@@ -40,6 +40,24 @@ internal static class Game
         return Persistent;
     }
 
+    /// <summary>
+    /// A copy of the shipped StreamingAssets (in a new folder of the persistent one, so no path KarmaUtils has cached
+    /// points into it) that the engine reads from now on, for a test that changes the data; returns its path.
+    /// </summary>
+    public static string CopyStreamingAssets()
+    {
+        var streaming = Path.Combine(Persistent, "StreamingAssets-" + Guid.NewGuid().ToString("N"));
+        foreach (var file in Directory.GetFiles(StreamingAssets, "*", SearchOption.AllDirectories))
+        {
+            var target = Path.Combine(streaming, Path.GetRelativePath(StreamingAssets, file));
+            Directory.CreateDirectory(Path.GetDirectoryName(target));
+            File.Copy(file, target);
+        }
+
+        StandIn.Player.Configure(DataPath, streaming, Persistent);
+        return streaming;
+    }
+
     /// <summary>The boot scene's scripts on a GameObject, run until the menu scene is loaded.</summary>
     public static void Boot()
     {

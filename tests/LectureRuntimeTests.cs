@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using System.Reflection;
-using System.Runtime.CompilerServices;
 using Assets.Scripts;
 using Assets.Scripts.Actions;
 using Assets.Scripts.Managers;
@@ -11,12 +8,10 @@ using Assets.Scripts.Managers.BoardApps;
 using Assets.Scripts.UI;
 using Assets.Scripts.UI.Mid.Tablet;
 using ScenarioManagerLibrary.LectureFlowNamespace;
-using ScenarioManagerLibrary.LocalizationNamespace;
-using ScenarioManagerLibrary.ScenarioEnvironmentNamespace;
-using ScenarioManagerLibrary.VisualsNamespace;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Scene;
 
 /// <summary>
 /// J8, J10, J11: GameScene's lecture, with the managers World.Init creates. The classroom, teacher and UI prefabs
@@ -31,66 +26,16 @@ public class LectureRuntimeTests
         private void Update() { KarmaManagers.EventManager.Update(); }
     }
 
-    private static GameObject Child(GameObject parent, string path)
-    {
-        foreach (var name in path.Split('/'))
-        {
-            var next = parent.transform.Find(name);
-            if (next == null) { var go = new GameObject(name); go.transform.SetParent(parent.transform); next = go.transform; }
-            parent = next.gameObject;
-        }
-        return parent;
-    }
-
     /// <summary>The shipped scenario (with the given flow, if any) run as World.Init starts it; returns the teacher.</summary>
     private static TeacherAvatar StartLecture(LectureFlow flow = null)
     {
-        Game.NewEngine();
-        Game.Boot();
-        var path = Path.Combine(Game.StreamingAssets, "Scenarios", Localizer.Instance.CurrentLanguage.ToString(), "1", "gameState.xml");
-        var gameState = InterLevelData.ScenarioManager.LoadGameStateByStr(File.ReadAllText(path));
-        if (flow != null) gameState.Scenario.Flow = flow;
-        var state = InterLevelData.UnityGameState = KarmaUtils.GetUnityGameState(gameState, -1, false);
-
-        // The scene's (or the menu's kept) audio manager, which the avatars and the clock join.
-        new GameObject("AudioManager").AddComponent<AudioManager>();
-
-        // CreateScene: the classroom prefab's objects and the teacher prefab.
-        var classroomView = new GameObject("Classroom");
-        Child(classroomView, "SpecBounds").AddComponent<BoxCollider>();
-        foreach (var name in new[] { "TeacherStart", "PresentationSlot", "CorridorSlot", "ClassroomBack", "Waypoints_Lecture", "ogr_masalari", "ogr_sandalyeleri" })
-            Child(classroomView, name);
-        var board = new GameObject("Akilli_Tahta");
-        Child(board, "ekran2/SpecSmartBoardScreen").AddComponent<MeshRenderer>();
-        Child(board, "ekran1/SpecBlackBoardScreen").AddComponent<MeshRenderer>();
-        var classroom = new Classroom { Visual = new ClassroomVisual { ClassRoomStates = new List<ClassRoomState> { new ClassRoomState { SeatLocations = new List<SeatLocation>(), DeskLocations = new List<DeskLocation>() } } } };
-        KarmaManagers.ClassroomObjectsManager = new ClassroomObjectsManager(classroom, classroomView, state.NpcAvatars);
-
-        var teacherView = new GameObject("Teacher2");
-        Child(teacherView, "ItemSlots");
-        Child(teacherView, "Camera").AddComponent<Camera>().gameObject.AddComponent<UnityStandardAssets.ImageEffects.VignetteAndChromaticAberration>();
-        teacherView.AddComponent<Animator>();
-        teacherView.AddComponent<AudioSource>();
-        teacherView.AddComponent<UnityStandardAssets.Characters.FirstPerson.FirstPersonController>();
-        teacherView.AddComponent<AvatarController>();
-        var teacher = state.TeacherAvatar = teacherView.AddComponent<TeacherAvatar>();
-        teacher.AvatarId = -1;
-        teacher.Teacher = state.Teacher;
-
-        var world = new GameObject("World");
-        world.AddComponent<KarmaTime>();
-        state.AmbientAvatar = world.AddComponent<AmbientAvatar>();
-
-        // World.Init's managers, in its order.
-        KarmaManagers.ActionFactory = new ActionFactory();
-        KarmaManagers.InterfaceManager = (NullInterfaceManager)RuntimeHelpers.GetUninitializedObject(typeof(NullInterfaceManager));
-        KarmaManagers.ChatRelay = world.AddComponent<ChatRelay>();
-        KarmaManagers.EventManager = new EventManager();
+        var world = Scene.StartLecture(flow).World;
+        Scene.InitManagers(world);
 
         // OnScenarioStartClicked: the clock runs and World.Update drives the event manager.
         KarmaTime.IsPaused = false;
         world.AddComponent<LectureClock>();
-        return teacher;
+        return InterLevelData.UnityGameState.TeacherAvatar;
     }
 
     [Fact]
@@ -167,25 +112,6 @@ public class LectureRuntimeTests
         Assert.Empty(missing);
     }
 
-    private static GameObject UiChild(GameObject parent, string path)
-    {
-        foreach (var name in path.Split('/'))
-        {
-            var next = parent.transform.Find(name);
-            if (next == null) { var go = new GameObject(name, typeof(RectTransform)); go.transform.SetParent(parent.transform); next = go.transform; }
-            parent = next.gameObject;
-        }
-        return parent;
-    }
-
-    private static void SetField(object target, string name, object value)
-    {
-        const BindingFlags any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
-        var field = target.GetType().GetField(name, any);
-        if (field != null) field.SetValue(target, value);
-        else target.GetType().GetProperty(name, any).SetValue(target, value);
-    }
-
     /// <summary>A UI prefab as the editor holds it: built inactive, filled, then registered under its Resources path.</summary>
     private static GameObject Prefab(string path, Action<GameObject> fill)
     {
@@ -202,20 +128,20 @@ public class LectureRuntimeTests
         Prefab("Prefabs/UIPrefabs/SmartBoardPrefab", go =>
         {
             var view = go.AddComponent<SmartBoardView>();
-            SetField(view, "_appHolder", UiChild(go, "SmartBoardAppHolder"));
-            SetField(view, "_cursor", UiChild(go, "Cursor"));
+            Set(view, "_appHolder", Child(go, "SmartBoardAppHolder", true));
+            Set(view, "_cursor", Child(go, "Cursor", true));
         });
         Prefab("Prefabs/UIPrefabs/BlackBoardPrefab", go =>
         {
             go.AddComponent<BlackBoardView>();
-            UiChild(go, "BlackBoardAppHolder");
+            Child(go, "BlackBoardAppHolder", true);
         });
         Prefab("Prefabs/UIPrefabs/BoardAppWrapper", go =>
         {
             go.AddComponent<BoardAppWrapperView>();
-            UiChild(go, "BoardApplicationWindow/WindowAppArea");
-            UiChild(go, "BoardApplicationWindow/WindowAppTopBar/TopBarRightSide/WindowAppCloseButton").AddComponent<Button>();
-            UiChild(go, "BoardApplicationWindow/WindowAppTopBar/TopBarLeftSide/WindowAppHeader").AddComponent<Text>();
+            Child(go, "BoardApplicationWindow/WindowAppArea", true);
+            Child(go, "BoardApplicationWindow/WindowAppTopBar/TopBarRightSide/WindowAppCloseButton", true).AddComponent<Button>();
+            Child(go, "BoardApplicationWindow/WindowAppTopBar/TopBarLeftSide/WindowAppHeader", true).AddComponent<Text>();
         });
         // The desktop's and the black board app's own view scripts are not in the sources: their base view stands.
         Prefab("Prefabs/UIPrefabs/AppPrefabs/SmartBoardOperatingSystemAppPrefab", go => go.AddComponent<BoardAppView>());
@@ -223,10 +149,10 @@ public class LectureRuntimeTests
         Prefab("Prefabs/UIPrefabs/AppPrefabs/InternetBrowserAppPrefab", go =>
         {
             var view = go.AddComponent<InternetBrowserAppView>();
-            UiChild(go, "Window").AddComponent<Image>();
+            Child(go, "Window", true).AddComponent<Image>();
             var art = new Texture2D(8, 8);
-            SetField(view, "_connectedImage", Sprite.Create(art, new Rect(0, 0, 8, 8), Vector2.zero));
-            SetField(view, "_notConnectedImage", Sprite.Create(art, new Rect(0, 0, 8, 8), Vector2.zero));
+            Set(view, "_connectedImage", Sprite.Create(art, new Rect(0, 0, 8, 8), Vector2.zero));
+            Set(view, "_notConnectedImage", Sprite.Create(art, new Rect(0, 0, 8, 8), Vector2.zero));
         });
     }
 
@@ -237,9 +163,8 @@ public class LectureRuntimeTests
         BoardPrefabs();
         // The UI root as NullInterfaceManager's constructor leaves it (its score panel aside).
         var ui = new GameObject("UIPrefab", typeof(RectTransform));
-        UiChild(ui, "NewCanvas/MidView");
-        SetField(KarmaManagers.InterfaceManager, "_uiRoot", ui);
-        SetField(KarmaManagers.InterfaceManager, "Windows", new Dictionary<PanelTypes, List<UIElement>>());
+        Child(ui, "NewCanvas/MidView", true);
+        Set(KarmaManagers.InterfaceManager, "_uiRoot", ui);
         KarmaManagers.BoardManager = new BoardManager();
 
         KarmaManagers.EventManager.FireAction(KarmaManagers.ActionFactory.CreateAction(new OpenBoard { BoardType = BoardType.SmartBoard, ActorId = -1 }, teacher));

@@ -1,7 +1,6 @@
 using System.IO;
 using System.Linq;
 using Assets.Scripts.UI.MobileUI;
-using Assets.Scripts.UI.ScenarioSetup;
 using Plugins.Scripts.UI.Mobile;
 using ScenarioManagerLibrary.LectureFlowNamespace;
 using ScenarioManagerLibrary.LocalizationNamespace;
@@ -18,7 +17,7 @@ using Xunit;
 /// </summary>
 public class LessonPlanTests
 {
-    private sealed class Scene
+    private sealed class PlanEditor
     {
         public LessonPlanPanel Panel;
         public MobileLessonFlowView FlowView;
@@ -29,9 +28,8 @@ public class LessonPlanTests
 
     private static GameObject Node(string name, GameObject parent, bool active = true)
     {
-        var go = new GameObject(name, typeof(RectTransform));
+        var go = Scene.Child(name, parent);
         go.SetActive(active);
-        if (parent != null) go.transform.SetParent(parent.transform, false);
         return go;
     }
 
@@ -65,7 +63,7 @@ public class LessonPlanTests
     }
 
     /// <summary>The shipped scenario as the editor's game state and the lesson plan panel opened on it.</summary>
-    private static Scene OpenShippedPlan()
+    private static PlanEditor OpenShippedPlan()
     {
         Game.NewEngine();
         Game.Boot();
@@ -116,7 +114,7 @@ public class LessonPlanTests
         panelGo.SetActive(true);
         panel.enabled = true;
         StandIn.Player.Frames(2);
-        return new Scene { Panel = panel, FlowView = view, Sections = view.SectionHolders.ToArray(), Trash = view.TrashHandler, MessageBox = box };
+        return new PlanEditor { Panel = panel, FlowView = view, Sections = view.SectionHolders.ToArray(), Trash = view.TrashHandler, MessageBox = box };
     }
 
     /// <summary>A drag from <paramref name="dragged"/> dropped on <paramref name="target"/>, as the event system passes it.</summary>
@@ -130,7 +128,7 @@ public class LessonPlanTests
     }
 
     /// <summary>A tap on the method's button in the list, then its first event dragged onto the section's drop helper.</summary>
-    private static void DropMethod<T>(Scene scene, int section)
+    private static void DropMethod<T>(PlanEditor scene, int section)
     {
         scene.Panel.LessonMethodContent.GetComponentsInChildren<MobileTeachingMethodButton>()
             .First(b => b.Lecturetype == typeof(T)).GetComponent<Button>().onClick.Invoke();
@@ -184,7 +182,7 @@ public class LessonPlanTests
     public void DiscardRestoresThePlanTheOpenedPanelKept()
     {
         var scene = OpenShippedPlan();
-        var nav = MenuJobsTests.NewNavigator(MenuType.LessonPlan, out _, out _);
+        var nav = Scene.NewNavigator(MenuType.LessonPlan, out _, out _);
         var before = Plan(InterLevelData.EditorGameState.Scenario.Flow);
         DragAndDrop(scene.Sections[1].GetChild(0).gameObject, scene.Trash);
         Assert.NotEqual(before, Plan(InterLevelData.EditorGameState.Scenario.Flow));

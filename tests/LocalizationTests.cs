@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using Assets.Scripts;
 using ScenarioManagerLibrary.LocalizationNamespace;
 using UnityEngine;
 using UnityEngine.UI;
@@ -17,18 +16,9 @@ public class LocalizationTests
     [InlineData("Turkish", "İlkokul", "Eğitim")]
     public void TheStartInALanguageLoadsItsEnvironmentsAndTextLocalizersShowItsText(string language, string school, string tutorial)
     {
-        var persistent = Game.NewEngine();
-        var streaming = Path.Combine(persistent, "StreamingAssetsCopy");
-        foreach (var file in Directory.GetFiles(Game.StreamingAssets, "*", SearchOption.AllDirectories))
-        {
-            var target = Path.Combine(streaming, Path.GetRelativePath(Game.StreamingAssets, file));
-            Directory.CreateDirectory(Path.GetDirectoryName(target));
-            File.Copy(file, target);
-        }
-
-        var appConfig = Path.Combine(streaming, "AppConfig.xml");
+        Game.NewEngine();
+        var appConfig = Path.Combine(Game.CopyStreamingAssets(), "AppConfig.xml");
         File.WriteAllText(appConfig, File.ReadAllText(appConfig).Replace("<Language>Turkish</Language>", "<Language>" + language + "</Language>"));
-        StandIn.Player.Configure(Game.DataPath, streaming, persistent);
 
         Game.Boot();
 

@@ -1,10 +1,8 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using Assets.Scripts;
 using Assets.Scripts.Managers;
-using Assets.Scripts.UI;
 using Plugins.Scripts.UI.Mobile;
 using ScenarioManagerLibrary;
 using ScenarioManagerLibrary.LocalizationNamespace;
@@ -12,41 +10,42 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static Scene;
 
 /// <summary>The menu-side jobs (login, menu, overview, tutorials, settings, multiplayer) as the scenes would join them.</summary>
 public class MenuJobsTests
 {
-    internal static T Add<T>(string name, GameObject parent = null) where T : Component
-    {
-        var go = new GameObject(name, typeof(RectTransform));
-        if (parent != null) go.transform.SetParent(parent.transform, false);
-        return go.GetComponent<T>() ?? go.AddComponent<T>();
-    }
-
-    internal static GameObject Child(string name, GameObject parent = null, params Type[] components)
-    {
-        var go = new GameObject(name, new[] { typeof(RectTransform) }.Concat(components).ToArray());
-        if (parent != null) go.transform.SetParent(parent.transform, false);
-        return go;
-    }
-
-    internal static void Set(object target, string field, object value)
-    {
-        var type = target.GetType();
-        FieldInfo f = null;
-        for (; f == null && type != null; type = type.BaseType)
-            f = type.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-        f.SetValue(target, value);
-    }
-
     // The folder the local API writes the user into.
-    internal static string SaveFolder => Path.Combine(Game.Persistent, "Save");
+    private static string SaveFolder => Path.Combine(Game.Persistent, "Save");
 
-    internal static void WriteLocalUser(int trialDaysLeft, bool emailConfirmed)
+    private static void WriteLocalUser(int trialDaysLeft, bool emailConfirmed)
     {
         File.WriteAllText(Path.Combine(SaveFolder, "UserData.json"),
             "{\"Id\":\"42\",\"Name\":\"Ayse\",\"Surname\":\"Kaya\",\"Email\":\"ayse@example\",\"EmailConfirmed\":" +
             (emailConfirmed ? "true" : "false") + ",\"TrialDaysLeft\":" + trialDaysLeft + ",\"HasMultiplayerPermission\":false}");
+    }
+
+    // The login scene opened with no user signed in.
+    private static void OpenLoginScene()
+    {
+        SceneManager.LoadScene("LoginScene");
+        StandIn.Player.Frame();
+        InterLevelData.AppConfig.UserInfo = null;
+    }
+
+    // The login form filled in for Ayse Kaya, with the given first name.
+    private static SilentLogin NewSilentLogin(string name)
+    {
+        var login = new GameObject("SilentLogin").AddComponent<SilentLogin>();
+        login.UserMail = Add<Text>("Mail");
+        login.UserName = Add<Text>("Name");
+        login.UserSur = Add<Text>("Surname");
+        login.ErrorText = Add<Text>("Error");
+        login.LoadingScreen = Child("Loading");
+        login.UserMail.text = "ayse@example";
+        login.UserName.text = name;
+        login.UserSur.text = "Kaya";
+        return login;
     }
 
     // ---- J2 login ----
@@ -57,19 +56,8 @@ public class MenuJobsTests
         Game.NewEngine();
         Game.Boot();
         WriteLocalUser(14, true);
-        SceneManager.LoadScene("LoginScene");
-        StandIn.Player.Frame();
-        InterLevelData.AppConfig.UserInfo = null;
-
-        var login = new GameObject("SilentLogin").AddComponent<SilentLogin>();
-        login.UserMail = Add<Text>("Mail");
-        login.UserName = Add<Text>("Name");
-        login.UserSur = Add<Text>("Surname");
-        login.ErrorText = Add<Text>("Error");
-        login.LoadingScreen = Child("Loading");
-        login.UserMail.text = "ayse@example";
-        login.UserName.text = "Ayse";
-        login.UserSur.text = "Kaya";
+        OpenLoginScene();
+        var login = NewSilentLogin("Ayse");
 
         login.FirstLogin();
 
@@ -83,16 +71,8 @@ public class MenuJobsTests
     {
         Game.NewEngine();
         Game.Boot();
-        var login = new GameObject("SilentLogin").AddComponent<SilentLogin>();
-        login.UserMail = Add<Text>("Mail");
-        login.UserName = Add<Text>("Name");
-        login.UserSur = Add<Text>("Surname");
-        login.ErrorText = Add<Text>("Error");
-        login.LoadingScreen = Child("Loading");
+        var login = NewSilentLogin("A");
         login.LoadingScreen.SetActive(false);
-        login.UserMail.text = "ayse@example";
-        login.UserName.text = "A";
-        login.UserSur.text = "Kaya";
 
         login.FirstLogin();
 
@@ -127,15 +107,13 @@ public class MenuJobsTests
         Game.NewEngine();
         Game.Boot();
         WriteLocalUser(trialDaysLeft, emailConfirmed);
-        SceneManager.LoadScene("LoginScene");
-        StandIn.Player.Frame();
-        InterLevelData.AppConfig.UserInfo = null;
+        OpenLoginScene();
         var view = NewMobileLoginView();
 
         view.DoExternalLogin(new ExternalLoginResult { Status = true, Info = new ExternalLoginInfo { Email = "ayse@example" } });
         StandIn.Player.Frames(20);
 
-        var warningText = (Text)typeof(MobileLoginView).GetField("_warningText", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(view);
+        var warningText = Get<Text>(view, "_warningText");
         Assert.Equal(Localizer.Instance.GetString(message), warningText.text);
         Assert.Null(InterLevelData.AppConfig.UserInfo);
         Assert.Equal("LoginScene", SceneManager.GetActiveScene().name);
@@ -146,53 +124,20 @@ public class MenuJobsTests
     {
         Game.NewEngine();
         Game.Boot();
-        SceneManager.LoadScene("LoginScene");
-        StandIn.Player.Frame();
-        InterLevelData.AppConfig.UserInfo = null;
+        OpenLoginScene();
         var view = NewMobileLoginView();
-        var button = (Button)typeof(MobileLoginView).GetField("_loginButton", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(view);
+        var button = Get<Button>(view, "_loginButton");
 
         button.onClick.Invoke();
         StandIn.Player.Frames(5);
 
-        var warningText = (Text)typeof(MobileLoginView).GetField("_warningText", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(view);
+        var warningText = Get<Text>(view, "_warningText");
         Assert.False(string.IsNullOrEmpty(warningText.text));
         Assert.True(button.interactable);
         Assert.Null(InterLevelData.AppConfig.UserInfo);
     }
 
     // ---- J3 menu ----
-
-    internal static MenuNavigator NewNavigator(MenuType start, out RectTransform[] pages, out GameObject loadingScreen)
-    {
-        var go = new GameObject("MenuNavigator", typeof(RectTransform));
-        go.SetActive(false);
-        var nav = go.AddComponent<MenuNavigator>();
-        var entryType = typeof(MenuNavigator).GetNestedType("MenuEntry", BindingFlags.NonPublic);
-        var types = Enum.GetValues(typeof(MenuType)).Cast<MenuType>().Where(t => t != MenuType.None).ToArray();
-        var entries = Array.CreateInstance(entryType, types.Length);
-        pages = new RectTransform[types.Length];
-        for (int i = 0; i < types.Length; i++)
-        {
-            var entry = Activator.CreateInstance(entryType);
-            pages[i] = (RectTransform)Child(types[i].ToString()).transform;
-            Set(entry, "RectTransform", pages[i]);
-            Set(entry, "Type", types[i]);
-            Set(entry, "Next", i + 1 < types.Length ? types[i + 1] : MenuType.None);
-            Set(entry, "Prev", i > 0 ? types[i - 1] : MenuType.None);
-            entries.SetValue(entry, i);
-        }
-        loadingScreen = Child("Loading");
-        loadingScreen.SetActive(false);
-        Set(nav, "_menus", entries);
-        Set(nav, "_startingMenu", start);
-        Set(nav, "_nextButton", Add<Button>("Next"));
-        Set(nav, "_prevButton", Add<Button>("Prev"));
-        Set(nav, "_loadingScreen", loadingScreen);
-        Set(nav, "_loaderPanel", Child("Loader"));
-        go.SetActive(true);
-        return nav;
-    }
 
     [Fact]
     public void Menu_PagesMoveAsProceedSays()
@@ -316,7 +261,7 @@ public class MenuJobsTests
     // ---- J5 overview ----
 
     // Scenarios are parsed on a worker thread: frames are stepped until it is done or 10 s have passed.
-    internal static bool RunUntilInRealTime(Func<bool> done)
+    private static bool RunUntilInRealTime(Func<bool> done)
     {
         var watch = System.Diagnostics.Stopwatch.StartNew();
         while (!done() && watch.ElapsedMilliseconds < 10000)
@@ -327,45 +272,48 @@ public class MenuJobsTests
         return done();
     }
 
-    internal static GameState LoadScenario1()
+    // The game booted and scenario 1 loaded as the menu loads it, chosen as the editor's and the Unity game state.
+    private static GameState ChooseScenario1()
     {
+        Game.NewEngine();
+        Game.Boot();
         GameState loaded = null;
         var path = InterLevelData.StreamingAssetsPath + "/Scenarios/" + Localizer.Instance.CurrentLanguage + "/1/gameState.xml";
         CoroutineStarter.StartCoroutine(KarmaUtils.LoadScenarioAsync(path, (gs, cancelled) => loaded = gs));
         Assert.True(RunUntilInRealTime(() => loaded != null), "scenario 1 was not loaded");
+        InterLevelData.EditorGameState = loaded;
+        InterLevelData.UnityGameState = KarmaUtils.GetUnityGameState(loaded, -1, false);
         return loaded;
+    }
+
+    // An overview section on its collapsable holder.
+    private static T Section<T>(string name) where T : Component
+    {
+        var go = new GameObject(name);
+        go.AddComponent<CollapsableContentHolder>();
+        return go.AddComponent<T>();
     }
 
     [Fact]
     public void Overview_ShowsTheChosenScenarioAndItsStudents()
     {
-        Game.NewEngine();
-        Game.Boot();
-        var gameState = LoadScenario1();
-        InterLevelData.EditorGameState = gameState;
-        InterLevelData.UnityGameState = KarmaUtils.GetUnityGameState(gameState, -1, false);
+        var gameState = ChooseScenario1();
 
-        var summaryGo = new GameObject("Summary");
-        summaryGo.AddComponent<CollapsableContentHolder>();
-        var summary = summaryGo.AddComponent<SummaryView>();
+        var summary = Section<SummaryView>("Summary");
         Set(summary, "_content", Add<Text>("SummaryText"));
         summary.Refresh();
-        var summaryText = ((Text)typeof(SummaryView).GetField("_content", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(summary)).text;
+        var summaryText = Get<Text>(summary, "_content").text;
         Assert.StartsWith("<b>" + InterLevelData.UnityGameState.Scenario.ReadableName + "</b>\n", summaryText);
 
-        var planGo = new GameObject("Plan");
-        planGo.AddComponent<CollapsableContentHolder>();
-        var plan = planGo.AddComponent<PlanView>();
+        var plan = Section<PlanView>("Plan");
         Set(plan, "_content", Add<Text>("PlanText"));
         plan.Refresh();
-        var planText = ((Text)typeof(PlanView).GetField("_content", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(plan)).text;
+        var planText = Get<Text>(plan, "_content").text;
         var groups = InterLevelData.UnityGameState.Scenario.Flow.LectureActions;
         Assert.Equal(groups.Count, planText.Split('\n').Count(l => l.Trim().Length > 0));
         Assert.StartsWith("1- " + Localizer.Instance.GetString(groups[0].Actions[0].StringId).Trim(), planText);
 
-        var layoutGo = new GameObject("Students");
-        layoutGo.AddComponent<CollapsableContentHolder>();
-        var layout = layoutGo.AddComponent<StudentsAndLayoutView>();
+        var layout = Section<StudentsAndLayoutView>("Students");
         var parent = Child("StudentsParent");
         var template = Add<StudentEntry>("StudentEntry", parent);
         Set(template, "_image", Add<Image>("Icon", template.gameObject));
@@ -381,9 +329,9 @@ public class MenuJobsTests
         Set(layout, "_layoutImage", Add<Image>("LayoutImage"));
         Set(layout, "_layoutText", Add<Text>("LayoutText"));
         Set(layout, "_studentEntryPrefab", template);
-        summaryGo.SetActive(false);
-        planGo.SetActive(false);
-        layoutGo.SetActive(false);
+        summary.gameObject.SetActive(false);
+        plan.gameObject.SetActive(false);
+        layout.gameObject.SetActive(false);
         layout.Refresh();
         layout.Refresh();
         StandIn.Player.Frame();
@@ -398,11 +346,7 @@ public class MenuJobsTests
     [Fact]
     public void Overview_NextStartsTheChosenScenario()
     {
-        Game.NewEngine();
-        Game.Boot();
-        var gameState = LoadScenario1();
-        InterLevelData.EditorGameState = gameState;
-        InterLevelData.UnityGameState = KarmaUtils.GetUnityGameState(gameState, -1, false);
+        var gameState = ChooseScenario1();
         var nav = NewNavigator(MenuType.Plan, out _, out var loading);
         var details = new GameObject("Details");
         details.SetActive(false);
@@ -435,7 +379,7 @@ public class MenuJobsTests
         var startButton = Add<Button>("Start", go);
         startButton.gameObject.AddComponent<TutorialHolderStartButton>();
         go.SetActive(true);
-        Assert.True(RunUntilInRealTime(() => typeof(TutorialHolderScenario).GetField("gameState", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(holder) != null));
+        Assert.True(RunUntilInRealTime(() => Get<object>(holder, "gameState") != null));
 
         startButton.onClick.Invoke();
 

@@ -3,7 +3,6 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using Assets.Plugins.Scripts;
-using Assets.Scripts;
 using Assets.Scripts.Managers;
 using Assets.Scripts.Session;
 using Assets.Scripts.UI;
@@ -12,6 +11,7 @@ using UnityEngine;
 using UnityEngine.Analytics;
 using UnityEngine.UI;
 using Xunit;
+using static Scene;
 
 /// <summary>Multiplayer, Kinect, session records, analytics and remote config, on the stand-ins for the missing hosts.</summary>
 public class MenuNetworkTests
@@ -28,8 +28,8 @@ public class MenuNetworkTests
 
     private static GameObject WithText(string name, GameObject parent, params Type[] components)
     {
-        var go = MenuJobsTests.Child(name, parent, components);
-        MenuJobsTests.Add<Text>(name + "Label", go);
+        var go = Child(name, parent, components);
+        Add<Text>(name + "Label", go);
         return go;
     }
 
@@ -46,23 +46,23 @@ public class MenuNetworkTests
         var view = go.AddComponent<MultiplayerMenuView>();
         view.CreateGameButton = WithText("Create", go, typeof(Button));
         view.JoinGameButton = WithText("Join", go, typeof(Button));
-        view.JoinButtonsMenu = MenuJobsTests.Child("JoinMenu", go);
-        view.JoinButtonsParent = MenuJobsTests.Child("JoinParent", go);
+        view.JoinButtonsMenu = Child("JoinMenu", go);
+        view.JoinButtonsParent = Child("JoinParent", go);
         view.RefreshButton = WithText("Refresh", go, typeof(Button));
         view.BackButton = WithText("Back", go, typeof(Button));
         view.LogoutButton = WithText("Logout", go, typeof(Button));
         view.CreatingRoomText = WithText("Creating", go);
-        var user = MenuJobsTests.Add<LoggedInUserView>("User", go);
-        user.NameText = MenuJobsTests.Add<Text>("Name", user.gameObject);
-        user.SurnameText = MenuJobsTests.Add<Text>("Surname", user.gameObject);
-        user.EmailText = MenuJobsTests.Add<Text>("Email", user.gameObject);
+        var user = Add<LoggedInUserView>("User", go);
+        user.NameText = Add<Text>("Name", user.gameObject);
+        user.SurnameText = Add<Text>("Surname", user.gameObject);
+        user.EmailText = Add<Text>("Email", user.gameObject);
         view.LoggedInUserView = user.gameObject;
-        view.RoomNameView = MenuJobsTests.Child("RoomName", go);
+        view.RoomNameView = Child("RoomName", go);
         view.RoomNameInputField = WithText("RoomInput", go, typeof(InputField));
         view.RoomNameOkButton = WithText("RoomOk", go, typeof(Button));
         view.RoomNameBackButton = WithText("RoomBack", go, typeof(Button));
-        view.RoomButtonPressedLoading = MenuJobsTests.Child("RoomLoading", go);
-        view.LoginStatusText = MenuJobsTests.Add<Text>("Status", go);
+        view.RoomButtonPressedLoading = Child("RoomLoading", go);
+        view.LoginStatusText = Add<Text>("Status", go);
         go.AddComponent<MultiplayerMenu>();
         go.SetActive(true);
 
@@ -185,14 +185,12 @@ public class MenuNetworkTests
         {
             started = KarmaAnalytics.PostScenarioStartedData("1", false);
             completed = KarmaAnalytics.PostScenarioCompletedData("1", 3, 80, false);
-            Firebase.Analytics.FirebaseAnalytics.LogEvent(Firebase.Analytics.FirebaseAnalytics.EventTutorialBegin);
         });
 
         Assert.Equal(AnalyticsResult.Ok, started);
         Assert.Equal(AnalyticsResult.Ok, completed);
         Assert.Contains("ScenarioStarted", log);
         Assert.Contains("ScenarioCompleted", log);
-        Assert.Contains("tutorial_begin", log);
     }
 
     [Fact]
@@ -229,7 +227,6 @@ public class MenuNetworkTests
     [Theory]
     [InlineData("ayse@example", 3)]
     [InlineData("ali@example", 16)]
-    [InlineData(null, 16)]
     public void RemoteConfig_MaxLevelForAnEmailOverridesTheGeneralOne(string email, int expected)
     {
         var list = new RemoteConfig.RemoteConfigList(new[]

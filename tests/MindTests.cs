@@ -20,12 +20,26 @@ public class MindTests
         var manager = new ScenarioManager();
         var env = manager.LoadScenarioEnvironment(Path.Combine(Game.StreamingAssets, "Environments", "English", "Classroom.xml"));
         var state = manager.LoadGameState(ScenarioManagerTests.GameStatePath);
-        var data = new SimpleReasonerData();
-        data.ReadConfFile(File.ReadAllText(Path.Combine(Game.StreamingAssets, "AI", "SimpleReasonerData.txt")));
         var student = env.Classroom.Students.Single(s => s.Name == name);
         student.OverrideMindWithSnapshot(Start);
-        student.InitializeReasoner(state.Scenario.AISettings.Reasoner.GetType(), data);
+        student.InitializeReasoner(state.Scenario.AISettings.Reasoner.GetType(), ShippedReasonerData());
         return student;
+    }
+
+    /// <summary>A student (average personality) with the reasoner AiManager gives it on the shipped data, its mind at 50/50/50.</summary>
+    private static Student AverageStudent()
+    {
+        var student = new Student("Ada");
+        student.InitializeReasoner(typeof(SimpleReasoner), ShippedReasonerData());
+        student.OverrideMindWithSnapshot(Start);
+        return student;
+    }
+
+    private static SimpleReasonerData ShippedReasonerData()
+    {
+        var data = new SimpleReasonerData();
+        data.ReadConfFile(File.ReadAllText(Path.Combine(Game.StreamingAssets, "AI", "SimpleReasonerData.txt")));
+        return data;
     }
 
     [Fact]
@@ -63,11 +77,14 @@ public class MindTests
         Assert.Equal(snapshot.Concentration, student.GetMindSnapshot().Concentration);
     }
 
+    // Ayse is a Learner (A 0.6, N 0.3): a correct deal adds 10*(0.5+A), a wrong one takes 2*(0.5+N).
     [Theory]
-    [InlineData("TeacherLookAtStudent", "Texting", 1)] // a correct deal in the data
-    [InlineData("TeacherYell", "Texting", -1)]         // a wrong deal
-    [InlineData("TeacherLookAtStudent", "TakeNote", 0)] // not a misbehaviour
-    public void DealThroughTheReasonerReturnsItsResultAndMovesConcentrationThatWay(string deal, string target, int expected)
+    [InlineData("TeacherLookAtStudent", "Texting", 1, 61)] // a correct deal in the data
+    [InlineData("TeacherYell", "Texting", -1, 48)]         // a wrong deal
+    [InlineData("TeacherLookAtStudent", "Sleep", -1, 48)]  // a deal in the data, but not one of Sleep's correct deals
+    [InlineData("TeacherLookAtStudent", "TakeNote", 0, 50)] // not a misbehaviour
+    [InlineData("TeacherIntroQuestion", "Sleep", 0, 50)]   // a teacher action the data does not list as a deal
+    public void DealThroughTheReasonerReturnsItsResultAndMovesConcentrationThatWay(string deal, string target, int expected, int concentration)
     {
         var student = ShippedStudent("Ayse");
         Func<string, BaseAction> make = n => (BaseAction)Activator.CreateInstance(typeof(BaseAction).Assembly.GetType("ScenarioManagerLibrary.LectureFlowNamespace." + n));
@@ -75,6 +92,19 @@ public class MindTests
         var result = student.ApplyDealMethod(make(deal), make(target));
 
         Assert.Equal(expected, result);
-        Assert.Equal(expected, Math.Sign(student.GetMindSnapshot().Concentration - Start.Concentration));
+        Assert.Equal(concentration, student.GetMindSnapshot().Concentration);
+    }
+
+    // Sleep, a misbehaviour, on an average student from 50/50/50 (the cases above are at distance 0, unforced).
+    [Theory]
+    [InlineData(5f, false, 46, 52)] // five units away: half the effect
+    [InlineData(0f, true, 34, 58)]  // forced: twice the effect
+    public void DistanceDividesAndForcingDoublesAMisbehavioursEffect(float distance, bool forced, int concentration, int enjoyment)
+    {
+        var student = AverageStudent();
+
+        var mind = student.UpdateMind(new MindUpdateParams { AppliedAction = new Sleep { IsMisbehaviour = true }, DistanceToAction = distance, IsForced = forced, DeltaTime = 2 });
+
+        Assert.Equal((concentration, enjoyment, 50), (mind.Concentration, mind.Enjoyment, mind.Knowledge));
     }
 }

@@ -14,6 +14,21 @@ public class ScenarioManagerTests
 
     internal static GameState LoadShippedGameState() => new ScenarioManager().LoadGameState(GameStatePath);
 
+    /// <summary>What <paramref name="load"/> reads back from the temp file <paramref name="save"/> wrote.</summary>
+    internal static T ThroughFile<T>(Action<string> save, Func<string, T> load)
+    {
+        var path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".xml");
+        try
+        {
+            save(path);
+            return load(path);
+        }
+        finally
+        {
+            File.Delete(path);
+        }
+    }
+
     [Fact]
     public void ShippedVisualsEnvironmentAndGameStateLoad()
     {
@@ -53,22 +68,14 @@ public class ScenarioManagerTests
     {
         var manager = new ScenarioManager();
         var state = manager.LoadGameState(GameStatePath);
-        var path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".xml");
-        try
-        {
-            manager.SaveLessonPlan(state, path);
-            var flow = manager.LoadLessonPlan(path);
 
-            Assert.Equal(new[] { "Intro", "Mid", "Outro" }, flow.LectureActions.Select(t => t.Name));
-            Assert.Equal(new[] { 0f, 60f, 180f }, flow.LectureActions.Select(t => ((TimeTrigger)t.Triggers.Single()).Time));
-            Assert.Equal(new[] { typeof(TeacherIntroQuestion), typeof(TeacherMidBook), typeof(TeacherOutroQuiz) }, flow.LectureActions.Select(t => t.Actions.Single().GetType()));
-            Assert.Equal(120, flow.LectureActions[1].Actions[0].Duration);
-            Assert.IsType<TeacherSayName>(flow.TriggersMissions.Single().Mission.RequiredActions.Single());
-        }
-        finally
-        {
-            File.Delete(path);
-        }
+        var flow = ThroughFile(path => manager.SaveLessonPlan(state, path), manager.LoadLessonPlan);
+
+        Assert.Equal(new[] { "Intro", "Mid", "Outro" }, flow.LectureActions.Select(t => t.Name));
+        Assert.Equal(new[] { 0f, 60f, 180f }, flow.LectureActions.Select(t => ((TimeTrigger)t.Triggers.Single()).Time));
+        Assert.Equal(new[] { typeof(TeacherIntroQuestion), typeof(TeacherMidBook), typeof(TeacherOutroQuiz) }, flow.LectureActions.Select(t => t.Actions.Single().GetType()));
+        Assert.Equal(120, flow.LectureActions[1].Actions[0].Duration);
+        Assert.IsType<TeacherSayName>(flow.TriggersMissions.Single().Mission.RequiredActions.Single());
     }
 
     [Fact]
@@ -76,19 +83,11 @@ public class ScenarioManagerTests
     {
         var manager = new ScenarioManager();
         var state = manager.LoadGameState(GameStatePath);
-        var path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".xml");
-        try
-        {
-            manager.SaveGameState(state, path);
-            var names = manager.LoadGameState(path).Scenario.ResourcesHolder.Resources["ImageGalleryApp"].GetResourceNames().ToList();
 
-            Assert.Equal(new[] { "fractions.png" }, names);
-            Assert.True(File.Exists(Path.Combine(Path.GetDirectoryName(GameStatePath), "img", names[0])));
-        }
-        finally
-        {
-            File.Delete(path);
-        }
+        var names = ThroughFile(path => manager.SaveGameState(state, path), manager.LoadGameState).Scenario.ResourcesHolder.Resources["ImageGalleryApp"].GetResourceNames().ToList();
+
+        Assert.Equal(new[] { "fractions.png" }, names);
+        Assert.True(File.Exists(Path.Combine(Path.GetDirectoryName(GameStatePath), "img", names[0])));
     }
 
     // The app resources KarmaUtils.InitializeResources loads by name: audio clips, the apps' icons, and none for an app without files.

@@ -4,12 +4,11 @@ using System.Linq;
 using Assets.Plugins.Scripts;
 using Assets.Scripts;
 using Plugins.Scripts.UI.Mobile;
-using ScenarioManagerLibrary;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
-using static MenuJobsTests;
+using static Scene;
 
 /// <summary>
 /// J4/J7: the level grid (ScenarioSelectionMobile, SetupMobileScenarioButton) and the start (ScenarioDetailsView).
@@ -71,22 +70,6 @@ public class ScenarioSelectionTests
         button.transform.Find("anim").GetComponent<Button>().onClick.Invoke();
     }
 
-    // A shipped file or folder (in the copy beside the tests) hidden while the body runs.
-    private static void Hidden(string path, Action body)
-    {
-        path = Path.Combine(Game.StreamingAssets, path);
-        bool folder = Directory.Exists(path);
-        if (folder) Directory.Move(path, path + ".hidden"); else File.Move(path, path + ".hidden");
-        try
-        {
-            body();
-        }
-        finally
-        {
-            if (folder) Directory.Move(path + ".hidden", path); else File.Move(path + ".hidden", path);
-        }
-    }
-
     private static void Boot()
     {
         Game.Boot();
@@ -101,6 +84,7 @@ public class ScenarioSelectionTests
     public void PickingTheFirstLevelLoadsItsGameStateAndStartsTheGameScene(bool imageMissing)
     {
         Game.NewEngine();
+        var streaming = Game.CopyStreamingAssets();
         Boot();
         var grid = NewMenu(out var nav);
         var button = grid.GetButton(0);
@@ -114,12 +98,9 @@ public class ScenarioSelectionTests
         Assert.NotEmpty(UnityEngine.Object.FindObjectOfType<ScenarioView>().Title.text);
 
         MenuNavigator.Proceed(type: MenuType.ReadyToPlay);
-        Action start = () =>
-        {
-            nav.NextButton.onClick.Invoke();
-            Assert.True(StandIn.Player.RunUntil(() => SceneManager.GetActiveScene().name == "GameScene", 500), "the game scene was never loaded");
-        };
-        if (imageMissing) Hidden("Scenarios/Turkish/1/img/fractions.png", start); else start();
+        if (imageMissing) File.Delete(Path.Combine(streaming, "Scenarios", "Turkish", "1", "img", "fractions.png"));
+        nav.NextButton.onClick.Invoke();
+        Assert.True(StandIn.Player.RunUntil(() => SceneManager.GetActiveScene().name == "GameScene", 500), "the game scene was never loaded");
 
         Assert.Equal("1", InterLevelData.UnityGameState.Scenario.Name);
         Assert.Equal("Level 1", InterLevelData.EditorGameState.Type);
@@ -168,14 +149,16 @@ public class ScenarioSelectionTests
     public void AMissingScenarioFileIsLoggedAndNothingStarts()
     {
         Game.NewEngine();
+        var streaming = Game.CopyStreamingAssets();
         Boot();
         var grid = NewMenu(out var nav);
+        Directory.Delete(Path.Combine(streaming, "Scenarios", "Turkish", "1"), true);
         var log = new StringWriter();
         var console = Console.Out;
         Console.SetOut(log);
         try
         {
-            Hidden("Scenarios/Turkish/1", () => Click(grid.GetButton(0)));
+            Click(grid.GetButton(0));
             StandIn.Player.Frames(100);
         }
         finally

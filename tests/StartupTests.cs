@@ -1,6 +1,5 @@
 using System.IO;
 using System.Linq;
-using Assets.Scripts;
 using Xunit;
 
 /// <summary>J1: the start, Loader from the boot scene to the menu, on the shipped data.</summary>
@@ -39,17 +38,9 @@ public class StartupTests
     [Fact]
     public void AnEnvironmentFileThatDoesNotParseIsSkipped()
     {
-        var persistent = Game.NewEngine();
-        var streaming = Path.Combine(persistent, "StreamingAssetsCopy");
-        foreach (var file in Directory.GetFiles(Game.StreamingAssets, "*", SearchOption.AllDirectories))
-        {
-            var target = Path.Combine(streaming, Path.GetRelativePath(Game.StreamingAssets, file));
-            Directory.CreateDirectory(Path.GetDirectoryName(target));
-            File.Copy(file, target);
-        }
-
+        Game.NewEngine();
+        var streaming = Game.CopyStreamingAssets();
         File.WriteAllText(Path.Combine(streaming, "Environments", "Turkish", "Broken.xml"), "<ScenarioEnvironment><School>");
-        StandIn.Player.Configure(Game.DataPath, streaming, persistent);
 
         Game.Boot();
 

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using Assets.Scripts;
 using Assets.Scripts.Actions;
@@ -23,16 +22,7 @@ public class TriggerTests
         var manager = new ScenarioManager();
         var state = ScenarioManagerTests.LoadShippedGameState();
         state.Scenario.Flow.TriggersActions.Add(new TriggerActionsTuple { Triggers = { trigger }, Actions = { new TeacherSayName() } });
-        var path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".xml");
-        try
-        {
-            manager.SaveLessonPlan(state, path);
-            return (T)manager.LoadLessonPlan(path).TriggersActions.Single().Triggers.Single();
-        }
-        finally
-        {
-            File.Delete(path);
-        }
+        return (T)ScenarioManagerTests.ThroughFile(path => manager.SaveLessonPlan(state, path), manager.LoadLessonPlan).TriggersActions.Single().Triggers.Single();
     }
 
     private static Func<bool> Check(KarmaTrigger trigger, Dictionary<int, NpcAvatar> npcs = null, TeacherAvatar teacher = null, List<FlowEntry> listeners = null)
@@ -42,28 +32,12 @@ public class TriggerTests
         return mediator.Check;
     }
 
-    private static GameObject Child(GameObject parent, string name)
-    {
-        var go = new GameObject(name);
-        go.transform.SetParent(parent.transform);
-        return go;
-    }
-
     /// <summary>A running lesson clock, the teacher (id -1) and students 1 and 2, as the classroom scene holds them.</summary>
     private static Dictionary<int, NpcAvatar> Classroom(out TeacherAvatar teacher)
     {
         Game.NewEngine();
         new GameObject("AudioManager").AddComponent<AudioManager>();
-
-        var teacherView = new GameObject("Teacher");
-        Child(teacherView, "ItemSlots");
-        Child(teacherView, "Camera").AddComponent<Camera>().gameObject.AddComponent<UnityStandardAssets.ImageEffects.VignetteAndChromaticAberration>();
-        teacherView.AddComponent<Animator>();
-        teacherView.AddComponent<AudioSource>();
-        teacherView.AddComponent<UnityStandardAssets.Characters.FirstPerson.FirstPersonController>();
-        teacherView.AddComponent<AvatarController>();
-        teacher = teacherView.AddComponent<TeacherAvatar>();
-        teacher.AvatarId = -1;
+        teacher = Scene.Teacher();
 
         var npcs = new Dictionary<int, NpcAvatar>();
         foreach (var id in new[] { 1, 2 })
