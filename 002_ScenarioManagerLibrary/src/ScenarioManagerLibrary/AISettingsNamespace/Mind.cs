@@ -36,7 +36,7 @@ namespace ScenarioManagerLibrary.AISettingsNamespace
 
         /// <summary>
         /// Moves the mind by the applied action's effect over DeltaTime and returns the new state.
-        /// Rates per game minute (traits from 0 to 1; with all traits 0.5 every trait factor is 1):
+        /// Rates per unit of DeltaTime (traits from 0 to 1; with all traits 0.5 every trait factor is 1):
         /// - a student misbehaviour: concentration -4*s*(1.5-C), enjoyment +2*s*(0.5+E), where
         ///   s = 1 + 0.25*(int)SeverityLevel;
         /// - another student action: concentration +1*(0.5+C), knowledge +0.5*(0.5+O);
