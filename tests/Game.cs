@@ -68,4 +68,20 @@ internal static class Game
         boot.AddComponent<Loader>();
         Assert.True(StandIn.Player.RunUntil(() => SceneManager.GetActiveScene().name == MenuScene, 3000), "the menu scene was never loaded");
     }
+
+    /// <summary>
+    /// Steps frames until done, or until 10 s have passed: for work the game does on a worker thread (a scenario is
+    /// parsed there), which frames alone don't advance.
+    /// </summary>
+    public static bool RunUntilInRealTime(Func<bool> done)
+    {
+        var watch = System.Diagnostics.Stopwatch.StartNew();
+        while (!done() && watch.ElapsedMilliseconds < 10000)
+        {
+            StandIn.Player.Frame();
+            System.Threading.Thread.Sleep(1);
+        }
+
+        return done();
+    }
 }

@@ -260,18 +260,6 @@ public class MenuJobsTests
 
     // ---- J5 overview ----
 
-    // Scenarios are parsed on a worker thread: frames are stepped until it is done or 10 s have passed.
-    private static bool RunUntilInRealTime(Func<bool> done)
-    {
-        var watch = System.Diagnostics.Stopwatch.StartNew();
-        while (!done() && watch.ElapsedMilliseconds < 10000)
-        {
-            StandIn.Player.Frame();
-            System.Threading.Thread.Sleep(1);
-        }
-        return done();
-    }
-
     // The game booted and scenario 1 loaded as the menu loads it, chosen as the editor's and the Unity game state.
     private static GameState ChooseScenario1()
     {
@@ -280,7 +268,7 @@ public class MenuJobsTests
         GameState loaded = null;
         var path = InterLevelData.StreamingAssetsPath + "/Scenarios/" + Localizer.Instance.CurrentLanguage + "/1/gameState.xml";
         CoroutineStarter.StartCoroutine(KarmaUtils.LoadScenarioAsync(path, (gs, cancelled) => loaded = gs));
-        Assert.True(RunUntilInRealTime(() => loaded != null), "scenario 1 was not loaded");
+        Assert.True(Game.RunUntilInRealTime(() => loaded != null), "scenario 1 was not loaded");
         InterLevelData.EditorGameState = loaded;
         InterLevelData.UnityGameState = KarmaUtils.GetUnityGameState(loaded, -1, false);
         return loaded;
@@ -379,7 +367,7 @@ public class MenuJobsTests
         var startButton = Add<Button>("Start", go);
         startButton.gameObject.AddComponent<TutorialHolderStartButton>();
         go.SetActive(true);
-        Assert.True(RunUntilInRealTime(() => Get<object>(holder, "gameState") != null));
+        Assert.True(Game.RunUntilInRealTime(() => Get<object>(holder, "gameState") != null));
 
         startButton.onClick.Invoke();
 
@@ -405,7 +393,7 @@ public class MenuJobsTests
         var log = new StringWriter();
         var old = System.Console.Out;
         System.Console.SetOut(TextWriter.Synchronized(log));
-        try { RunUntilInRealTime(() => log.ToString().Contains("Tutorial scenario could not be found")); }
+        try { Game.RunUntilInRealTime(() => log.ToString().Contains("Tutorial scenario could not be found")); }
         finally { System.Console.SetOut(old); }
         Assert.Contains("Tutorial scenario could not be found: missing", log.ToString());
 

@@ -17,9 +17,6 @@ using static Scene;
 /// </summary>
 public class ScenarioSelectionTests
 {
-    // Frames enough for LoadScenarioAsync's background parse (frames here take no real time).
-    private const int Parse = 100000;
-
     // The prefabs the selection instantiates (PrefabType.SetupMobileScenarioButton and SetupScenarioView).
     private static void AddPrefabs()
     {
@@ -91,7 +88,7 @@ public class ScenarioSelectionTests
         Assert.False(button.IsLockedLevel);
 
         Click(button);
-        Assert.True(StandIn.Player.RunUntil(() => nav.CurrentMenu == MenuType.Plan, Parse), "the menu never moved on");
+        Assert.True(Game.RunUntilInRealTime(() => nav.CurrentMenu == MenuType.Plan), "the menu never moved on");
         Assert.Equal("Kesirlere Giriş", InterLevelData.EditorGameState.Scenario.ReadableName);
         Assert.Same(button.GameState, InterLevelData.EditorGameState);
         Assert.Equal(InterLevelData.EditorGameState.Scenario.ClassroomState, InterLevelData.ScenarioEnvironment.Classroom.InitialState);
