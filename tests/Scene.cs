@@ -114,22 +114,12 @@ internal static class Scene
     }
 
     /// <summary>
-    /// GameScene before World.Init's managers: the game booted, the shipped scenario 1 (with the given flow, if any)
-    /// as the Unity game state, the audio manager, the classroom prefab's objects with their ClassroomObjectsManager,
+    /// GameScene before World.Init's managers: the chosen scenario (see ChooseScenario), the classroom prefab's objects with their ClassroomObjectsManager,
     /// the teacher prefab and the world's clock. Returns the classroom and the world object.
     /// </summary>
     internal static (GameObject Classroom, GameObject World) StartLecture(LectureFlow flow = null)
     {
-        Game.NewEngine();
-        Game.Boot();
-        UnityEngine.Random.InitState(7);
-        var path = Path.Combine(Game.StreamingAssets, "Scenarios", Localizer.Instance.CurrentLanguage.ToString(), "1", "gameState.xml");
-        var gameState = InterLevelData.ScenarioManager.LoadGameStateByStr(File.ReadAllText(path));
-        if (flow != null) gameState.Scenario.Flow = flow;
-        var state = InterLevelData.UnityGameState = KarmaUtils.GetUnityGameState(gameState, -1, false);
-
-        // The scene's (or the menu's kept) audio manager, which the avatars and the clock join.
-        new GameObject("AudioManager").AddComponent<AudioManager>();
+        var state = ChooseScenario(flow);
 
         // CreateScene: the classroom prefab's objects and the teacher prefab.
         var classroomView = new GameObject("Classroom");
@@ -149,6 +139,23 @@ internal static class Scene
         world.AddComponent<KarmaTime>();
         state.AmbientAvatar = world.AddComponent<AmbientAvatar>();
         return (classroomView, world);
+    }
+
+    /// <summary>
+    /// The game booted and the shipped scenario 1 (with the given flow, if any) made the Unity game state, with the scene's
+    /// (or the menu's kept) audio manager, which the avatars and the clock join; returns the state.
+    /// </summary>
+    internal static UnityGameState ChooseScenario(LectureFlow flow = null)
+    {
+        Game.NewEngine();
+        Game.Boot();
+        UnityEngine.Random.InitState(7);
+        var path = Path.Combine(Game.StreamingAssets, "Scenarios", Localizer.Instance.CurrentLanguage.ToString(), "1", "gameState.xml");
+        var gameState = InterLevelData.ScenarioManager.LoadGameStateByStr(File.ReadAllText(path));
+        if (flow != null) gameState.Scenario.Flow = flow;
+        var state = InterLevelData.UnityGameState = KarmaUtils.GetUnityGameState(gameState, -1, false);
+        new GameObject("AudioManager").AddComponent<AudioManager>();
+        return state;
     }
 
     /// <summary>World.Init's first managers, in its order; the UI is the project's NullInterfaceManager without its prefab-loading constructor.</summary>

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine (UnityEngine.Resources): assets read from <dataPath>/Resources/<path>.<any extension>: images as
 // Texture2D or Sprite, other files as TextAssets; assets that only the Unity editor holds (prefabs) exist only where
-// StandIn.Player.AddResource puts them, and are null otherwise, as a missing asset is.
+// StandIn.Player.AddResource puts them (LoadAll of a folder includes those added under it; an added sprite also loads as its
+// Texture2D, as a sprite-imported image does), and are null otherwise, as a missing asset is.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -26,7 +27,7 @@ namespace UnityEngine
         public static T Load<T>(string path) where T : Object
         {
             Object asset;
-            if (added.TryGetValue(path, out asset)) return asset as T;
+            if (added.TryGetValue(path, out asset)) return asset is Sprite && typeof(T) == typeof(Texture2D) ? ((Sprite)asset).texture as T : asset as T;
             string full = Path.Combine(Root, path);
             string dir = Path.GetDirectoryName(full);
             if (!Directory.Exists(dir)) return null;
@@ -39,6 +40,8 @@ namespace UnityEngine
         public static T[] LoadAll<T>(string path) where T : Object
         {
             List<T> list = new List<T>();
+            foreach (KeyValuePair<string, Object> entry in added)
+                if (entry.Key.StartsWith(path + "/") && entry.Value is T) list.Add((T)entry.Value);
             string dir = Path.Combine(Root, path);
             if (Directory.Exists(dir))
                 foreach (string file in Directory.GetFiles(dir, "*", SearchOption.AllDirectories))
