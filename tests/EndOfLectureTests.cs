@@ -15,8 +15,8 @@ using Xunit;
 
 /// <summary>
 /// End of a lecture: EventManager.OnLectureEnd scores the lecture record, the score view saves the report, ReportsView
-/// lists and opens it, and a better score is kept as progress. The classroom and UI prefabs (which World.Init and the
-/// InterfaceManager instantiate) don't exist here, so the managers' lecture state is set as World.Init leaves it.
+/// lists and opens it, and a better score is kept as progress. The first test plays GameScene (see Scene.OpenGameScene)
+/// to its end; the rule tests set the event manager's lecture state directly, with a test-only interface manager.
 /// </summary>
 public class EndOfLectureTests
 {
@@ -184,47 +184,62 @@ public class EndOfLectureTests
     }
 
     [Fact]
-    public void LectureEndScoresSavesTheReportReportsViewOpensItAndTheNextLevelUnlocks()
+    public void WhenTheLectureTimeRunsOutTheScoreIsShownTheReportSavedForReportsViewAndTheProgressWritten()
     {
-        // intro 2 types (30) + middle 1 (15) + outro 1 (15) + board task (10) = 70 points; averages 60, 80, 70 -> 70.
-        var lecture = StartLecture(60, 80, 70,
-            "TeacherIntroQuestion@5", "TeacherIntroHistory@30", "TeacherMidBook@70", "TeacherOutroQuiz@200:CompletedBoard");
-        var teacher = InterLevelData.UnityGameState.TeacherAvatar;
-        lecture.Record.ActionRecords.Add(new ActionRecord { StartTime = 40, FinishTime = 45, ExecutableAction = new TeacherFocusExecutable { Action = new ScenarioManagerLibrary.LectureFlowNamespace.TeacherFocus(), Actor = teacher } });
-        Assert.Equal(0, KarmaUtils.GetLevel());
+        var state = Scene.ChooseScenario();
+        var log = new StringWriter();
+        var console = System.Console.Out;
+        System.Console.SetOut(log);
+        MobileScoreView scoreWindow;
+        try
+        {
+            // GameScene played from the start button, untouched, until its time runs out: the bell, then the end 1.75 s later.
+            var world = Scene.OpenGameScene();
+            GameObject.Find("UIPrefab/NewCanvas/MidView/Panel_Start/StartupButton").GetComponent<Assets.Scripts.UI.StartupScenarioView>().Play();
+            Assert.True(StandIn.Player.RunUntil(() => world.IsLectureDone, 20000), "the lecture time never ran out");
+            Assert.InRange(KarmaTime.Time, state.MaxGameTime - 0.1f, state.MaxGameTime + 0.1f);
+            Assert.False(Directory.Exists(KarmaUtils.ReportsSaveDir));
+            Assert.True(StandIn.Player.RunUntil(() => Directory.Exists(KarmaUtils.ReportsSaveDir), 100), "the lecture never ended");
+            scoreWindow = GameObject.Find("UIPrefab/NewCanvas/MidView/Panel_MobileScore").GetComponent<MobileScoreView>();
+        }
+        finally
+        {
+            System.Console.SetOut(console);
+        }
+        Assert.DoesNotContain("Exception", log.ToString());
 
-        var report = lecture.End();
+        // The flow's three lessons, one a phase (45 points), and the class averages at the end make the score.
+        var report = Scene.Get<EndGameReport>(scoreWindow, "_report");
+        var result = report.LectureResult;
+        Assert.Equal(new[] { "TeacherIntroQuestionExecutable@0", "TeacherMidBookExecutable@60", "TeacherOutroQuizExecutable@180" },
+            result.ActivityResults.Select(a => Type.GetType(a.Type).Name + "@" + a.StartTime));
+        var averages = result.TeacherSnapshots.Last();
+        Assert.Equal((int)(45 * .3f + (averages.x + averages.y + averages.z) / 3f * .7f), result.Score);
+        Assert.EndsWith(result.Score + "/100", scoreWindow.GeneralScoreValue.text);
+        Assert.Equal(result.Score, StoredScore(1));
+        Assert.Contains("\"Level\":1,\"Score\":" + result.Score, File.ReadAllText(Path.Combine(Game.Persistent, "Save", "UserProgress.json")));
+        Assert.Equal(result.Score >= KarmaUtils.LevelPassScore ? 1 : 0, KarmaUtils.GetLevel());
 
-        Assert.Equal(70, report.LectureResult.Score);
-        Assert.EndsWith("70/100", lecture.Ui.Score.GeneralScoreValue.text);
-        Assert.Equal(70f, StoredScore(1));
-        Assert.Contains("\"Score\":70", File.ReadAllText(ProgressFile(lecture)));
-        Assert.Equal(1, KarmaUtils.GetLevel());
-
+        // The menu's reports page lists the saved report and opens it as it was saved.
         var saved = Directory.GetFiles(KarmaUtils.ReportsSaveDir, "*.csr").Single();
-        var scoreView = ReportWindow();
-        var page = ReportsPage(scoreView);
+        var reportWindow = ReportWindow();
+        var page = ReportsPage(reportWindow);
         page.gameObject.SetActive(true);
         StandIn.Player.Frame();
-
-        var content = Scene.Get<ScrollRect>(page, "_elementsScroll").content;
-        var first = content.GetChild(1);
+        var first = Scene.Get<ScrollRect>(page, "_elementsScroll").content.GetChild(1);
         Assert.Equal(Path.GetFileNameWithoutExtension(saved), first.GetChild(0).GetComponentInChildren<Text>().text);
         Assert.Equal(report.Date, first.GetChild(1).GetComponentInChildren<Text>().text);
 
         var read = ReportsView.LoadReport(saved);
         Assert.Equal(report.ScenarioName, read.ScenarioName);
-        Assert.Equal(70, read.LectureResult.Score);
-        Assert.Equal(report.LectureResult.ActivityResults.Select(a => a.Type + a.TechState), read.LectureResult.ActivityResults.Select(a => a.Type + a.TechState));
-        Assert.All(read.LectureResult.ActivityResults, a => Assert.IsType<TeacherLectureActionResult>(a));
-        Assert.IsType<TeacherActionResult>(read.LectureResult.ActionResults.Single());
-        Assert.Equal(1, read.LectureResult.FocusCount);
-        Assert.Equal(report.LectureResult.TeacherSnapshots.Last().x, read.LectureResult.TeacherSnapshots.Last().x);
+        Assert.Equal(result.ActivityResults.Select(a => a.Type + a.StartTime), read.LectureResult.ActivityResults.Select(a => a.Type + a.StartTime));
+        Assert.Equal(result.ActionResults.Select(a => a.GetType()), read.LectureResult.ActionResults.Select(a => a.GetType()));
+        Assert.Equal(averages.x, read.LectureResult.TeacherSnapshots.Last().x);
 
         first.GetChild(2).GetComponentInChildren<Button>().onClick.Invoke();
-        Assert.True(scoreView.gameObject.activeSelf);
-        Assert.Equal("70/100", scoreView.ScoreText.text);
-        Assert.Equal(report.ScenarioName, scoreView.ScenarioNameText.text);
+        Assert.True(reportWindow.gameObject.activeSelf);
+        Assert.Equal(result.Score + "/100", reportWindow.ScoreText.text);
+        Assert.Equal(report.ScenarioName, reportWindow.ScenarioNameText.text);
     }
 
     [Theory]
@@ -262,12 +277,13 @@ public class EndOfLectureTests
     }
 
     [Theory]
+    [InlineData(0, 70)]
     [InlineData(60, 70)]
     [InlineData(70, 70)]
     [InlineData(80, 80)]
     public void ProgressIsKeptOnlyWhenTheScoreBeatsTheStoredOne(float stored, float kept)
     {
-        // Scores 70, as in the first test.
+        // intro 2 types (30) + middle 1 (15) + outro 1 (15) + board task (10) = 70 points; averages 60, 80, 70 -> 70.
         var lecture = StartLecture(60, 80, 70,
             "TeacherIntroQuestion@5", "TeacherIntroHistory@30", "TeacherMidBook@70", "TeacherOutroQuiz@200:CompletedBoard");
         ApiManager.SendProgress(new LevelInfo { Level = 1, Score = stored, ApplicationUserId = InterLevelData.AppConfig.UserInfo.Id });
@@ -277,6 +293,7 @@ public class EndOfLectureTests
 
         Assert.Equal(kept, StoredScore(1));
         Assert.Equal(kept > stored, File.ReadAllText(ProgressFile(lecture)) != before);
+        Assert.Equal(1, KarmaUtils.GetLevel());
     }
 
     [Theory]
