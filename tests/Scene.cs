@@ -247,11 +247,9 @@ internal static class Scene
     }
 
     /// <summary>
-    /// The prefabs GameScene's World.Init instantiates, as the editor holds them: the classroom (its desks, chairs and
-    /// props), the teacher, the students, and the UI with the panels InterfaceManager loads. Panels that the lecture
-    /// never addresses by their own view type are bare UIElements.
+    /// The misbehaviour icon that KarmaResources' inspector list holds, put in its table; returns the table.
     /// </summary>
-    internal static void GameScenePrefabs()
+    internal static Dictionary<ResourceType, UnityEngine.Object> MisbehaviourIcon()
     {
         var icon = new GameObject("StudentMisbehaviourIcon");
         icon.SetActive(false);
@@ -261,12 +259,23 @@ internal static class Scene
         var karmaResources = UnityEngine.Object.FindObjectOfType<KarmaResources>();
         var resources = Get<Dictionary<ResourceType, UnityEngine.Object>>(karmaResources, "ResourcePaths");
         resources[ResourceType.StudentMisbehaviourIcon] = iconComponent;
+        return resources;
+    }
+
+    /// <summary>
+    /// The prefabs GameScene's World.Init instantiates, as the editor holds them: the classroom (its desks, chairs and
+    /// props), the teacher, the students, and the UI with the panels InterfaceManager loads. Panels that the lecture
+    /// never addresses by their own view type are bare UIElements.
+    /// </summary>
+    internal static void GameScenePrefabs()
+    {
+        var resources = MisbehaviourIcon();
 
         // The art and sounds the project doesn't ship: a sprite for every texture, a clip for every sound.
         var art = Sprite.Create(new Texture2D(8, 8), new Rect(0, 0, 8, 8), Vector2.zero);
         foreach (var sprite in new[] { ResourceType.PlayButton, ResourceType.PauseButton, ResourceType.ArrowEmpty })
             resources[sprite] = art;
-        foreach (var path in Get<Dictionary<PrefabType, string>>(karmaResources, "PrefabPaths").Values)
+        foreach (var path in Get<Dictionary<PrefabType, string>>(UnityEngine.Object.FindObjectOfType<KarmaResources>(), "PrefabPaths").Values)
         {
             if (path.StartsWith("Textures/")) StandIn.Player.AddResource(path, art);
             if (path.StartsWith("Audio/")) StandIn.Player.AddResource(path, new AudioClip());

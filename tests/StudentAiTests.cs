@@ -38,15 +38,7 @@ public class StudentAiTests
         var (classroomView, world) = Scene.StartLecture();
         var state = InterLevelData.UnityGameState;
 
-        // The misbehaviour icon that KarmaResources' inspector list holds.
-        var icon = new GameObject("StudentMisbehaviourIcon");
-        icon.SetActive(false);
-        icon.AddComponent<Animator>();
-        var iconComponent = icon.AddComponent<StudentMisbehaviourIcon>();
-        Set(iconComponent, "iconHolder", Child(icon, "Icon").AddComponent<SpriteRenderer>());
-        var karmaResources = UnityEngine.Object.FindObjectOfType<KarmaResources>();
-        var resources = Get<Dictionary<ResourceType, UnityEngine.Object>>(karmaResources, "ResourcePaths");
-        resources[ResourceType.StudentMisbehaviourIcon] = iconComponent;
+        Scene.MisbehaviourIcon();
 
         var students = new List<StudentAvatar>();
         foreach (var student in InterLevelData.ScenarioEnvironment.Classroom.Students)
