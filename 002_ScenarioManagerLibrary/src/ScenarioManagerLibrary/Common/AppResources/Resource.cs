@@ -92,11 +92,14 @@ namespace ScenarioManagerLibrary.Common.AppResources
         }
     }
 
-    public class BoardOperatingSystemAppResources : Resource
+    /// <summary>
+    /// The resources of an operating-system app: the apps on its home screen, whose icons it loads.
+    /// </summary>
+    public class AppListResources : Resource
     {
         public List<AppItem> Apps { get; set; }
 
-        public BoardOperatingSystemAppResources()
+        public AppListResources()
         {
             Apps = new List<AppItem>();
         }
@@ -107,26 +110,22 @@ namespace ScenarioManagerLibrary.Common.AppResources
         }
     }
 
-    public class TabletOperatingSystemAppResources : Resource
+    public class BoardOperatingSystemAppResources : AppListResources
     {
-        public List<AppItem> Apps { get; set; }
-
-        public TabletOperatingSystemAppResources()
-        {
-            Apps = new List<AppItem>();
-        }
-
-        public override IEnumerable<string> GetResourceNames()
-        {
-            return Apps.Select(x => x.Icon);
-        }
     }
 
-    public class FileBrowserAppResources : Resource
+    public class TabletOperatingSystemAppResources : AppListResources
+    {
+    }
+
+    /// <summary>
+    /// The resources of an app that shows folders of images, whose images it loads.
+    /// </summary>
+    public class FolderResources : Resource
     {
         public List<FolderItem> Folders { get; set; }
 
-        public FileBrowserAppResources()
+        public FolderResources()
         {
             Folders = new List<FolderItem>();
         }
@@ -137,33 +136,15 @@ namespace ScenarioManagerLibrary.Common.AppResources
         }
     }
 
-    public class ImageGalleryAppResources : Resource
+    public class FileBrowserAppResources : FolderResources
     {
-        public List<FolderItem> Folders { get; set; }
-
-        public ImageGalleryAppResources()
-        {
-            Folders = new List<FolderItem>();
-        }
-
-        public override IEnumerable<string> GetResourceNames()
-        {
-            return Folders.SelectMany(x => x.Images).Select(x => x.Image);
-        }
     }
 
-    public class ImageGalleryToStudentAppResources : Resource
+    public class ImageGalleryAppResources : FolderResources
     {
-        public List<FolderItem> Folders { get; set; }
+    }
 
-        public ImageGalleryToStudentAppResources()
-        {
-            Folders = new List<FolderItem>();
-        }
-
-        public override IEnumerable<string> GetResourceNames()
-        {
-            return Folders.SelectMany(x => x.Images).Select(x => x.Image);
-        }
+    public class ImageGalleryToStudentAppResources : FolderResources
+    {
     }
 }
