@@ -141,7 +141,7 @@ public class LessonPlanTests
                                         + ":" + t.Actions[0].Duration + "@" + t.Triggers[0].Time).ToArray();
 
     [Fact]
-    public void APlanOfTwoMethodsDroppedOnTheTimelineSavesAndLoadsBackInOrder()
+    public void APlanOfEachShippedMethodDroppedOnTheTimelineSavesAndLoadsBackInOrder()
     {
         var scene = OpenShippedPlan();
         foreach (var section in scene.Sections) DragAndDrop(section.GetChild(0).gameObject, scene.Trash);
@@ -150,9 +150,11 @@ public class LessonPlanTests
         // The mid lesson first, then the intro before it: the intro takes time 0 and moves the mid lesson to 60.
         DropMethod<TeacherMidBook>(scene, 1);
         DropMethod<TeacherIntroQuestion>(scene, 0);
+        DropMethod<TeacherOutroQuiz>(scene, 2);
 
         var flow = InterLevelData.EditorGameState.Scenario.Flow;
-        Assert.Equal(new[] { "TeacherIntroQuestion:TeacherIntroQuestion:Introduction:60@0", "TeacherMidBook:TeacherMidBook:Learning_TeachingProcess:120@60" }, Plan(flow));
+        Assert.Equal(new[] { "TeacherIntroQuestion:TeacherIntroQuestion:Introduction:60@0", "TeacherMidBook:TeacherMidBook:Learning_TeachingProcess:120@60",
+            "TeacherOutroQuiz:TeacherOutroQuiz:MeasurementAndEvaluation:60@180" }, Plan(flow));
 
         // The desktop editor's save (a numbered file under Predefined/<scenario>), read back as the program reads a plan.
         if (Directory.Exists("Predefined")) Directory.Delete("Predefined", true);

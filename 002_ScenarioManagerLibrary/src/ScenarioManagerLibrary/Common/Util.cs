@@ -34,7 +34,7 @@ namespace ScenarioManagerLibrary.Common
         /// </summary>
         public static Stream GenerateStreamFromString(string s)
         {
-            return new MemoryStream(Encoding.UTF8.GetBytes(s ?? string.Empty));
+            return new MemoryStream(Encoding.UTF8.GetBytes(s));
         }
 
         /// <summary>

@@ -1,7 +1,7 @@
 namespace Assets.Scripts.Actions
 {
     /// <summary>
-    /// A student saying the action's SpeakText; it runs for the action's duration.
+    /// The executable of NPCSpeak: a student action that runs for the action's duration.
     /// </summary>
     public class NPCSpeakExecutable : StudentExecutableAction
     {

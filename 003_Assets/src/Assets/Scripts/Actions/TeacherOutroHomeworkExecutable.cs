@@ -25,7 +25,7 @@ namespace Assets.Scripts.Actions
         public override void Completing()
         {
             base.Completing();
-            TpackManager.SuccessfulTpacks.Add("PK17");
+            TpackManager.SuccessfulTpacks.Add(TpackManager.AppliedTpack.PK17);
         }
     }
 }

@@ -35,6 +35,11 @@ namespace Assets.Scripts.Managers
             {
                 return new AppliedTpack(tpack, KarmaTime.Time);
             }
+
+            /// <summary>
+            /// The homework pack, timed when read.
+            /// </summary>
+            public static AppliedTpack PK17 { get { return "PK17"; } }
         }
 
         public static List<AppliedTpack> SuccessfulTpacks = new List<AppliedTpack>();

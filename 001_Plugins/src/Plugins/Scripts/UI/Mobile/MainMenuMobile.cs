@@ -154,9 +154,8 @@ namespace Plugins.Scripts.UI.Mobile
         {
             if (_multiplayerPermissionQueryFinished && !_hasMultiplayerPermission)
             {
-                // Once a request was made, a second button appears and the text changes to a
-                // repeat request.
-                MainMenuInformationPanel.ButtonState multiplayerButtonState = _wasMultiplayerPermissionRequested ? MainMenuInformationPanel.ButtonState.Visible : MainMenuInformationPanel.ButtonState.Visible;
+                // Once a request was made, the text changes to a repeat request.
+                MainMenuInformationPanel.ButtonState multiplayerButtonState = MainMenuInformationPanel.ButtonState.Visible;
                 string buttonText = _wasMultiplayerPermissionRequested ? Localizer.Instance.GetString(StringId.MainMenu_RepeatRequestPermission) : Localizer.Instance.GetString(StringId.MainMenu_RequestPermission);
 
                 InformationPanel.Show(Localizer.Instance.GetString(StringId.MainMenu_NoMultiplayerRights),
