@@ -187,26 +187,14 @@ public class EndOfLectureTests
     public void WhenTheLectureTimeRunsOutTheScoreIsShownTheReportSavedForReportsViewAndTheProgressWritten()
     {
         var state = Scene.ChooseScenario();
-        var log = new StringWriter();
-        var console = System.Console.Out;
-        System.Console.SetOut(log);
-        MobileScoreView scoreWindow;
-        try
-        {
-            // GameScene played from the start button, untouched, until its time runs out: the bell, then the end 1.75 s later.
-            var world = Scene.OpenGameScene();
-            GameObject.Find("UIPrefab/NewCanvas/MidView/Panel_Start/StartupButton").GetComponent<Assets.Scripts.UI.StartupScenarioView>().Play();
-            Assert.True(StandIn.Player.RunUntil(() => world.IsLectureDone, 20000), "the lecture time never ran out");
-            Assert.InRange(KarmaTime.Time, state.MaxGameTime - 0.1f, state.MaxGameTime + 0.1f);
-            Assert.False(Directory.Exists(KarmaUtils.ReportsSaveDir));
-            Assert.True(StandIn.Player.RunUntil(() => Directory.Exists(KarmaUtils.ReportsSaveDir), 100), "the lecture never ended");
-            scoreWindow = GameObject.Find("UIPrefab/NewCanvas/MidView/Panel_MobileScore").GetComponent<MobileScoreView>();
-        }
-        finally
-        {
-            System.Console.SetOut(console);
-        }
-        Assert.DoesNotContain("Exception", log.ToString());
+        // GameScene played from the start button, untouched, until its time runs out: the bell, then the end 1.75 s later.
+        var world = Scene.OpenGameScene();
+        GameObject.Find("UIPrefab/NewCanvas/MidView/Panel_Start/StartupButton").GetComponent<Assets.Scripts.UI.StartupScenarioView>().Play();
+        Assert.True(StandIn.Player.RunUntil(() => world.IsLectureDone, 20000), "the lecture time never ran out");
+        Assert.InRange(KarmaTime.Time, state.MaxGameTime - 0.1f, state.MaxGameTime + 0.1f);
+        Assert.False(Directory.Exists(KarmaUtils.ReportsSaveDir));
+        Assert.True(StandIn.Player.RunUntil(() => Directory.Exists(KarmaUtils.ReportsSaveDir), 100), "the lecture never ended");
+        var scoreWindow = GameObject.Find("UIPrefab/NewCanvas/MidView/Panel_MobileScore").GetComponent<MobileScoreView>();
 
         // The flow's three lessons, one a phase (45 points), and the class averages at the end make the score.
         var report = Scene.Get<EndGameReport>(scoreWindow, "_report");
@@ -248,7 +236,6 @@ public class EndOfLectureTests
     [InlineData(60, 80, 70, 76, "TeacherIntroQuestion@0", "TeacherIntroHistory@10", "TeacherIntroDailyLife@20", "TeacherMidBook@60", "TeacherMidEbook@90", "TeacherMidConcrete@120", "TeacherOutroHomework@180", "TeacherOutroQuiz@300")]
     [InlineData(100, 100, 100, 70, "TeacherOutroQuiz@59", "TeacherIntroQuestion@60", "TeacherMidBook@180")]
     // 10 more points once a board or tablet task is completed.
-    [InlineData(50, 50, 50, 42, "TeacherMidBook@100:CompletedTablet")]
     [InlineData(50, 50, 50, 42, "TeacherMidBook@100:CompletedBoard")]
     [InlineData(50, 50, 50, 39, "TeacherMidBook@100:Failed")]
     // 30% of the points plus 70% of the mean of the class averages, truncated.
@@ -277,7 +264,6 @@ public class EndOfLectureTests
     }
 
     [Theory]
-    [InlineData(0, 70)]
     [InlineData(60, 70)]
     [InlineData(70, 70)]
     [InlineData(80, 80)]

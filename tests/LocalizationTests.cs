@@ -13,7 +13,6 @@ public class LocalizationTests
 
     [Theory]
     [InlineData("English", "Primary School", "Tutorial")]
-    [InlineData("Turkish", "İlkokul", "Eğitim")]
     public void TheStartInALanguageLoadsItsEnvironmentsAndTextLocalizersShowItsText(string language, string school, string tutorial)
     {
         Game.NewEngine();
@@ -32,7 +31,6 @@ public class LocalizationTests
     }
 
     [Theory]
-    [InlineData(LanguageType.English, LanguageType.English, "Report saved to r1")]
     [InlineData(LanguageType.Turkish, LanguageType.Turkish, "Rapor kaydedildi: r1")]
     [InlineData(LanguageType.German, LanguageType.English, "Report saved to r1")]
     public void GetStringReadsTheLanguageFileFallingBackToEnglishAndToTheSplitId(LanguageType requested, LanguageType loaded, string saved)

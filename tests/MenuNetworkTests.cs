@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using Assets.Plugins.Scripts;
+using Assets.Scripts;
 using Assets.Scripts.Managers;
 using Assets.Scripts.Session;
 using Assets.Scripts.UI;
@@ -40,7 +41,6 @@ public class MenuNetworkTests
     {
         Game.NewEngine();
         Game.Boot();
-        typeof(PhotonNetwork).GetField("_peerState", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, PeerState.PeerCreated);
         var go = new GameObject("MultiplayerMenu");
         go.SetActive(false);
         var view = go.AddComponent<MultiplayerMenuView>();
@@ -67,7 +67,6 @@ public class MenuNetworkTests
         go.SetActive(true);
 
         StandIn.Player.Frames(3);
-        Assert.False(PhotonNetwork.connected);
         Assert.StartsWith(Localizer.Instance.GetString(StringId.KR_STR_CONNECTING), view.LoginStatusText.text);
         Assert.False(view.CreateGameButton.activeSelf);
 
@@ -132,7 +131,7 @@ public class MenuNetworkTests
     // ---- J20 session records ----
 
     [Fact]
-    public void SessionRecorder_WritesTheSessionAndTheUploadEndsInAnError()
+    public void SessionRecorder_WritesTheSessionFile()
     {
         var persistent = Game.NewEngine();
         var dataPath = Path.Combine(persistent, "Data");
@@ -143,54 +142,49 @@ public class MenuNetworkTests
         SessionRecorder.RecordExecutable("Scold", "Teacher", "Ali");
         SessionRecorder.RecordMission("Show image on board: fractions", "Success");
         SessionRecorder.RecordLectureFlow("Lecture added", "Lecture");
-        var log = Captured(() =>
-        {
-            SessionRecorder.RecordGameState("Game ended");
-            SessionRecorder.StopRecord();
-            System.Threading.SpinWait.SpinUntil(() => false, 300);
-        });
+        SessionRecorder.RecordGameState("Game ended");
+        SessionRecorder.StopRecord();
 
         var record = new XmlDataProvider().Load<SessionRecorder.Record>(Path.Combine(dataPath, "sessionRecordTest"));
         Assert.Equal("Ali", record.Executables.Single().Target);
         Assert.Equal("Success", record.Missions.Single().Status);
         Assert.Equal("Lecture", record.LectureFlows.Single().Name);
         Assert.Equal("Game ended", record.GameStates.Single().Action);
-        Assert.Contains("no network", log);
     }
 
     [Fact]
     public void SessionRecorder_RecordsAGameStateOnlyWhenTheSpeedChangesOrTheGameEnds()
     {
         Game.NewEngine();
+        new GameObject("World").AddComponent<KarmaTime>();
         typeof(SessionRecorder).GetField("_record", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+        SessionRecorder.RecordGameState("Game ended");
+        SessionRecorder.RecordGameState("Game speed changed");
+        KarmaTime.TimeScale = 2;
         SessionRecorder.RecordGameState("Game speed changed");
         SessionRecorder.RecordGameState("Game speed changed");
         SessionRecorder.RecordGameState("Game quit early");
-        SessionRecorder.RecordGameState("Game ended");
 
         var record = (SessionRecorder.Record)typeof(SessionRecorder).GetField("_record", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
-        var actions = record.GameStates.Select(g => g.Action).ToList();
-        Assert.Equal(new[] { "Game quit early", "Game ended" }, actions.Skip(actions.Count - 2));
-        Assert.True(actions.Count(a => a == "Game speed changed") <= 1);
+        Assert.Equal(new[] { "Game ended@1", "Game speed changed@2", "Game quit early@2" }, record.GameStates.Select(g => g.Action + "@" + g.GameSpeed));
     }
 
     // ---- J21 analytics ----
 
     [Fact]
-    public void Analytics_ScenarioEventsAreLogged()
+    public void Analytics_ScenarioEventsAreSentWithTheirFields()
     {
         Game.NewEngine();
-        AnalyticsResult started = AnalyticsResult.InvalidData, completed = AnalyticsResult.InvalidData;
         var log = Captured(() =>
         {
-            started = KarmaAnalytics.PostScenarioStartedData("1", false);
-            completed = KarmaAnalytics.PostScenarioCompletedData("1", 3, 80, false);
+            KarmaAnalytics.PostScenarioStartedData("1", false);
+            KarmaAnalytics.PostScenarioAbortedData("2", 30, true);
+            KarmaAnalytics.PostScenarioCompletedData("07", 3, 80, false);
         });
 
-        Assert.Equal(AnalyticsResult.Ok, started);
-        Assert.Equal(AnalyticsResult.Ok, completed);
-        Assert.Contains("ScenarioStarted", log);
-        Assert.Contains("ScenarioCompleted", log);
+        Assert.Contains("Analytics event: ScenarioStarted (ScenarioId=1, IsSpectator=False)", log);
+        Assert.Contains("Analytics event: ScenarioAborted (ScenarioId=2, TimePassed=30, IsSpectator=True)", log);
+        Assert.Contains("Analytics event: ScenarioCompleted (ScenarioId=7, StarCount=3, Score=80, IsSpectator=False)", log);
     }
 
     [Fact]

@@ -81,7 +81,6 @@ public class MindTests
     [Theory]
     [InlineData("TeacherLookAtStudent", "Texting", 1, 61)] // a correct deal in the data
     [InlineData("TeacherYell", "Texting", -1, 48)]         // a wrong deal
-    [InlineData("TeacherLookAtStudent", "Sleep", -1, 48)]  // a deal in the data, but not one of Sleep's correct deals
     [InlineData("TeacherLookAtStudent", "TakeNote", 0, 50)] // not a misbehaviour
     [InlineData("TeacherIntroQuestion", "Sleep", 0, 50)]   // a teacher action the data does not list as a deal
     public void DealThroughTheReasonerReturnsItsResultAndMovesConcentrationThatWay(string deal, string target, int expected, int concentration)

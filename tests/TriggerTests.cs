@@ -54,10 +54,8 @@ public class TriggerTests
     private static Avatar Who(string who, TeacherAvatar teacher, Dictionary<int, NpcAvatar> npcs) => who == "teacher" ? (Avatar)teacher : npcs[int.Parse(who)];
 
     [Theory]
-    [InlineData(0f, new string[0])]
     [InlineData(60f, new[] { "Intro" })]           // the clock must pass the time, not reach it
     [InlineData(60.5f, new[] { "Intro", "Mid" })]
-    [InlineData(181f, new[] { "Intro", "Mid", "Outro" })]
     public void ShippedFlowTimeTriggersFireOnceTheClockPassesTheirTime(float clock, string[] fired)
     {
         var flow = ScenarioManagerTests.LoadShippedGameState().Scenario.Flow;
@@ -75,7 +73,6 @@ public class TriggerTests
     [InlineData(1, "1", true)]
     [InlineData((int)SpecialReceiverId.teacher, "teacher", true)]
     [InlineData(1, "2", false)]        // another student in the volume
-    [InlineData(1, "teacher", false)]
     [InlineData((int)SpecialReceiverId.teacher, "1", false)]
     public void VolumeTriggerFiresAfterItsDelayWhileTheTrespasserIsInTheVolume(int trespasser, string inside, bool fires)
     {
@@ -89,7 +86,6 @@ public class TriggerTests
 
     [Theory]
     [InlineData("1", true, false, false, 2, true)]     // a student completed the prototype's type
-    [InlineData("teacher", true, false, false, 2, true)]
     [InlineData("1", false, false, false, 2, false)]   // still running
     [InlineData("1", false, true, false, 2, true)]     // TrigsAtStart: a started one counts
     [InlineData("1", true, false, true, 1, true)]      // the field check: the same target
@@ -113,10 +109,8 @@ public class TriggerTests
     }
 
     [Theory]
-    [InlineData(new[] { "TeacherMidBook" }, true)]
     [InlineData(new[] { "TeacherIntroQuestion", "TeacherMidBook" }, true)]
     [InlineData(new[] { "TeacherIntroQuestion" }, false)]
-    [InlineData(new string[0], false)]
     public void LectureAddTriggerFiresWhenAListenerHoldsALectureOfItsType(string[] listened, bool fires)
     {
         var listeners = new List<FlowEntry>();

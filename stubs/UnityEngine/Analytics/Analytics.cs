@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine.Analytics): events are logged and sent nowhere.
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine.Analytics
 {
@@ -15,7 +16,7 @@ namespace UnityEngine.Analytics
 
         public static AnalyticsResult CustomEvent(string customEventName, IDictionary<string, object> eventData)
         {
-            Debug.Log("Analytics event: " + customEventName + " (" + (eventData == null ? 0 : eventData.Count) + " fields)");
+            Debug.Log("Analytics event: " + customEventName + " (" + (eventData == null ? "" : string.Join(", ", eventData.Select(f => f.Key + "=" + f.Value))) + ")");
             return AnalyticsResult.Ok;
         }
     }
