@@ -54,7 +54,7 @@ public class MobileUserInterfaceTutorial : UserInterfaceTutorial
 		{
 			// Unity's overloaded bool test also catches a destroyed navigator, so a stale cached
 			// reference is looked up again.
-			if (!_menuNavigator) _menuNavigator = UnityEngine.Object.FindObjectOfType<MenuNavigator>();
+			if (!_menuNavigator) _menuNavigator = FindObjectOfType<MenuNavigator>();
 
 			return _menuNavigator;
 		}
@@ -112,7 +112,7 @@ public class MobileUserInterfaceTutorial : UserInterfaceTutorial
 	[UsedImplicitly]
 	private IEnumerator Reports()
 	{
-		Button loadReport = UnityEngine.Object.FindObjectOfType<MainMenuMobile>().LoadReport;
+		Button loadReport = FindObjectOfType<MainMenuMobile>().LoadReport;
 
 		DisableAllOtherEnabledButtons(loadReport, SkipButton);
 
@@ -142,7 +142,7 @@ public class MobileUserInterfaceTutorial : UserInterfaceTutorial
 	[UsedImplicitly]
 	private IEnumerator Play()
 	{
-		Button play = UnityEngine.Object.FindObjectOfType<MainMenuMobile>().SinglePlayer;
+		Button play = FindObjectOfType<MainMenuMobile>().SinglePlayer;
 
 		DisableAllOtherEnabledButtons(play, SkipButton);
 
@@ -158,7 +158,7 @@ public class MobileUserInterfaceTutorial : UserInterfaceTutorial
 	[UsedImplicitly]
 	private IEnumerator ScenarioSelect()
 	{
-		SetupMobileScenarioButton but = UnityEngine.Object.FindObjectOfType<ScenarioSelectionMobile>().GetButton(0);
+		SetupMobileScenarioButton but = FindObjectOfType<ScenarioSelectionMobile>().GetButton(0);
 
 		DisableAllOtherEnabledButtons(but.GetComponentInChildren<Button>(), SkipButton);
 
@@ -174,7 +174,7 @@ public class MobileUserInterfaceTutorial : UserInterfaceTutorial
 	[UsedImplicitly]
 	private IEnumerator ChangePlanButton()
 	{
-		PlanView planView = UnityEngine.Object.FindObjectOfType<PlanView>();
+		PlanView planView = FindObjectOfType<PlanView>();
 		Button editButton = planView.EditButton;
 		RectTransform planTransform = (RectTransform)planView.transform;
 		CollapsableContentHolder collapsable = planView.GetComponent<CollapsableContentHolder>();
@@ -222,7 +222,7 @@ public class MobileUserInterfaceTutorial : UserInterfaceTutorial
 	[UsedImplicitly]
 	private IEnumerator SelectMethod()
 	{
-		LessonPlanPanel planPanel = UnityEngine.Object.FindObjectOfType<LessonPlanPanel>();
+		LessonPlanPanel planPanel = FindObjectOfType<LessonPlanPanel>();
 
 		// The flow is cleared so AddMethod's wait on an empty LectureActions list works however
 		// many actions the scenario had.
@@ -257,8 +257,8 @@ public class MobileUserInterfaceTutorial : UserInterfaceTutorial
 	[UsedImplicitly]
 	private IEnumerator AddMethod()
 	{
-		MobileLessonFlowView flow = UnityEngine.Object.FindObjectOfType<MobileLessonFlowView>();
-		Button method = UnityEngine.Object.FindObjectOfType<MobileEventView>().EventHolder.GetChild(0).GetComponent<Button>();
+		MobileLessonFlowView flow = FindObjectOfType<MobileLessonFlowView>();
+		Button method = FindObjectOfType<MobileEventView>().EventHolder.GetChild(0).GetComponent<Button>();
 
 		DisableAllOtherEnabledButtons(method, SkipButton);
 
@@ -280,7 +280,7 @@ public class MobileUserInterfaceTutorial : UserInterfaceTutorial
 	[UsedImplicitly]
 	private IEnumerator RevealActivityTime()
 	{
-		MobileLessonFlowElement element = UnityEngine.Object.FindObjectOfType<MobileLessonFlowElement>();
+		MobileLessonFlowElement element = FindObjectOfType<MobileLessonFlowElement>();
 
 		DisableAllOtherEnabledButtons(SkipButton);
 
@@ -295,8 +295,8 @@ public class MobileUserInterfaceTutorial : UserInterfaceTutorial
 	[UsedImplicitly]
 	private IEnumerator AdjustActivityTime()
 	{
-		MobileLessonFlowElement element = UnityEngine.Object.FindObjectOfType<MobileLessonFlowElement>();
-		MobileTimeHandler timeHandler = UnityEngine.Object.FindObjectOfType<MobileTimeHandler>();
+		MobileLessonFlowElement element = FindObjectOfType<MobileLessonFlowElement>();
+		MobileTimeHandler timeHandler = FindObjectOfType<MobileTimeHandler>();
 
 		DisableAllOtherEnabledButtons(SkipButton);
 
@@ -320,7 +320,7 @@ public class MobileUserInterfaceTutorial : UserInterfaceTutorial
 	[UsedImplicitly]
 	private IEnumerator ApplyChanges()
 	{
-		LessonPlanPanel planPanel = UnityEngine.Object.FindObjectOfType<LessonPlanPanel>();
+		LessonPlanPanel planPanel = FindObjectOfType<LessonPlanPanel>();
 
 		DisableAllOtherEnabledButtons(planPanel.ConfirmButton, SkipButton);
 
@@ -345,7 +345,7 @@ public class MobileUserInterfaceTutorial : UserInterfaceTutorial
 	[UsedImplicitly]
 	private IEnumerator DiscardChanges()
 	{
-		LessonPlanPanel planPanel = UnityEngine.Object.FindObjectOfType<LessonPlanPanel>();
+		LessonPlanPanel planPanel = FindObjectOfType<LessonPlanPanel>();
 
 		DisableAllOtherEnabledButtons(planPanel.DiscardButton, SkipButton);
 
@@ -362,7 +362,7 @@ public class MobileUserInterfaceTutorial : UserInterfaceTutorial
 	[UsedImplicitly]
 	private IEnumerator StudentsPanel()
 	{
-		CollapsableContentHolder studentsCollapsable = UnityEngine.Object.FindObjectOfType<StudentsAndLayoutView>().GetComponent<CollapsableContentHolder>();
+		CollapsableContentHolder studentsCollapsable = FindObjectOfType<StudentsAndLayoutView>().GetComponent<CollapsableContentHolder>();
 
 		DisableAllOtherEnabledButtons(studentsCollapsable.GetComponentInChildren<Button>(), SkipButton);
 
@@ -377,7 +377,7 @@ public class MobileUserInterfaceTutorial : UserInterfaceTutorial
 	[UsedImplicitly]
 	private IEnumerator StudentsDetails()
 	{
-		CollapsableContentHolder student = UnityEngine.Object.FindObjectOfType<StudentsAndLayoutView>().GetComponentInChildren<StudentEntry>().GetComponent<CollapsableContentHolder>();
+		CollapsableContentHolder student = FindObjectOfType<StudentsAndLayoutView>().GetComponentInChildren<StudentEntry>().GetComponent<CollapsableContentHolder>();
 
 		DisableAllOtherEnabledButtons(student.GetComponentInChildren<Button>(), SkipButton);
 
@@ -392,7 +392,7 @@ public class MobileUserInterfaceTutorial : UserInterfaceTutorial
 	[UsedImplicitly]
 	private IEnumerator LayoutInfo()
 	{
-		Transform layout = UnityEngine.Object.FindObjectOfType<StudentsAndLayoutView>().LayoutImage.transform;
+		Transform layout = FindObjectOfType<StudentsAndLayoutView>().LayoutImage.transform;
 
 		DisableAllOtherEnabledButtons(SkipButton);
 

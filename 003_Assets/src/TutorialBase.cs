@@ -70,6 +70,10 @@ public abstract class TutorialBase
 
     protected abstract StateHolder[] States { get; }
 
+    // The scene searches the tutorials call as a MonoBehaviour would.
+    protected static T FindObjectOfType<T>() where T : Object => Object.FindObjectOfType<T>();
+    protected static T[] FindObjectsOfType<T>() where T : Object => Object.FindObjectsOfType<T>();
+
     /// <summary>
     /// Start the tutorial
     /// </summary>

@@ -105,7 +105,7 @@ public class UserInterfaceTutorial : TutorialBase
 
 		// Only buttons that were enabled are recorded, so re-enabling never turns on a button that
 		// was already off.
-		_disabledButtons = UnityEngine.Object.FindObjectsOfType<Button>()
+		_disabledButtons = FindObjectsOfType<Button>()
 			.Except(excludedButtons)
 			.Where(x => x.enabled)
 			.ToList();
@@ -194,7 +194,7 @@ public class UserInterfaceTutorial : TutorialBase
 		// searched for.
 		yield return new WaitForSeconds(1f);
 		
-		ScenarioSelectionTab scenarioSelectionTab = UnityEngine.Object.FindObjectOfType<ScenarioSelectionTab>();
+		ScenarioSelectionTab scenarioSelectionTab = FindObjectOfType<ScenarioSelectionTab>();
 
 		// Waits until the second scenario button exists, since the arrow is anchored to it.
 		while (scenarioSelectionTab.GetScenarioButton(1) == null)
@@ -219,7 +219,7 @@ public class UserInterfaceTutorial : TutorialBase
 
 		ShowArrow(ArrowReferencePoint, ArrowDirection.Down);
 
-		scenarioSetup = UnityEngine.Object.FindObjectOfType<ScenarioSetupView>();
+		scenarioSetup = FindObjectOfType<ScenarioSetupView>();
 
 		// Advances only once the scenario named "1" is selected; any other choice keeps the
 		// tutorial waiting.
@@ -234,7 +234,7 @@ public class UserInterfaceTutorial : TutorialBase
 
 	private IEnumerator WaitForLessonPlanButton()
 	{
-		ScenarioDetailsTab scenarioDetailsTab = UnityEngine.Object.FindObjectOfType<ScenarioDetailsTab>();
+		ScenarioDetailsTab scenarioDetailsTab = FindObjectOfType<ScenarioDetailsTab>();
 		Button DetailsButton = scenarioDetailsTab.StudentDetails;
 		Button StartButton = scenarioDetailsTab.StartButton;
 		// The lesson flow tab is a sibling of the details tab, and its activation signals that the
@@ -276,7 +276,7 @@ public class UserInterfaceTutorial : TutorialBase
 		
 
 
-		LessonFlowTab flowTab = UnityEngine.Object.FindObjectOfType<LessonFlowTab>();
+		LessonFlowTab flowTab = FindObjectOfType<LessonFlowTab>();
 		Button CancelButton = flowTab.ExitButton;
 		Button OKButton = flowTab.OkButton;
 		Button HideTextsAreaButton = flowTab.HideTextsAreaButton;
@@ -363,7 +363,7 @@ public class UserInterfaceTutorial : TutorialBase
 
 	private IEnumerator WaitForFlowConfirmation()
 	{
-		LessonFlowTab lessonFlowTab = UnityEngine.Object.FindObjectOfType<LessonFlowTab>();
+		LessonFlowTab lessonFlowTab = FindObjectOfType<LessonFlowTab>();
 
 		Button OKButton = lessonFlowTab.OkButton;
 		ScrollRect scrollRectMethods = lessonFlowTab.gameObject.transform
@@ -401,7 +401,7 @@ public class UserInterfaceTutorial : TutorialBase
 
 	private IEnumerator WaitForStudentPanel()
 	{
-		ScenarioDetailsTab scenarioDetailsTab = UnityEngine.Object.FindObjectOfType<ScenarioDetailsTab>();
+		ScenarioDetailsTab scenarioDetailsTab = FindObjectOfType<ScenarioDetailsTab>();
 		Button EditButton = scenarioDetailsTab.EditButton;
 		Button DetailsButton = scenarioDetailsTab.StudentDetails;
 
@@ -437,7 +437,7 @@ public class UserInterfaceTutorial : TutorialBase
 	{
 		yield return new WaitForSeconds(0.5f);
 		
-		StudentTab studentTab = UnityEngine.Object.FindObjectOfType<StudentTab>();
+		StudentTab studentTab = FindObjectOfType<StudentTab>();
 
 		PositionRectTransformAtUIEdge(
 			ArrowReferencePoint,
@@ -463,11 +463,11 @@ public class UserInterfaceTutorial : TutorialBase
 
 	private IEnumerator WaitForStart()
 	{
-		ScenarioDetailsTab scenarioDetailsTab = UnityEngine.Object.FindObjectOfType<ScenarioDetailsTab>();
+		ScenarioDetailsTab scenarioDetailsTab = FindObjectOfType<ScenarioDetailsTab>();
 		Button EditButton = scenarioDetailsTab.EditButton;
 		Button DetailsButton = scenarioDetailsTab.StudentDetails;
 
-		Button startButton = UnityEngine.Object.FindObjectOfType<ScenarioSetupView>().StartButton;
+		Button startButton = FindObjectOfType<ScenarioSetupView>().StartButton;
 
 		PositionRectTransformAtUIEdge(
 			ArrowReferencePoint,
