@@ -120,6 +120,27 @@ public class MenuJobsTests
     }
 
     [Fact]
+    public void Login_OnTheLastTrialDayWarnsAndLetsTheUserIn()
+    {
+        Game.NewEngine();
+        Game.Boot();
+        InformationPanelPrefab();
+        WriteLocalUser(0, true);
+        OpenLoginScene();
+        var view = NewMobileLoginView();
+        var button = Get<Button>(view, "_loginButton");
+
+        view.DoExternalLogin(new ExternalLoginResult { Status = true, Info = new ExternalLoginInfo { Email = "ayse@example" } });
+
+        Assert.True(StandIn.Player.RunUntil(() => InterLevelData.AppConfig.UserInfo != null, 100), "the user was not let in");
+        Assert.True(button.interactable);
+        var popup = KarmaUtils.PopupCanvas.GetComponentsInChildren<InformationPanel>().Last();
+        Assert.Equal(Localizer.Instance.GetString(StringId.DemoModeLeftMessage, 1), Get<Text>(popup, "content").text);
+        Assert.True(StandIn.Player.RunUntil(() => SceneManager.GetActiveScene().name == Game.MenuScene, 300));
+        Assert.Equal("42", InterLevelData.AppConfig.UserInfo.Id);
+    }
+
+    [Fact]
     public void Login_WithPasswordAndNoServerShowsTheRequestError()
     {
         Game.NewEngine();
@@ -403,5 +424,37 @@ public class MenuJobsTests
         Assert.True(loadingBar.activeSelf);
         Assert.Same(classroom, InterLevelData.ScenarioEnvironment);
         Assert.Equal(Game.MenuScene, SceneManager.GetActiveScene().name);
+    }
+
+    [Fact]
+    public void Tutorial_UserInterfaceShowsItsFirstStepUntilSkipLandsOnReadyToPlay()
+    {
+        Game.NewEngine();
+        Game.Boot();
+        TutorialPrefabs();
+        var nav = NewNavigator(MenuType.MainMenu2, out _, out _);
+        var go = new GameObject("TutorialHolder");
+        go.SetActive(false);
+        var holder = go.AddComponent<TutorialHolderCustom>();
+        Set(holder, "tutorialType", nameof(MobileUserInterfaceTutorial));
+        Set(holder, "loadingBar", Child("LoadingBar"));
+        var startButton = Add<Button>("Start", go);
+        startButton.gameObject.AddComponent<TutorialHolderStartButton>();
+        go.SetActive(true);
+
+        startButton.onClick.Invoke();
+        var canvas = GameObject.Find("TutorialCanvas");
+        Assert.True(StandIn.Player.RunUntil(() => canvas.GetComponentInChildren<InformationPanel>() != null, 10), "the first step was not shown");
+        var skip = canvas.GetComponentsInChildren<Button>().First(b => b.name.StartsWith("SkipTutorialButton"));
+        Assert.True(skip.enabled);
+        Assert.False(nav.NextButton.enabled || nav.PrevButton.enabled || startButton.enabled);
+
+        skip.onClick.Invoke();
+        StandIn.Player.Frames(60);
+
+        Assert.Equal(MenuType.ReadyToPlay, nav.CurrentMenu);
+        Assert.True(canvas == null, "the tutorial canvas is still there");
+        Assert.True(nav.NextButton.enabled && nav.PrevButton.enabled && startButton.enabled);
+        Assert.Null(InterLevelData.ActiveTutorial);
     }
 }

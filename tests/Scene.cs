@@ -199,6 +199,27 @@ internal static class Scene
         return go;
     }
 
+    /// <summary>The information panel prefab that popups and tutorial steps show.</summary>
+    internal static void InformationPanelPrefab()
+    {
+        Prefab("Prefabs/UIPrefabs/InformationPanelMobile", go =>
+        {
+            var panel = go.AddComponent<InformationPanel>();
+            Set(panel, "title", Ui<Text>(go, "Title"));
+            Set(panel, "content", Ui<Text>(go, "Content"));
+            Set(panel, "closeButton", Ui<Button>(go, "CloseButton"));
+            Set(panel, "closeButtonLabel", Ui<Text>(go, "CloseButton/Text"));
+        });
+    }
+
+    /// <summary>The prefabs a UI tutorial loads: its skip button, arrow and information panel.</summary>
+    internal static void TutorialPrefabs()
+    {
+        InformationPanelPrefab();
+        Prefab("Prefabs/UIPrefabs/Buttons/SkipTutorialButtonMobile", go => go.AddComponent<Button>().targetGraphic = go.AddComponent<Image>());
+        Prefab("Prefabs/UIPrefabs/TutorialArrowMobile", go => go.AddComponent<Image>());
+    }
+
     /// <summary>The prefabs BoardManager loads: both board panels, the window frame and the apps it opens.</summary>
     internal static void BoardPrefabs()
     {

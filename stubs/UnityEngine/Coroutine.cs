@@ -17,6 +17,7 @@ namespace UnityEngine
         double resumeAt;
         int steppedFrame;
         Coroutine child;
+        Coroutine nested; // the IEnumerator it yielded, run as a child and stopped with it, as Unity does
         CustomYieldInstruction custom;
         AsyncOperation async;
 
@@ -26,7 +27,7 @@ namespace UnityEngine
             this.routine = routine;
         }
 
-        internal void Stop() { done = true; }
+        internal void Stop() { done = true; if (nested != null) nested.Stop(); }
 
         internal void Step()
         {
@@ -67,7 +68,7 @@ namespace UnityEngine
             }
             else if (y is IEnumerator)
             {
-                child = owner.StartCoroutine((IEnumerator)y);
+                child = nested = owner.StartCoroutine((IEnumerator)y);
                 wait = child == null ? Wait.NextFrame : Wait.Child;
             }
             else if (y is AsyncOperation)

@@ -1,7 +1,8 @@
 // Stand-in for the Unity engine (UnityEngine.Resources): assets read from <dataPath>/Resources/<path>.<any extension>: images as
 // Texture2D or Sprite, other files as TextAssets; assets that only the Unity editor holds (prefabs) exist only where
 // StandIn.Player.AddResource puts them (LoadAll of a folder includes those added under it; an added sprite also loads as its
-// Texture2D, as a sprite-imported image does), and are null otherwise, as a missing asset is.
+// Texture2D, as a sprite-imported image does; a prefab asked for as a component type gives its root's component), and are
+// null otherwise, as a missing asset is.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -27,7 +28,7 @@ namespace UnityEngine
         public static T Load<T>(string path) where T : Object
         {
             Object asset;
-            if (added.TryGetValue(path, out asset)) return asset is Sprite && typeof(T) == typeof(Texture2D) ? ((Sprite)asset).texture as T : asset as T;
+            if (added.TryGetValue(path, out asset)) return asset is Sprite && typeof(T) == typeof(Texture2D) ? ((Sprite)asset).texture as T : asset is GameObject && typeof(Component).IsAssignableFrom(typeof(T)) ? ((GameObject)asset).GetComponent(typeof(T)) as T : asset as T;
             string full = Path.Combine(Root, path);
             string dir = Path.GetDirectoryName(full);
             if (!Directory.Exists(dir)) return null;
