@@ -212,12 +212,11 @@ internal static class Scene
         });
     }
 
-    /// <summary>The prefabs a UI tutorial loads: its skip button, arrow and information panel.</summary>
+    /// <summary>The prefabs a UI tutorial's first step loads: its skip button and information panel.</summary>
     internal static void TutorialPrefabs()
     {
         InformationPanelPrefab();
         Prefab("Prefabs/UIPrefabs/Buttons/SkipTutorialButtonMobile", go => go.AddComponent<Button>().targetGraphic = go.AddComponent<Image>());
-        Prefab("Prefabs/UIPrefabs/TutorialArrowMobile", go => go.AddComponent<Image>());
     }
 
     /// <summary>The prefabs BoardManager loads: both board panels, the window frame and the apps it opens.</summary>
