@@ -157,6 +157,37 @@ public class LectureRuntimeTests
     }
 
     [Fact]
+    public void ARightDealOnAStudentWhoseFirstActionHasNoReasonerEntryScoresTheMisbehaviourAndCompletesItsMission()
+    {
+        // GameScene on the shipped flow's book lesson and mission (say Ayse's name), both moved to the start, before any student may misbehave.
+        var state = ChooseScenario();
+        var flow = state.Scenario.Flow;
+        flow.LectureActions.RemoveAll(t => !(t.Actions[0] is TeacherMidBook));
+        ((TimeTrigger)flow.LectureActions[0].Triggers[0]).Time = ((TimeTrigger)flow.TriggersMissions[0].Triggers[0]).Time = 0;
+        OpenGameScene();
+        GameObject.Find("UIPrefab/NewCanvas/MidView/Panel_Start/StartupButton").GetComponent<StartupScenarioView>().Play();
+        var student = (StudentAvatar)state.NpcAvatars[flow.TriggersMissions[0].Mission.RequiredActions[0].TargetId];
+        Assert.True(StandIn.Player.RunUntil(() => student.CurrentActions.Any(), 10), "the book lesson never started");
+
+        // The student starts texting while opening the book, which has no reasoner entry; the teacher says the student's name.
+        var texting = KarmaManagers.ActionFactory.CreateAction(typeof(Texting), student);
+        KarmaManagers.EventManager.Register(null, texting);
+        Assert.IsType<OpenBookExecutable>(student.CurrentActions[0]);
+        var deal = KarmaManagers.ActionFactory.CreateAction(typeof(TeacherSayName), state.TeacherAvatar, student);
+        deal.TargetExecutableAction = texting;
+        KarmaManagers.EventManager.Register(null, deal, false);
+        Assert.True(StandIn.Player.RunUntil(() => texting.State != ActionState.Active, 500), "the misbehaviour was never stopped");
+
+        Assert.Equal(ActionState.Success, deal.State);
+        Assert.Equal(ActionDealedState.DealedCorrectly, ((StudentAction)texting.Action).DealedState);
+        Assert.DoesNotContain(texting, student.CurrentActions);
+        var feedback = GameObject.Find("UIPrefab/NewCanvas/MidView/Panel_DealingFeedback").GetComponent<DealingFeedbackView>();
+        var stars = AiManager.SimpleReasonerData.ActionDictionary[typeof(Texting)].CorrectDealDictionary[typeof(TeacherSayName).FullName];
+        Assert.Equal(stars, feedback.StarList.Count(s => s.GetComponent<Image>().sprite == feedback.StarFilled));
+        Assert.Equal(MissionState.Succesful, state.LectureRecord.MissionRecords.Single().MissionState);
+    }
+
+    [Fact]
     public void ABoardAppRunByTheLessonOpensInAWindowOnTheSmartBoard()
     {
         var teacher = StartLecture();

@@ -163,12 +163,14 @@ internal static class Scene
     }
 
     /// <summary>
-    /// GameScene opened on the chosen scenario: the prefabs World.Init instantiates, and the scene's world object with its
-    /// clock, where WorldEnabler finds World and runs World.Init; returns the World.
+    /// GameScene opened on the chosen scenario: the prefabs World.Init instantiates, the scene's gaze manager (which the
+    /// students' and the teacher's gaze join), and the scene's world object with its clock, where WorldEnabler finds World
+    /// and runs World.Init; returns the World.
     /// </summary>
     internal static World OpenGameScene()
     {
         GameScenePrefabs();
+        new GameObject("GazeManager").AddComponent<GazeManager>();
         var world = new GameObject("World");
         world.SetActive(false);
         world.AddComponent<KarmaTime>();
@@ -303,10 +305,15 @@ internal static class Scene
             camera.AddComponent<Camera>().gameObject.AddComponent<UnityStandardAssets.ImageEffects.VignetteAndChromaticAberration>();
             t.AddComponent<Animator>();
             t.AddComponent<AudioSource>();
-            t.AddComponent<UnityStandardAssets.Characters.FirstPerson.FirstPersonController>();
+            var controller = t.AddComponent<UnityStandardAssets.Characters.FirstPerson.FirstPersonController>();
             t.AddComponent<AvatarController>();
             t.AddComponent<CharacterController>();
             t.AddComponent<TeacherAvatar>();
+            // The gaze target the students look back at when dealt with.
+            var gaze = t.AddComponent<TeacherGazeInteractions>();
+            Set(gaze, "gazeTarget", t.AddComponent<GazeTarget>());
+            Set(gaze.GetComponent<GazeTarget>(), "rootTransform", camera.transform);
+            Set(gaze, "characterController", controller);
         });
         foreach (var name in new[] { "Girl1", "Boy1" })
             Prefab("Prefabs/Students/" + name, s =>
@@ -315,6 +322,15 @@ internal static class Scene
                 s.AddComponent<StudentAnimController>();
                 Child(s, "Body").AddComponent<SkinnedMeshRenderer>();
                 s.AddComponent<StudentAvatar>().ExecutableIconHolder = Child(s, "ExecutableIconHolder");
+                // The gaze: the head it turns and the student's own gaze target.
+                var head = s.AddComponent<HeadMovement>();
+                Set(head, "rootTransform", s.transform);
+                Set(head, "headBoneTransform", Child(s, "Head").transform);
+                var gaze = s.AddComponent<GazeBehaviour>();
+                Set(gaze, "rootTransform", s.transform);
+                Set(gaze, "selfGazeTarget", s.AddComponent<GazeTarget>());
+                Set(gaze.GetComponent<GazeTarget>(), "rootTransform", s.transform);
+                Set(gaze, "headController", head);
             });
 
         // The UI root, its top, bottom, mid and dim views.
@@ -353,7 +369,11 @@ internal static class Scene
         });
         Prefab("Prefabs/UIPrefabs/MidView", mid =>
         {
-            Ui<DealingFeedbackView>(mid, "Panel_DealingFeedback").TitleObject = Ui<Text>(mid, "Panel_DealingFeedback/Title").gameObject;
+            var feedback = Ui<DealingFeedbackView>(mid, "Panel_DealingFeedback");
+            feedback.TitleObject = Ui<Text>(feedback.gameObject, "Title").gameObject;
+            Set(feedback, "_backGround", Ui<Image>(feedback.gameObject, "Background"));
+            feedback.StarList = Enumerable.Range(1, 5).Select(i => Ui<Image>(feedback.gameObject, "Stars/Star" + i).gameObject).ToList();
+            (feedback.StarEmpty, feedback.StarFilled) = (Sprite.Create(new Texture2D(8, 8), new Rect(0, 0, 8, 8), Vector2.zero), art);
             Ui<UIElement>(mid, "Panel_StackView");
             Child(mid, "Panel_StackView/Missions", true);
             Child(mid, "Panel_StackView/Speeches", true);
@@ -377,7 +397,8 @@ internal static class Scene
             go.AddComponent<TimelineIconView>().IconBackground = Ui<Image>(go, "IconBackground");
             Ui<EventTrigger>(go, "bubble").gameObject.AddComponent<Image>();
             foreach (var image in new[] { "background", "bubble/Mask/icon", "Slider/Fill Area/Fill" }) Ui<Image>(go, image);
-            Ui<Slider>(go, "Slider");
+            // Lesson durations of up to 240 s (the slider's value is the duration / 6).
+            Set(Ui<Slider>(go, "Slider"), "m_MaxValue", 40f);
         });
         foreach (var name in new[] { "Timeline", "MobileTimeline" })
         {

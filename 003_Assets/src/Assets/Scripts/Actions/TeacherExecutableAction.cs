@@ -92,10 +92,9 @@ namespace Assets.Scripts.Actions
                         int score;
                         var reasonerData = ((SimpleReasonerData)interfaceManager.GetGameState().Scenario.AISettings.ReasonerData).ActionList;
                         var targetScore =
-                            reasonerData.Find(a => a.Action.Name == Target.CurrentActions[0].Action.Name);
+                            reasonerData.Find(a => a.Action.Name == TargetExecutableAction.Action.Name);
                         // An action with no entry in CorrectDealDictionary scores 1. This looks up
-                        // the reasoner entry for the student's first current action, and Find
-                        // gives null when no name matches.
+                        // the reasoner entry for the dealt student action.
                         if (!targetScore.CorrectDealDictionary.TryGetValue(Action.ToString(), out score)) score = 1;
                         // Returns before the cooldown and speech close below, so with scoring off
                         // the bubble stays open.
