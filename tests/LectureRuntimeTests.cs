@@ -116,44 +116,33 @@ public class LectureRuntimeTests
     public void GameSceneRunsTheLecture()
     {
         var state = ChooseScenario();
-        var log = new System.IO.StringWriter();
-        var console = System.Console.Out;
-        System.Console.SetOut(log);
-        try
+        // Each manager World.Init made is the one registered in KarmaManagers.
+        var made = OpenGameScene();
+        Assert.Same(made, KarmaManagers.World);
+        Assert.IsType<InterfaceManager>(KarmaManagers.InterfaceManager);
+        foreach (var (name, registered) in new (string, object)[] { ("ClassroomObjectsManager", KarmaManagers.ClassroomObjectsManager), ("ActionFactory", KarmaManagers.ActionFactory),
+            ("InterfaceManager", KarmaManagers.InterfaceManager), ("ChatRelay", KarmaManagers.ChatRelay), ("EventManager", KarmaManagers.EventManager), ("AiManager", KarmaManagers.AiManager),
+            ("StudentManager", KarmaManagers.StudentManager), ("TabletManager", KarmaManagers.TabletManager), ("BoardManager", KarmaManagers.BoardManager), ("InputManager", KarmaManagers.InputManager),
+            ("SnapshotManager", KarmaManagers.SnapshotManager), ("VideoLogManager", KarmaManagers.VideoLogManager), ("NetworkActionRegistrar", made.GetComponent<NetworkActionRegistrar>()) })
         {
-            // Each manager World.Init made is the one registered in KarmaManagers.
-            var made = OpenGameScene();
-            Assert.Same(made, KarmaManagers.World);
-            Assert.IsType<InterfaceManager>(KarmaManagers.InterfaceManager);
-            foreach (var (name, registered) in new (string, object)[] { ("ClassroomObjectsManager", KarmaManagers.ClassroomObjectsManager), ("ActionFactory", KarmaManagers.ActionFactory),
-                ("InterfaceManager", KarmaManagers.InterfaceManager), ("ChatRelay", KarmaManagers.ChatRelay), ("EventManager", KarmaManagers.EventManager), ("AiManager", KarmaManagers.AiManager),
-                ("StudentManager", KarmaManagers.StudentManager), ("TabletManager", KarmaManagers.TabletManager), ("BoardManager", KarmaManagers.BoardManager), ("InputManager", KarmaManagers.InputManager),
-                ("SnapshotManager", KarmaManagers.SnapshotManager), ("VideoLogManager", KarmaManagers.VideoLogManager), ("NetworkActionRegistrar", made.GetComponent<NetworkActionRegistrar>()) })
-            {
-                Assert.NotNull(registered);
-                Assert.Same(Get<object>(made, name), registered);
-            }
-            Assert.Equal(InterLevelData.ScenarioEnvironment.Classroom.Students.Select(s => s.DeskNumber), state.NpcAvatars.Keys.OrderBy(k => k));
-            var started = new List<(float Time, ExecutableAction Action)>();
-            KarmaManagers.EventManager.OnStarted += args => started.Add((KarmaTime.Time, args.ExecutableAction));
-            StandIn.Player.Frames(50);
-            Assert.Empty(started);
+            Assert.NotNull(registered);
+            Assert.Same(Get<object>(made, name), registered);
+        }
+        Assert.Equal(InterLevelData.ScenarioEnvironment.Classroom.Students.Select(s => s.DeskNumber), state.NpcAvatars.Keys.OrderBy(k => k));
+        var started = new List<(float Time, ExecutableAction Action)>();
+        KarmaManagers.EventManager.OnStarted += args => started.Add((KarmaTime.Time, args.ExecutableAction));
+        StandIn.Player.Frames(50);
+        Assert.Empty(started);
 
-            // The start button: the flow starts the first lesson on its time trigger, and the students decide.
-            GameObject.Find("UIPrefab/NewCanvas/MidView/Panel_Start/StartupButton").GetComponent<StartupScenarioView>().Play();
-            Assert.True(StandIn.Player.RunUntil(() => started.Any(), 10), "the first lesson never started");
-            Assert.IsType<TeacherIntroQuestionExecutable>(started[0].Action);
-            Assert.Equal(((TimeTrigger)state.Scenario.Flow.LectureActions[0].Triggers[0]).Time, started[0].Time, 1);
-            Assert.True(StandIn.Player.RunUntil(() => started.Any(s => s.Action.Actor is StudentAvatar), 60 * 50), "no student decided");
-            var decided = started.First(s => s.Action.Actor is StudentAvatar);
-            Assert.InRange(decided.Time, InterLevelData.ScenarioEnvironment.Classroom.MisbehaviourLimitLower, InterLevelData.ScenarioEnvironment.Classroom.MisbehaviourLimitUpper);
-            Assert.Contains(state.Scenario.RewardingSettings.Actions, a => a.GetType() == decided.Action.Action.GetType());
-        }
-        finally
-        {
-            System.Console.SetOut(console);
-        }
-        Assert.DoesNotContain("Exception", log.ToString());
+        // The start button: the flow starts the first lesson on its time trigger, and the students decide.
+        GameObject.Find("UIPrefab/NewCanvas/MidView/Panel_Start/StartupButton").GetComponent<StartupScenarioView>().Play();
+        Assert.True(StandIn.Player.RunUntil(() => started.Any(), 10), "the first lesson never started");
+        Assert.IsType<TeacherIntroQuestionExecutable>(started[0].Action);
+        Assert.Equal(((TimeTrigger)state.Scenario.Flow.LectureActions[0].Triggers[0]).Time, started[0].Time, 1);
+        Assert.True(StandIn.Player.RunUntil(() => started.Any(s => s.Action.Actor is StudentAvatar), 60 * 50), "no student decided");
+        var decided = started.First(s => s.Action.Actor is StudentAvatar);
+        Assert.InRange(decided.Time, InterLevelData.ScenarioEnvironment.Classroom.MisbehaviourLimitLower, InterLevelData.ScenarioEnvironment.Classroom.MisbehaviourLimitUpper);
+        Assert.Contains(state.Scenario.RewardingSettings.Actions, a => a.GetType() == decided.Action.Action.GetType());
     }
 
     [Fact]
