@@ -189,7 +189,7 @@ public class EndOfLectureTests
         var state = Scene.ChooseScenario();
         // GameScene played from the start button, untouched, until its time runs out: the bell, then the end 1.75 s later.
         var world = Scene.OpenGameScene();
-        GameObject.Find("UIPrefab/NewCanvas/MidView/Panel_Start/StartupButton").GetComponent<Assets.Scripts.UI.StartupScenarioView>().Play();
+        Scene.PressStart();
         Assert.True(StandIn.Player.RunUntil(() => world.IsLectureDone, 20000), "the lecture time never ran out");
         Assert.InRange(KarmaTime.Time, state.MaxGameTime - 0.1f, state.MaxGameTime + 0.1f);
         Assert.False(Directory.Exists(KarmaUtils.ReportsSaveDir));

@@ -135,7 +135,7 @@ public class LectureRuntimeTests
         Assert.Empty(started);
 
         // The start button: the flow starts the first lesson on its time trigger, and the students decide.
-        GameObject.Find("UIPrefab/NewCanvas/MidView/Panel_Start/StartupButton").GetComponent<StartupScenarioView>().Play();
+        PressStart();
         Assert.True(StandIn.Player.RunUntil(() => started.Any(), 10), "the first lesson never started");
         Assert.IsType<TeacherIntroQuestionExecutable>(started[0].Action);
         Assert.Equal(((TimeTrigger)state.Scenario.Flow.LectureActions[0].Triggers[0]).Time, started[0].Time, 1);
@@ -154,7 +154,7 @@ public class LectureRuntimeTests
         flow.LectureActions.RemoveAll(t => !(t.Actions[0] is TeacherMidBook));
         ((TimeTrigger)flow.LectureActions[0].Triggers[0]).Time = ((TimeTrigger)flow.TriggersMissions[0].Triggers[0]).Time = 0;
         OpenGameScene();
-        GameObject.Find("UIPrefab/NewCanvas/MidView/Panel_Start/StartupButton").GetComponent<StartupScenarioView>().Play();
+        PressStart();
         var student = (StudentAvatar)state.NpcAvatars[flow.TriggersMissions[0].Mission.RequiredActions[0].TargetId];
         Assert.True(StandIn.Player.RunUntil(() => student.CurrentActions.Any(), 10), "the book lesson never started");
 

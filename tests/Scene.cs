@@ -180,6 +180,12 @@ internal static class Scene
         return world.GetComponent<World>();
     }
 
+    /// <summary>GameScene's start button pressed, as the player starts the lecture.</summary>
+    internal static void PressStart()
+    {
+        GameObject.Find("UIPrefab/NewCanvas/MidView/Panel_Start/StartupButton").GetComponent<Assets.Scripts.UI.StartupScenarioView>().Play();
+    }
+
     /// <summary>World.Init's first managers, in its order; the UI is the project's NullInterfaceManager without its prefab-loading constructor.</summary>
     internal static void InitManagers(GameObject world)
     {
