@@ -31,6 +31,7 @@ public class MobileLessonDropHandler : MobileDropHandler
 
         var eventButton = MobileDragHandler.DragedGameObject.GetComponent<MobileEventButton>();
         var insertIndex = GetInsertIndex(eventData);
+        var paletteDuration = eventButton != null ? eventButton.EntryLesson.BaseAction.Duration : default;
 
         if (eventButton != null && CanAddNewEvent(eventButton.EntryLesson.BaseAction))
         {
@@ -39,6 +40,7 @@ public class MobileLessonDropHandler : MobileDropHandler
             var mainInsertIndex = GetMainInsertIndex(eventData);
 
             var lesson = CreateFlowEntryLesson(eventButton.EntryLesson.BaseAction, insertIndex);
+            eventButton.EntryLesson.BaseAction.Duration = paletteDuration;
             // The clone gets a fresh Id so trashing it later can find exactly this entry by Id.
             lesson.BaseAction.Id = Guid.NewGuid();
 
@@ -133,8 +135,7 @@ public class MobileLessonDropHandler : MobileDropHandler
 
         if (30 > possibleAmountTime && possibleAmountTime >= 12)
         {
-            // This changes the palette's own action, so the shortened duration stays on later
-            // drops and clones of it.
+            // This changes the palette's own action; OnDrop restores it once the clone is made.
             baseAction.Duration = possibleAmountTime;
         }
         else if (possibleAmountTime < 12)
