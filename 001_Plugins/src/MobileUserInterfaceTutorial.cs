@@ -12,6 +12,7 @@ using Ease = DG.Tweening.Ease;
 public class MobileUserInterfaceTutorial : UserInterfaceTutorial
 {
 	private MenuNavigator _menuNavigator;
+	private System.Action _restoreOnClick;
 
 	
 	/// <summary>
@@ -240,6 +241,7 @@ public class MobileUserInterfaceTutorial : UserInterfaceTutorial
 		// The original click event is wrapped, not replaced, so the method is still selected while
 		// the step learns of the click; it is restored afterwards.
 		method.onClick = new Button.ButtonClickedEvent();
+		_restoreOnClick = () => method.onClick = onClick;
 		method.onClick.AddListener(() =>
 		{
 			done = true;
@@ -250,6 +252,7 @@ public class MobileUserInterfaceTutorial : UserInterfaceTutorial
 			yield return null;
 
 		method.onClick = onClick;
+		_restoreOnClick = null;
 
 		HideArrowPanelAndReEnableButtons();
 	}
@@ -331,6 +334,7 @@ public class MobileUserInterfaceTutorial : UserInterfaceTutorial
 		// Unlike SelectMethod, the original confirm handler is not invoked, so applying here only
 		// ends the step; the handler is restored afterwards.
 		planPanel.ConfirmButton.onClick = new Button.ButtonClickedEvent();
+		_restoreOnClick = () => planPanel.ConfirmButton.onClick = onClick;
 		bool done = false;
 		planPanel.ConfirmButton.onClick.AddListener(() => { done = true; });
 
@@ -338,6 +342,7 @@ public class MobileUserInterfaceTutorial : UserInterfaceTutorial
 			yield return null;
 
 		planPanel.ConfirmButton.onClick = onClick;
+		_restoreOnClick = null;
 
 		HideArrowPanelAndReEnableButtons();
 	}
@@ -416,12 +421,14 @@ public class MobileUserInterfaceTutorial : UserInterfaceTutorial
 		Button.ButtonClickedEvent onClick = MenuNavigator.NextButton.onClick;
 		// The real Next action is suppressed during the tutorial; Fin moves to ReadyToPlay itself.
 		MenuNavigator.NextButton.onClick = new Button.ButtonClickedEvent();
+		_restoreOnClick = () => MenuNavigator.NextButton.onClick = onClick;
 		MenuNavigator.NextButton.onClick.AddListener(() => { done = true; });
 
 		while (!done)
 			yield return null;
 
 		MenuNavigator.NextButton.onClick = onClick;
+		_restoreOnClick = null;
 
 		HideArrowPanelAndReEnableButtons();
 	}
@@ -445,6 +452,8 @@ public class MobileUserInterfaceTutorial : UserInterfaceTutorial
 	{
 		HideArrowPanelAndReEnableButtons();
 		Stop();
+		_restoreOnClick?.Invoke();
+		_restoreOnClick = null;
 		// Skipping from any step still leaves the player on the ReadyToPlay menu, without
 		// navigating again if already there.
 		if (MenuNavigator.CurrentMenu != MenuType.ReadyToPlay) MenuNavigator.Proceed(true, MenuType.ReadyToPlay);
