@@ -75,9 +75,9 @@ namespace Assets.Scripts.UI
                 }));
             });
             MultiPlayer.GetComponentInChildren<Text>().text = Localizer.Instance.GetString(StringId.MainMenuMultiPlayer);
-            // The button starts hidden; nothing in this class shows it again, only its
-            // interactable flag is set.
-            MultiPlayer.gameObject.SetActive(false);
+            // Non-interactable at start. The permission code below makes it interactable once
+            // permission is granted.
+            MultiPlayer.interactable = false;
 
             LoadReport.onClick.AddListener(() =>
             {

@@ -55,9 +55,9 @@ namespace Plugins.Scripts.UI.Mobile
                 KarmaNetwork.LoadLevel("MultiplayerMenuScene");
             });
             MultiPlayer.GetComponentInChildren<Text>().text = Localizer.Instance.GetString(StringId.MainMenu_Level2);
-            // Hidden at start. The permission code below only changes interactable and never
-            // restores visibility.
-            MultiPlayer.gameObject.SetActive(false);
+            // Non-interactable at start. The permission code below makes it interactable once
+            // permission is granted.
+            MultiPlayer.interactable = false;
 
             LoadReport.onClick.AddListener(() =>
             {
