@@ -156,8 +156,7 @@ namespace Plugins.Scripts.UI.Mobile
 
                         PlayerPrefs.Save();
                         KarmaAnalytics.SetUserId(userInfo.Id);
-                        StartCoroutine(KarmaUtils.CreateSession(appConfig.UserInfo.Id,
-                            () => { KarmaNetwork.LoadLevel("MainMenuScene"); }));
+                        StartCoroutine(KarmaUtils.CreateSession(appConfig.UserInfo.Id, null));
 
                     }
                     else
