@@ -631,6 +631,8 @@ public static class KarmaUtils
 
     public static void SetEnvironment(GameState gameState)
     {
+        // A load that failed hands in no game state and leaves the environment as it was.
+        if (gameState == null) return;
         // EnvironmentId is used as a list index, so CachedEnvironments must be filled in id order
         // first. The classroom's initial and current state both start from the scenario's state.
         var environment = CachedEnvironments[gameState.Scenario.EnvironmentId];

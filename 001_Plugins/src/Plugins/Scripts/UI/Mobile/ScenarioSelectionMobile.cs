@@ -63,7 +63,8 @@ namespace Plugins.Scripts.UI.Mobile
 
             InterLevelData.GameTier = "Level 1";
 
-            // Slot transforms are appended on every Init without the list being cleared.
+            // Slot transforms are rebuilt on every Init.
+            ScenarioButtonTransforms.Clear();
             for (int i = 0; i < ButtonPositions.transform.childCount; i++)
             {
                 var rect = ButtonPositions.transform.GetChild(i).GetComponent<RectTransform>();
@@ -237,6 +238,7 @@ namespace Plugins.Scripts.UI.Mobile
                     {
                         DestroyScenarioButton(button);
                     }
+                    LoadingScreen.SetActive(false);
                     yield break;
                 }
 
