@@ -74,6 +74,8 @@ namespace ScenarioManagerLibrary.LectureFlowNamespace
         /// </summary>
         public void AddNewAction()
         {
+            if (TriggersActions == null)
+                TriggersActions = new List<TriggerActionsTuple>();
             TriggersActions.Add(new TriggerActionsTuple(TriggersActions.Count));
             Changed("TriggersActions");
         }
@@ -91,6 +93,8 @@ namespace ScenarioManagerLibrary.LectureFlowNamespace
 
         public void AddNewMission()
         {
+            if (TriggersMissions == null)
+                TriggersMissions = new List<TriggerMissionTuple>();
             TriggersMissions.Add(new TriggerMissionTuple(TriggersMissions.Count));
             Changed("TriggersMissions");
         }
