@@ -22,10 +22,10 @@ namespace ScenarioManagerLibrary.LectureFlowNamespace
         public TeacherAskQuestion(TeacherAskQuestion other)
             : base(other)
         {
-            // The clone shares both lists with the source, so editing one list changes both
-            // actions.
-            CorrectAnswers = other.CorrectAnswers;
-            Questions = other.Questions;
+            // The clone gets its own copies of both lists, so each action can be edited
+            // independently.
+            CorrectAnswers = other.CorrectAnswers == null ? null : new List<string>(other.CorrectAnswers);
+            Questions = other.Questions == null ? null : new List<string>(other.Questions);
         }
 
         public override BaseAction Clone()
