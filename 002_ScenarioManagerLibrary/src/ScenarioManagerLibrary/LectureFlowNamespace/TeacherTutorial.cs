@@ -43,8 +43,7 @@ namespace ScenarioManagerLibrary.LectureFlowNamespace
         }
 
         /// <summary>
-        /// Copies every property except PanelEnable, ButtonHighlightName and _3DObject values only
-        /// where listed; any new property must be added here or Clone drops it.
+        /// Copies every property; any new property must be added here or Clone drops it.
         /// </summary>
         public TeacherTutorial(TeacherTutorial other)
             : base(other)
@@ -54,6 +53,8 @@ namespace ScenarioManagerLibrary.LectureFlowNamespace
 			ButtonEnable = other.ButtonEnable;
             PanelName = other.PanelName;
             PanelCloseHighlight = other.PanelCloseHighlight;
+            PanelEnable = other.PanelEnable;
+            ButtonHighlightName = other.ButtonHighlightName;
             IsControlButtonClick = other.IsControlButtonClick;
             FocusObjectName = other.FocusObjectName;
             LectureButtonName = other.LectureButtonName;
