@@ -61,8 +61,8 @@ namespace ScenarioManagerLibrary.LectureFlowNamespace
 
         public TeacherWaitForDrawing(TeacherWaitForDrawing other) : base(other)
         {
-            // The list itself is shared, so a clone and its source edit the same lines.
-            Lines = other.Lines;
+            // The list is copied, so a clone and its source edit separate lines.
+            Lines = other.Lines == null ? null : new List<Line>(other.Lines);
         }
 
         public override BaseAction Clone()
