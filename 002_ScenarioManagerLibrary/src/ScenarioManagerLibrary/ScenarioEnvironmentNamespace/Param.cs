@@ -41,13 +41,13 @@ namespace ScenarioManagerLibrary.ScenarioEnvironmentNamespace
                 if (value > 100)
                     value = 100;
 
-                // Status is worked out from the stored value and the stored previous value, before
+                // Status is worked out from the new value and the stored value, before
                 // either one is overwritten below.
-                if (_value > _prevValue)
+                if (value > _value)
                 {
                     Status = ParamStatusType.UpChange;
                 }
-                else if (_prevValue > _value)
+                else if (_value > value)
                 {
                     Status = ParamStatusType.DownChange;
                 }
