@@ -133,8 +133,8 @@ namespace ScenarioManagerLibrary.ScenarioEnvironmentNamespace
         {
             get
             {
-                // Each value is tested only against an upper bound of 1e-05.
-                return this.Attention < 1e-05f && this.DistruptiveTalking < 1e-05f && this.Involvement < 1e-05f && this.Temper < 1e-05f && this.RespectTeacher < 1e-05f && this.UnderstandLesson < 1e-05f && this.Noise < 1e-05f && this.Energy < 1e-05f;
+                // Each value's magnitude is tested against an upper bound of 1e-05.
+                return System.Math.Abs(this.Attention) < 1e-05f && System.Math.Abs(this.DistruptiveTalking) < 1e-05f && System.Math.Abs(this.Involvement) < 1e-05f && System.Math.Abs(this.Temper) < 1e-05f && System.Math.Abs(this.RespectTeacher) < 1e-05f && System.Math.Abs(this.UnderstandLesson) < 1e-05f && System.Math.Abs(this.Noise) < 1e-05f && System.Math.Abs(this.Energy) < 1e-05f;
             }
         }
 
