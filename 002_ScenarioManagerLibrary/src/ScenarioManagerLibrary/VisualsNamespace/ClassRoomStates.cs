@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Xml.Serialization;
 
 namespace ScenarioManagerLibrary.VisualsNamespace
@@ -33,13 +34,13 @@ namespace ScenarioManagerLibrary.VisualsNamespace
         public string Position {
             get
             {
-                return PosX + "," + PosY + "," + PosZ;
+                return PosX.ToString(CultureInfo.InvariantCulture) + "," + PosY.ToString(CultureInfo.InvariantCulture) + "," + PosZ.ToString(CultureInfo.InvariantCulture);
             }
             set
             {
-                PosX = float.Parse(value.Split(',')[0]);
-                PosY = float.Parse(value.Split(',')[1]);
-                PosZ = float.Parse(value.Split(',')[2]);
+                PosX = float.Parse(value.Split(',')[0], CultureInfo.InvariantCulture);
+                PosY = float.Parse(value.Split(',')[1], CultureInfo.InvariantCulture);
+                PosZ = float.Parse(value.Split(',')[2], CultureInfo.InvariantCulture);
             }
         }
         [XmlAttribute]
@@ -47,13 +48,13 @@ namespace ScenarioManagerLibrary.VisualsNamespace
         {
             get
             {
-                return RotX + "," + RotY + "," + RotZ;
+                return RotX.ToString(CultureInfo.InvariantCulture) + "," + RotY.ToString(CultureInfo.InvariantCulture) + "," + RotZ.ToString(CultureInfo.InvariantCulture);
             }
             set
             {
-                RotX = float.Parse(value.Split(',')[0]);
-                RotY = float.Parse(value.Split(',')[1]);
-                RotZ = float.Parse(value.Split(',')[2]);
+                RotX = float.Parse(value.Split(',')[0], CultureInfo.InvariantCulture);
+                RotY = float.Parse(value.Split(',')[1], CultureInfo.InvariantCulture);
+                RotZ = float.Parse(value.Split(',')[2], CultureInfo.InvariantCulture);
             }
         }
     }
@@ -77,13 +78,13 @@ namespace ScenarioManagerLibrary.VisualsNamespace
         {
             get
             {
-                return PosX + "," + PosY + "," + PosZ;
+                return PosX.ToString(CultureInfo.InvariantCulture) + "," + PosY.ToString(CultureInfo.InvariantCulture) + "," + PosZ.ToString(CultureInfo.InvariantCulture);
             }
             set
             {
-                PosX = float.Parse(value.Split(',')[0]);
-                PosY = float.Parse(value.Split(',')[1]);
-                PosZ = float.Parse(value.Split(',')[2]);
+                PosX = float.Parse(value.Split(',')[0], CultureInfo.InvariantCulture);
+                PosY = float.Parse(value.Split(',')[1], CultureInfo.InvariantCulture);
+                PosZ = float.Parse(value.Split(',')[2], CultureInfo.InvariantCulture);
             }
         }
         [XmlAttribute]
@@ -91,13 +92,13 @@ namespace ScenarioManagerLibrary.VisualsNamespace
         {
             get
             {
-                return RotX + "," + RotY + "," + RotZ;
+                return RotX.ToString(CultureInfo.InvariantCulture) + "," + RotY.ToString(CultureInfo.InvariantCulture) + "," + RotZ.ToString(CultureInfo.InvariantCulture);
             }
             set
             {
-                RotX = float.Parse(value.Split(',')[0]);
-                RotY = float.Parse(value.Split(',')[1]);
-                RotZ = float.Parse(value.Split(',')[2]);
+                RotX = float.Parse(value.Split(',')[0], CultureInfo.InvariantCulture);
+                RotY = float.Parse(value.Split(',')[1], CultureInfo.InvariantCulture);
+                RotZ = float.Parse(value.Split(',')[2], CultureInfo.InvariantCulture);
             }
         }
     }
