@@ -52,6 +52,7 @@ namespace ScenarioManagerLibrary.VisualsNamespace
             SchoolVisuals = new List<SchoolVisual>();
             TeachersRoomVisuals = new List<TeachersRoomVisual>();
             ClassroomVisuals = new List<ClassroomVisual>();
+            CampusVisuals = new List<CampusVisual>();
         }
 
         /// <summary>
@@ -85,6 +86,8 @@ namespace ScenarioManagerLibrary.VisualsNamespace
                 return (T)(this.TeachersRoomVisuals.First(x => x.Name == name) as T);
             else if(typeof(T) == typeof(ClassroomVisual))
                 return (T)(this.ClassroomVisuals.First(x => x.Name == name) as T);
+            else if(typeof(T) == typeof(CampusVisual))
+                return (T)(this.CampusVisuals.First(x => x.Name == name) as T);
 
             // Reached for any T not listed above, and then returns null.
             return default(T);
