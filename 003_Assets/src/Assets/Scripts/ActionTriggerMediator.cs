@@ -45,9 +45,9 @@ namespace Assets.Scripts
                         return false;
                     }
 
-                    // TrigsAtStart waits for the action to be Active; otherwise it waits for
-                    // Success or Failed.
-                    if (_actionTrigger.TrigsAtStart ? (action.State == ActionState.Active) : (action.State == ActionState.Success || action.State == ActionState.Failed))
+                    // TrigsAtStart waits for the action to have started (Active, Success or Failed);
+                    // otherwise it waits for Success or Failed.
+                    if (_actionTrigger.TrigsAtStart ? (action.State == ActionState.Active || action.State == ActionState.Success || action.State == ActionState.Failed) : (action.State == ActionState.Success || action.State == ActionState.Failed))
                     {
                         // Time serves as a countdown; with Time 1, it fires after about one second
                         // of game time in the matched state.

@@ -48,7 +48,7 @@ namespace Assets.Scripts
                     return false;
                 }
                 else if ((_actionsTrigger.TrigsAtStart)
-                    ? (actions.Any(x => x.State == ActionState.Active))
+                    ? (actions.Any(x => x.State == ActionState.Active || x.State == ActionState.Success || x.State == ActionState.Failed))
                     : (actions.Any(x => x.State == ActionState.Success || x.State == ActionState.Failed)))
                 {
                     // The countdown only runs on checks where the condition holds. It starts from
