@@ -28,11 +28,17 @@ namespace Assets.Scripts.Actions
 
         public override void Starting()
         {
-            _targetTransform = Target
-                ? Target.transform
-                : GameObject.Find(
+            if (Target)
+            {
+                _targetTransform = Target.transform;
+            }
+            else
+            {
+                var targetObject = GameObject.Find(
                     ActionAs<ScenarioManagerLibrary.LectureFlowNamespace.Look>()
-                                 .TargetTransformName).transform;
+                                 .TargetTransformName);
+                _targetTransform = targetObject ? targetObject.transform : null;
+            }
 
             if (!_targetTransform)
             {
