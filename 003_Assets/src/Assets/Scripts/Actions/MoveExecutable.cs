@@ -154,6 +154,7 @@ namespace Assets.Scripts.Actions
 			base.Completing();
 			if(Actor is TeacherAvatar)
 			{
+				Actor.GetComponent<Animator>().SetFloat("Speed", 0);
 			}
 			else
 			{
