@@ -34,9 +34,10 @@ namespace Assets.Scripts.Actions
         {
             base.Completing();
             Actor.AnimController.SetStudentAnimation(StudentAnim.None);
-            // Target is used here without a null check, so completing with no target found at
-            // start would throw.
-            Target.AnimController.SetStudentAnimation(StudentAnim.None);
+            // Target is checked here, since no target may have been found at
+            // start.
+            if (Target != null)
+                Target.AnimController.SetStudentAnimation(StudentAnim.None);
         }
     }
 }
