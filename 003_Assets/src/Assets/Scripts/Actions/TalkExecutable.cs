@@ -30,8 +30,9 @@ namespace Assets.Scripts.Actions
         {
             base.Completing();
             Actor.AnimController.SetStudentAnimation(StudentAnim.None);
-            // No null check here, so completing without a partner would throw.
-            Target.AnimController.SetStudentAnimation(StudentAnim.None);
+            // Only a present partner has its animation reset.
+            if (Target != null)
+                Target.AnimController.SetStudentAnimation(StudentAnim.None);
         }
     }
 }
