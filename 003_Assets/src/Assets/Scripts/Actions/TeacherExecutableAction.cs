@@ -93,13 +93,13 @@ namespace Assets.Scripts.Actions
                         var reasonerData = ((SimpleReasonerData)interfaceManager.GetGameState().Scenario.AISettings.ReasonerData).ActionList;
                         var targetScore =
                             reasonerData.Find(a => a.Action.Name == TargetExecutableAction.Action.Name);
-                        // An action with no entry in CorrectDealDictionary scores 1. This looks up
-                        // the reasoner entry for the dealt student action.
-                        if (!targetScore.CorrectDealDictionary.TryGetValue(Action.ToString(), out score)) score = 1;
-                        // Returns before the cooldown and speech close below, so with scoring off
-                        // the bubble stays open.
-                        if (KarmaManagers.InterfaceManager.GetGameState().Scenario.ScoreDisabled) return;
-                        interfaceManager.InitializeDealingFeedback(score);
+                        // A dealt student action with no reasoner entry, or a deal with no entry in
+                        // its CorrectDealDictionary, scores 1.
+                        if (targetScore == null || !targetScore.CorrectDealDictionary.TryGetValue(Action.ToString(), out score)) score = 1;
+                        // With scoring off no feedback is given; the cooldown and speech close
+                        // below still run.
+                        if (!KarmaManagers.InterfaceManager.GetGameState().Scenario.ScoreDisabled)
+                            interfaceManager.InitializeDealingFeedback(score);
                     }
                 }
                 else if (studentState == -1)
@@ -113,8 +113,8 @@ namespace Assets.Scripts.Actions
                     KarmaManagers.InterfaceManager.InitializeDealingFeedback(0);
                     if (Target.CurrentActions != null && Target.CurrentActions.Count > 0)
                     {
-                        if (KarmaManagers.InterfaceManager.GetGameState().Scenario.ScoreDisabled) return;
-                        interfaceManager.InitializeDealingFeedback(0);
+                        if (!KarmaManagers.InterfaceManager.GetGameState().Scenario.ScoreDisabled)
+                            interfaceManager.InitializeDealingFeedback(0);
                     }
                 }
                 else if (studentState == 0)
