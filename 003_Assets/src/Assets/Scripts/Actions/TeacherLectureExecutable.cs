@@ -157,8 +157,8 @@ namespace Assets.Scripts.Actions
         protected override ActionState Execute()
         {
             // This block runs only inside the last second of Action.Duration while the tech task
-            // is still pending. Requirements must not be null here, although Starting allows null.
-            if (ActionAs<TeacherLecture>().ImageRequirements.Count > 0 && Action.Duration - Timer < 1 && TechState == LectureTechState.None)
+            // is still pending. Null requirements count as none, as in Starting.
+            if (TechActionRequired && Action.Duration - Timer < 1 && TechState == LectureTechState.None)
             {
                 if (!_hasSkipTechButtonShown)
                 {
@@ -223,7 +223,7 @@ namespace Assets.Scripts.Actions
         protected override bool CanFinishAction()
         {
             // The lecture is held open only while a required tech task is still None.
-            return ActionAs<TeacherLecture>().ImageRequirements.Count == 0 ||
+            return !TechActionRequired ||
                    TechState != LectureTechState.None;
         }
 
