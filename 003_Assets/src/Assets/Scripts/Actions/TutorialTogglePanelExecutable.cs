@@ -62,7 +62,7 @@ namespace Assets.Scripts.Actions
                     || _baseAction.Text == "TutorialText36")
                 {
 
-                    if (_baseAction != null && _baseAction.HighlightedPanel != null)
+                    if (_baseAction != null && !string.IsNullOrEmpty(_baseAction.HighlightedPanel))
                     {
                         // Throws if no object has the highlighted name.
                         Button button = GameObject.Find(_baseAction.HighlightedPanel).GetComponent<Button>();
