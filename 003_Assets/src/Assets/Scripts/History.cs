@@ -56,9 +56,9 @@ namespace Assets.Scripts
 
     public ExecutableAction GetActionOfType<T>() where T : BaseAction
     {
-        // Compares the ExecutableAction's own runtime type against T, which is constrained to
+        // Compares the wrapped BaseAction's runtime type against T, which is constrained to
         // BaseAction.
-        return _actions.FirstOrDefault(x => x.GetType() == typeof(T));
+        return _actions.FirstOrDefault(x => x.Action.GetType() == typeof(T));
     }
 
     public int GetActionTypeCount(Type type)
