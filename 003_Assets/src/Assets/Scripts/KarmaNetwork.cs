@@ -87,7 +87,7 @@ namespace Assets.Scripts
 
             if (IsConnected)
             {
-                if (levelName == "MainMenuScene" || levelName == "LoginMenuScene")
+                if (levelName == "MobileMenuScene" || levelName == "MobileLoginScene")
                 {
                     PhotonNetwork.Disconnect();
                     SceneManager.LoadScene(levelName);
@@ -329,6 +329,10 @@ namespace Assets.Scripts
                     action = KarmaManagers.ActionFactory.CreateAction(type, actor,
                         InterLevelData.UnityGameState.NpcAvatars[targetId], null);
                     action.Action.TargetId = targetId;
+                }
+                else
+                {
+                    action = KarmaManagers.ActionFactory.CreateAction(type, actor, null, null);
                 }
 
                 action.Action.ActorId = actorId;
