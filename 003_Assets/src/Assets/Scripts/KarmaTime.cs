@@ -25,7 +25,7 @@ namespace Assets.Scripts
                     m_isPaused = value;
                     // Subscribers receive the effective scale: 0 when pausing, m_timeScale when
                     // resuming.
-                    OnTimeScaleChanged(ExecutingTimeScale);
+                    OnTimeScaleChanged?.Invoke(ExecutingTimeScale);
                 }
             }
         }
@@ -42,7 +42,7 @@ namespace Assets.Scripts
                 if (value != m_timeScale)
                 {
                     m_timeScale = value;
-                    OnTimeScaleChanged(ExecutingTimeScale);
+                    OnTimeScaleChanged?.Invoke(ExecutingTimeScale);
                 }
             }
         }
@@ -68,12 +68,12 @@ namespace Assets.Scripts
 
         private void Awake()
         {
+            OnTimeScaleChanged += TimeScaleChanged;
             Time = 0;
             TimeScale = 1;
             // The scenario starts paused with progress reset.
             IsPaused = true;
             ScenarioPercentage = 0;
-            OnTimeScaleChanged += TimeScaleChanged;
         }
 
         private void Update()
