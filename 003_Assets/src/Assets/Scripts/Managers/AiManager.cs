@@ -522,7 +522,7 @@ namespace Assets.Scripts.Managers
             if (dot > 0)
             {
                 // Check if the target is within the error margin towards the look direction
-                var angle = Mathf.Abs(Mathf.Acos(dot / Mathf.Sqrt(2)));
+                var angle = Mathf.Abs(Mathf.Acos(Mathf.Clamp(dot, -1f, 1f)) * Mathf.Rad2Deg);
                 if (angle < errormargin)
                 {
                     // In front within projected positions
