@@ -232,11 +232,11 @@ namespace Assets.Scripts.Managers
 		public void Update(TeacherAvatar teacherAvatar) {
 			foreach (FlowEntry entry in _listeners) {
 				if (!entry.TriggerMediatorSet.Fired && entry.TriggerMediatorSet.Check()) {
-					bool everyActionCanFire = true;
+					bool everyActionCanFire = RunningEntry == null || !entry.Executables.Any(a => a is TeacherLectureExecutable);
+					if (everyActionCanFire)
 					foreach (ExecutableAction action in entry.Executables) {
 						// A lecture cannot start while another runs; the entry stays unfired so it
-						// is retried on a later frame, though actions before it in the same entry
-						// have already been fired.
+						// is retried on a later frame, and none of its actions fire until then.
 						if (RunningEntry != null && action is TeacherLectureExecutable) {
 							everyActionCanFire = false;
 							break;
