@@ -845,7 +845,7 @@ namespace Assets.Scripts.Managers
             else
             {
                 view = UnityEngine.Object.Instantiate(KarmaResources.Load<GameObject>(PrefabType.MissionPopup), _missionSpawnPoint).GetComponent<MissionPopupView>();
-                view.Init(_uiRoot.GetComponent<Canvas>());
+                view.Init(_uiRoot.transform.Find(CanvasName).GetComponent<Canvas>());
                 view.SetPool(_missionPopupsPool);
             }
             view.Title = popupTitle;
