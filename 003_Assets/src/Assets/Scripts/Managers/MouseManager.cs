@@ -160,7 +160,7 @@ namespace Assets.Scripts.Managers
 
 			if (!EventSystem.current.IsPointerOverGameObject()) {
 				if (Input.touchCount > 0) {
-					// A press is only registered from a touch beginning, and its position is read
+					// A touch press is registered from a touch beginning, and its position is read
 					// from mousePosition.
 					if (Input.GetTouch(0).phase == TouchPhase.Began) {
 						if (!EventSystem.current.IsPointerOverGameObject(Input.GetTouch(0).fingerId)) {
@@ -171,6 +171,12 @@ namespace Assets.Scripts.Managers
 							Debug.Log(" Input Down"+ pressTime);
 						}
 					}
+				} else if (Input.GetMouseButtonDown(0)) {
+					_mouseMoved = false;
+					_mouseDownPosition = Input.mousePosition;
+					_mouseDown = true;
+					pressTime = Time.time;
+					Debug.Log(" Input Down"+ pressTime);
 				}
 				// In Kinect mode the drag check is skipped, so a press never becomes a drag here.
 				if (!_kinectMode && _mouseDown) {
