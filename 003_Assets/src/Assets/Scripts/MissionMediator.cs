@@ -34,6 +34,7 @@ namespace Assets.Scripts {
 
         private readonly List<TeacherAction> _requiredActions = new List<TeacherAction>();
         private readonly List<StudentAction> _actionsToDeal = new List<StudentAction>();
+        private readonly HashSet<ExecutableAction> _countedDealActions = new HashSet<ExecutableAction>();
 
         public int CurrentActionToDealIndex { get; private set;}
         public int CurrentReqActionIndex { get; private set;}
@@ -81,7 +82,7 @@ namespace Assets.Scripts {
             // here.
             _requiredActions.RemoveAll(reqAc => {
                 var targetId = reqAc.TargetId;
-                return (targetId != -1) && !state.NpcAvatars[targetId].IsInPlaceFor(reqAc);
+                return (targetId >= 0) && !state.NpcAvatars[targetId].IsInPlaceFor(reqAc);
             });
 
             _actionsToDeal.RemoveAll(reqAc => !state.NpcAvatars[reqAc.TargetId].IsInPlaceFor(reqAc));
@@ -90,11 +91,13 @@ namespace Assets.Scripts {
 
                 // Only the first matching history entry per pending student action is fed to
                 // OnActionCompleted.
-                foreach (var acToDeal in _actionsToDeal)
+                foreach (var acToDeal in _actionsToDeal.ToArray())
                 {
                     var foundAction = teacherAvatar.History.FindFirst(exAc =>
-                        exAc.TargetExecutableAction != null && exAc.TargetExecutableAction.Action.IsEqual(acToDeal));
+                        exAc.TargetExecutableAction != null && !_countedDealActions.Contains(exAc.TargetExecutableAction)
+                        && exAc.TargetExecutableAction.Action.IsEqual(acToDeal));
                     if(foundAction != null) {
+                        _countedDealActions.Add(foundAction.TargetExecutableAction);
                         var missionState = OnActionCompleted(foundAction.TargetExecutableAction);
 
                         switch(missionState) {
