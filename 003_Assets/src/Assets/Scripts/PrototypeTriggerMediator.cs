@@ -75,10 +75,9 @@ namespace Assets.Scripts
                                 bool bAll = npcAvatars.Values.All(avatar => avatar.History.Exists(exAction => exAction.Action.IsEqual(prototype)));
                                 if (bAll)
                                 {
-                                    List<ExecutableAction> targetActionList = new List<ExecutableAction>();
                                     foreach (NpcAvatar avatar in npcAvatars.Values)
                                     {
-                                        targetActionList.Add(avatar.History.FindFirst(x => x.Action.IsEqual(prototype)));
+                                        targetActions.Add(avatar.History.FindFirst(x => x.Action.IsEqual(prototype)));
                                     }
                                 }
                             }
@@ -113,7 +112,7 @@ namespace Assets.Scripts
                     {
                         // With TrigsAtStart, any found action counts. Otherwise a found action
                         // counts only once it has succeeded or failed.
-                        matched &= (_prototypeTrigger.TrigsAtStart) || ((action.State == ActionState.Success || action.State == ActionState.Failed));
+                        matched = (_prototypeTrigger.TrigsAtStart) || ((action.State == ActionState.Success || action.State == ActionState.Failed));
                         if (matched)
                         {
                             break;
