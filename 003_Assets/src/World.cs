@@ -321,6 +321,7 @@ public class World : Photon.PunBehaviour
         // In the tutorial, quitting counts as finishing, so the report is still produced. In any
         // other tier the session is aborted and the player goes back to the scenario menu. Either
         // way the session recording is stopped.
+        SessionRecorder.RecordGameState("Game quit early");
         if (InterLevelData.GameTier == "Tutorial")
         {
             OnLectureEnd();
@@ -332,9 +333,8 @@ public class World : Photon.PunBehaviour
                 UnityGameState.Scenario.Name, (int)KarmaTime.Time, false);
             KarmaNetwork.LoadLevel("MainMenuScene");
             MenuNavigator.DelayedProceed(false, MenuType.Scenarios);
+            SessionRecorder.StopRecord();
         }
-        SessionRecorder.RecordGameState("Game quit early");
-        SessionRecorder.StopRecord();
     }
 
     #region Updates

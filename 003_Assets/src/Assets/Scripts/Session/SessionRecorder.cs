@@ -122,7 +122,7 @@ namespace Assets.Scripts.Session
         {
             InPlayback = true;
             XmlDataProvider provider = new XmlDataProvider();
-            _record = provider.Load<Record>("C:\\Users\\demo.user\\Documents/sessionRecordTest");
+            _record = provider.Load<Record>(Application.dataPath + "/sessionRecordTest");
             KarmaManagers.World.StartCoroutine("Playback", _record);
         }
 
@@ -137,6 +137,7 @@ namespace Assets.Scripts.Session
             {
                 provider.Save(_record, filePath + "/sessionRecordTest");
                 UploadSessionFile();
+                _record = null;
             }
             catch (System.Exception)
             {
