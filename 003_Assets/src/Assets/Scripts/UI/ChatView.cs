@@ -82,6 +82,7 @@ namespace Assets.Scripts.UI
 
             // Social is selected first, so a tab of that type must exist under TabContainer.
             ChatViewTabs[ChatViewTypes.Social].TabClicked(DisableNotifications);
+            ActiveTab = ChatViewTabs[ChatViewTypes.Social];
         }
 
         public void OnEnable()
@@ -115,6 +116,7 @@ namespace Assets.Scripts.UI
                 {
                     // Reset before starting, so each incoming message gives a full timeout again.
                     _timeoutCoroutine.Reset();
+                    CoroutineStarter.StopCoroutine(_timeoutCoroutine);
 
                     CoroutineStarter.StartCoroutine(_timeoutCoroutine);
                 }
