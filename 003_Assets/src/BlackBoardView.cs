@@ -23,8 +23,8 @@ public class BlackBoardView : UIElement {
     }
 
     public void Show() {
-        // A handler is added on every Show, so repeated shows redraw the apps several times per
-        // change.
+        // Removed first so Redraw is attached only once however often Show runs.
+        _board.PropertyChanged -= Redraw;
         _board.PropertyChanged += Redraw;
         // Draws once right away, without waiting for the first change.
         Redraw(null, null);

@@ -22,6 +22,8 @@ namespace Assets.Scripts.UI
 
         private bool _isOnBoard;
 
+        private SmartBoard _subscribedBoard;
+
         private void Awake()
         {
             Type = PanelTypes.SmartBoard;
@@ -114,12 +116,16 @@ namespace Assets.Scripts.UI
 
         public void Show()
         {
-            _board.PropertyChanged += Redraw;
-            _board.OnTutorialCursorMove += AddTutorialCursorMove;
+            if (_subscribedBoard != _board)
+            {
+                _subscribedBoard = _board;
+                _board.PropertyChanged += Redraw;
+                _board.OnTutorialCursorMove += AddTutorialCursorMove;
 
-            // Destroys the quitting app's view; Parameters must be a BoardAppView, otherwise the
-            // cast yields null and the access throws.
-            _board.OnQuitApplication += (s, e) => Destroy((e.Parameters as BoardAppView).gameObject);
+                // Destroys the quitting app's view; Parameters must be a BoardAppView, otherwise the
+                // cast yields null and the access throws.
+                _board.OnQuitApplication += (s, e) => Destroy((e.Parameters as BoardAppView).gameObject);
+            }
 
             Redraw(null, null);
         }
