@@ -57,6 +57,11 @@ namespace Assets.Scripts.UI
 
             element.CloseElement();
 
+            if (_stackElements.Count == 0)
+            {
+                Interactable = false;
+            }
+
             return true;
         }
 
@@ -99,6 +104,7 @@ namespace Assets.Scripts.UI
                 Destroy(element);
             }
             _stackElements.Clear();
+            Interactable = false;
         }
     }
 }
