@@ -31,11 +31,11 @@ namespace Assets.Scripts
 		public static Type[] TypesToSerialize { get; private set; }
 		public static Sprite CreateSprite(this Texture2D image)
 		{
-			// The pivot is given in pixels, so the sprite is centered on its texture.
+			// The pivot is normalized, so the sprite is centered on its texture.
 			return Sprite.Create(
 				image,
 				new Rect(0, 0, image.width, image.height),
-				new Vector2(image.width / 2f, image.height / 2f)
+				new Vector2(0.5f, 0.5f)
 				);
 		}
 		public static Quaternion ClampRotationAroundXAxis(this Quaternion q, float minimumX, float maximumX)
