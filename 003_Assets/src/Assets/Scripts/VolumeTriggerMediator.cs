@@ -32,9 +32,10 @@ namespace Assets.Scripts
 
                 if (_volumeTrigger.VolumeTrespasserId == (long) SpecialReceiverId.all)
                 {
-                    NpcAvatar avatar = npcAvatars[_volumeTrigger.VolumeTrespasserId];
-                    if(avatar)
-                        bContain = avatar.TriggeredVolumes.Contains(volName) || teacherAvatar.TriggeredVolumes.Contains(volName);
+                    bContain = teacherAvatar.TriggeredVolumes.Contains(volName);
+                    foreach (NpcAvatar avatar in npcAvatars.Values)
+                        if (avatar && avatar.TriggeredVolumes.Contains(volName))
+                            bContain = true;
                 }
                 else if (_volumeTrigger.VolumeTrespasserId == (long) SpecialReceiverId.teacher)
                 {
