@@ -68,6 +68,9 @@ public class AudioManager : MonoBehaviour
 			var internalPlayer = internalPlayers[i];
 			if (!internalPlayer.IsPlaying)
 			{
+				internalPlayer.audioSource.DOKill();
+				internalPlayer.AdjustVolume();
+				internalPlayer.IsLoop = false;
 				return internalPlayer;
 			}
 		}
@@ -180,6 +183,9 @@ public class AudioManager : MonoBehaviour
 			if (player == null)
 			{
 				player = GetPlayer3D(avatar.transform.position);
+				player.TimeDependent = true;
+				player.CanBePaused = true;
+				player.Tag = 0;
 			}
 		}
 		return new AudioPlayer(player, avatar);
@@ -250,8 +256,7 @@ public class AudioManager : MonoBehaviour
 		player.TimeDependent = true;
 		player.CanBePaused = true;
 		player.Tag = tag;
-		// IsLoop is only changed by overloads that take it, so a reused player keeps the last
-		// value set on it.
+		// A reused player starts with IsLoop false; only overloads that take it change it.
 		player.IsLoop = IsLoop;
 		var audioPlayer = new AudioPlayer(player, owner);
 		audioPlayer.Play(clip);

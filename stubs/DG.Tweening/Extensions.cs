@@ -89,6 +89,11 @@ namespace DG.Tweening
             return from + (to - from) * t;
         }
 
+        public static int DOKill(this Component target, bool complete = false)
+        {
+            return TweenRunner.Kill(target, complete);
+        }
+
         public static Tweener DOFade(this AudioSource target, float endValue, float duration)
         {
             return new Tweener(target, duration, () =>

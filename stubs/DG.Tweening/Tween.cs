@@ -140,7 +140,7 @@ namespace DG.Tweening
 
     public sealed class Tweener : Tween
     {
-        private readonly UnityEngine.Object _target;
+        internal readonly UnityEngine.Object _target;
         // Reads the start value when the tween starts and returns the setter for an eased fraction.
         private readonly Func<Action<float>> _begin;
         private Action<float> _apply;
@@ -268,6 +268,20 @@ namespace DG.Tweening
                 _instance._lastUnscaledTime = Time.unscaledTime;
             }
             Tweens.Add(tween);
+        }
+
+        // Kills the running tweens of one target; returns how many.
+        internal static int Kill(UnityEngine.Object target, bool complete)
+        {
+            int killed = 0;
+            foreach (var tween in Tweens.ToArray())
+            {
+                var tweener = tween as Tweener;
+                if (tweener == null || !tweener.active || !ReferenceEquals(tweener._target, target)) continue;
+                tweener.Kill(complete);
+                killed++;
+            }
+            return killed;
         }
 
         private void Update()
