@@ -38,6 +38,8 @@ public class CablePanelView : UIElement
 
     HorizontalLayoutGroup _buttonLayout;
 
+    float _baseSpacing;
+
     int _minWidth;
     /// <summary>
     /// minimum height of cable
@@ -74,6 +76,8 @@ public class CablePanelView : UIElement
         _buttons = transform.Find("Image_Mask/Panel/Buttons").GetComponent<RectTransform>();
 
         _buttonLayout = _buttons.GetComponent<HorizontalLayoutGroup>();
+
+        _baseSpacing = _buttonLayout.spacing;
 
         // Ratio of the minimum spacing to the authored spacing, e.g. 5 / 20 = 0.25 of the panel
         // width as the minimum width.
@@ -213,11 +217,14 @@ public class CablePanelView : UIElement
             height = Mathf.Max(_minHeight, height);
         }
 
-        // Spacing is multiplied rather than set, so repeated resizes compound. For example, a
-        // width twice _rect.width doubles the spacing on each call.
-        var factor = (int)width / _rect.width;
-        var layout = _buttonLayout;
-        layout.spacing *= factor;
+        // Spacing is set from the authored spacing scaled by the width ratio. For example, a
+        // width twice _rect.width gives double the authored spacing.
+        if (width != -1)
+        {
+            var factor = (int)width / _rect.width;
+            var layout = _buttonLayout;
+            layout.spacing = _baseSpacing * factor;
+        }
 
         return base.ResizeElement(width, height);
     }
