@@ -84,8 +84,10 @@ public class HeadMovement : MonoBehaviour
                 // round, e.g. 300 becomes -60.
                 lookAtEuler.y -= 360.0f;
             }
-            // Pitch and roll from eulerAngles stay in 0 to 360, so scaling them by the weight can
-            // tilt the head the long way round.
+            // Pitch and roll are mapped into [-180, 180] too, so scaling them by the weight tilts
+            // the head the short way round.
+            lookAtEuler.x = Mathf.DeltaAngle(0.0f, lookAtEuler.x);
+            lookAtEuler.z = Mathf.DeltaAngle(0.0f, lookAtEuler.z);
             lookAtEuler *= lookAtWeight;
             // With a 50 degree limit, a 120 degree yaw at weight 0.5 becomes 60 and is then
             // clamped to 50.

@@ -49,6 +49,14 @@ namespace UnityEngine
             return current + Math.Sign(target - current) * maxDelta;
         }
 
+        // The shortest difference from current to target, in degrees within [-180, 180].
+        public static float DeltaAngle(float current, float target)
+        {
+            float delta = (target - current) % 360f;
+            if (delta < 0f) delta += 360f;
+            return delta > 180f ? delta - 360f : delta;
+        }
+
         public static bool Approximately(float a, float b)
         {
             return Math.Abs(b - a) < Math.Max(1E-06f * Math.Max(Math.Abs(a), Math.Abs(b)), Epsilon * 8f);
