@@ -20,13 +20,19 @@ public class ImageGalleryAppView : AppView {
 
     public override void Draw(GadgetApplication peek) {
         // The peek must be an ImageGalleryApp, or the cast yields null and the next line throws.
-        // Each call subscribes the handlers again, so repeated draws add duplicate handlers.
+        // Handlers are removed before being added, so repeated draws keep one of each.
         _viewModel = peek as ImageGalleryApp;
+        _viewModel.OnGoBackApplication -= this.GoBack;
         _viewModel.OnGoBackApplication += this.GoBack;
         // -1 means the folder list is shown; any other value is the index of the open folder.
-        _viewModel.OnGoHomeApplication += (s, e) => _currentView = -1;
+        _viewModel.OnGoHomeApplication -= this.ResetView;
+        _viewModel.OnGoHomeApplication += this.ResetView;
         Redraw();
         base.Draw(peek);
+    }
+
+    private void ResetView(object sender, EventArgs e) {
+        _currentView = -1;
     }
 
     /// <summary>
