@@ -27,8 +27,9 @@ public class ImageGalleryToStudentAppView : AppView {
 
     public override void Draw(GadgetApplication peek) {
         // Must be an ImageGalleryToStudentApp, or the cast gives null and the subscription throws.
-        // Handlers are added again on every draw.
+        // The go-home handler is added again on every draw.
         _viewModel = peek as ImageGalleryToStudentApp;
+        _viewModel.OnGoBackApplication -= this.GoBack;
         _viewModel.OnGoBackApplication += this.GoBack;
         _viewModel.OnGoHomeApplication += (s, e) => _currentView = -1;
         Redraw();

@@ -49,8 +49,8 @@ public class StudentTabletsView : AppView
     public override void Draw(GadgetApplication peek)
     {
         _viewModel = peek as StudentTabletsApp;
-        // Handlers are added on every Draw and never removed, so repeated Draw calls stack
-        // duplicate subscriptions.
+        // The go-home handler is added again on every draw.
+        _viewModel.OnGoBackApplication -= GoBack;
         _viewModel.OnGoBackApplication += GoBack;
         _viewModel.OnGoHomeApplication += (s, e) => { _currentView = -1; };
         Redraw();
