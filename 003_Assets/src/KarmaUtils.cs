@@ -34,6 +34,7 @@ public static class KarmaUtils
 
     private static List<GameState> CachedScenarios = new List<GameState>();
     private static Dictionary<string, GameState> PathToScenario = new Dictionary<string, GameState>();
+    private static readonly object PathToScenarioLock = new object();
 
     public static List<ScenarioEnvironment> CachedEnvironments = new List<ScenarioEnvironment>();
 
@@ -93,7 +94,9 @@ public static class KarmaUtils
     public static GameState LoadScenario(string gameStatePath)
     {
         GameState scenarioState;
-        if (PathToScenario.TryGetValue(gameStatePath, out scenarioState))
+        bool cached;
+        lock (PathToScenarioLock) cached = PathToScenario.TryGetValue(gameStatePath, out scenarioState);
+        if (cached)
         {
             return scenarioState;
         }
@@ -107,7 +110,9 @@ public static class KarmaUtils
         bool isCancelled = false;
         // A cached path skips parsing entirely and reports the result on the same frame. A cached
         // null from an earlier failed load is returned as-is.
-        if (!PathToScenario.TryGetValue(gameStatePath, out gameState))
+        bool cached;
+        lock (PathToScenarioLock) cached = PathToScenario.TryGetValue(gameStatePath, out gameState);
+        if (!cached)
         {
             // Only one background parse is tracked at a time. Starting a new one requests
             // cancellation of the previous one, but that worker still runs to completion and still
@@ -119,8 +124,7 @@ public static class KarmaUtils
             bw.DoWork += (sender, args) =>
             {
                 gameState = LoadScenarioInternal(gameStatePath);
-                // The cancel flag is captured after parsing. It is never passed to the callback,
-                // which always receives false.
+                // The cancel flag is captured after parsing and is passed to the callback.
                 isCancelled = bw.CancellationPending;
             };
             bw.RunWorkerAsync();
@@ -134,7 +138,7 @@ public static class KarmaUtils
 
             scenarioParser = null;
         }
-        if (onScenarioParsed != null) onScenarioParsed(gameState, false);
+        if (onScenarioParsed != null) onScenarioParsed(gameState, isCancelled);
     }
 
     private static GameState LoadScenarioInternal(string gameStatePath)
@@ -160,8 +164,8 @@ public static class KarmaUtils
 
         // The result is cached even when it is null, so a missing, empty or unparsable file is not
         // re-read for the same path. This can be reached from the worker thread and the main
-        // thread at once, and the dictionary has no lock.
-        PathToScenario[gameStatePath] = gameState;
+        // thread at once, so the dictionary is written under a lock.
+        lock (PathToScenarioLock) PathToScenario[gameStatePath] = gameState;
         return gameState;
     }
 
