@@ -73,12 +73,14 @@ public class LessonPlanView : MonoBehaviour, IDropHandler
         flowEntryViewList = new List<FlowEntryLessonView>();
         flowEntryTimelineItemsList = new List<FlowEntryTimelineView>();
 
-        // Destroy only takes effect at the end of the frame, so childCount still includes the old
-        // entries if it is read before then.
+        // Destroy only takes effect at the end of the frame, so the old entries are detached first
+        // to keep them out of childCount.
         foreach (var dragSlot in dragSlots)
         {
-            foreach (Transform dragger in dragSlot.dragZone)
+            for (int c = dragSlot.dragZone.childCount - 1; c >= 0; c--)
             {
+                Transform dragger = dragSlot.dragZone.GetChild(c);
+                dragger.SetParent(null);
                 Destroy(dragger.gameObject);
             }
         }
@@ -139,7 +141,7 @@ public class LessonPlanView : MonoBehaviour, IDropHandler
             
             // Appending at the current childCount keeps the segment in flow order, because entries
             // are visited in flow order.
-            CreateFlowEntryLessonView(flowEntriesLessonsList[i], i, dragSlot.Value.dragZone.childCount, dragSlot.Value.dragZone);
+            CreateFlowEntryLessonView(flowEntriesLessonsList[i], flowEntryViewList.Count, dragSlot.Value.dragZone.childCount, dragSlot.Value.dragZone);
         }
 
         if(flowEntriesLessonsList.Count == 0)
