@@ -302,6 +302,7 @@ public static class Logger
         if (fileStream != null) fileStream.Close();
         // Clearing the timers lets a later Init add every panel key again.
         PanelTimers.Clear();
+        StudentClickCounts.Clear();
 
         Root = null;
     }
