@@ -633,6 +633,29 @@ public static class KarmaUtils
 
     private static BackgroundWorker scenarioParser = null;
 
+    /// <summary>
+    /// Compares dotted versions part by part as numbers, so "1.9" sorts before "1.10"; a part that
+    /// is not a number falls back to a plain string compare.
+    /// </summary>
+    public static int CompareVersions(string a, string b)
+    {
+        if (a == null || b == null)
+            return string.Compare(a, b);
+        var pa = a.Split('.');
+        var pb = b.Split('.');
+        for (int i = 0; i < Math.Max(pa.Length, pb.Length); i++)
+        {
+            int x = 0, y = 0;
+            if (i < pa.Length && !int.TryParse(pa[i], out x))
+                return string.Compare(a, b);
+            if (i < pb.Length && !int.TryParse(pb[i], out y))
+                return string.Compare(a, b);
+            if (x != y)
+                return x.CompareTo(y);
+        }
+        return 0;
+    }
+
     public static void SetEnvironment(GameState gameState)
     {
         // A load that failed hands in no game state and leaves the environment as it was.
@@ -767,12 +790,11 @@ public static class KarmaUtils
             // A null resolver stops the loaded XML from fetching external entities or DTDs.
             doc.XmlResolver = null;
             doc.Load(scnDir);
-            // Versions are compared as plain strings, not numerically. For example "10" is less
-            // than "9", so an online "9" would replace a local "10".
+            // Versions are compared part by part as numbers, so an online "10" replaces a local "9".
             string localVersion = doc.GetElementsByTagName("Scenario")[0].Attributes["Version"].Value;
             string onlineVersion = scnInfo.Version;
 
-            int versionComparison = String.Compare(localVersion, onlineVersion);
+            int versionComparison = CompareVersions(localVersion, onlineVersion);
             if (versionComparison < 0)
             {
                 var wwwScn = ApiManager.CallXml(scnInfo.ScenarioId);

@@ -217,7 +217,7 @@ public class ScenarioSelect : MonoBehaviour
 
        // Resources.Load does not find assets by path with an extension like ".xml". If nothing
        // loads, txt is null and reading txt.text throws.
-       var txt = Resources.Load<TextAsset>("Scenarios/scenarioInfos.xml");
+       var txt = Resources.Load<TextAsset>("Scenarios/scenarioInfos");
 
         var reader = new StringReader(txt.text);
 
@@ -300,8 +300,8 @@ public class ScenarioSelect : MonoBehaviour
             string localCompoundVersion = node.Attributes["Version"].Value;
             string onlineVersion = scnInfo.Version;
 
-            int versionComparison = string.Compare(localCompoundVersion, onlineVersion);
-			// Versions are compared as plain strings with String.Compare. The file is downloaded
+            int versionComparison = KarmaUtils.CompareVersions(localCompoundVersion, onlineVersion);
+			// Versions are compared segment by segment as numbers. The file is downloaded
 			// again only when the local version sorts before the online one.
 			if (versionComparison < 0)
             {

@@ -372,9 +372,8 @@ public class ScenarioSelectionTab : SetupTab
             var localVersion = doc.GetElementsByTagName("Scenario")[0].Attributes["Version"].Value;
             var onlineVersion = scnInfo.Version;
 
-            // Ordinal string compare, not a numeric one: "10.0" sorts before "9.0", so such a pair
-            // counts as older.
-            int versionComparison = String.Compare(localVersion, onlineVersion);
+            // Compared part by part as numbers: "9.0" sorts before "10.0".
+            int versionComparison = KarmaUtils.CompareVersions(localVersion, onlineVersion);
 
             if (versionComparison < 0)
             {
