@@ -83,10 +83,7 @@ public class SilentLogin : MonoBehaviour
                     appConfig.UserInfo = userInfo;
                     Debug.Log("UserInfo set : " + appConfig.UserInfo.Name);
                     KarmaAnalytics.SetUserId(userInfo.Id);
-                    StartCoroutine(KarmaUtils.CreateSession(appConfig.UserInfo.Id, () =>
-                    {
-                        KarmaNetwork.LoadLevel("MainMenuScene");
-                    }));
+                    StartCoroutine(KarmaUtils.CreateSession(appConfig.UserInfo.Id, null));
                 }
                 else
                 {
@@ -96,6 +93,10 @@ public class SilentLogin : MonoBehaviour
                         InterLevelData.ActiveExternalLoginManager.SignOut();
                     }
                 }
+            }
+            else
+            {
+                OnLoginResult(false, Localizer.Instance.GetString(StringId.LoginWithEmailConfirm), null);
             }
         }
         else
@@ -127,6 +128,8 @@ public class SilentLogin : MonoBehaviour
             {
                 message = Localizer.Instance.GetString(StringId.LoginFailed);
             }
+            ErrorText.text = message;
+            LoadingScreen.SetActive(false);
         }
     }
 
