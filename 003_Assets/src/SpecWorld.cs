@@ -89,9 +89,14 @@ public class SpecWorld : MonoBehaviour
             scenarioDirs.AddRange(Directory.GetDirectories(customScenariosPath));
         }
 
-        // Matches the last path segment exactly against the id string; with no match scnDir is
-        // null and the read below looks up "null"-less path "/gameState.xml".
+        // Matches the last path segment exactly against the id string; with no match the load is
+        // reported to the master client as failed.
         string scnDir = scenarioDirs.Find(x => x.Split('/').Last() == scnIdStr);
+        if (scnDir == null)
+        {
+            SendSpecAck(false);
+            yield break;
+        }
 
         string gsStr = File.ReadAllText(scnDir + "/gameState.xml");
         yield return OnFetchedScenario(gsStr, gameInfoId);
@@ -136,10 +141,10 @@ public class SpecWorld : MonoBehaviour
         {
             Debug.LogException(e);
             SendSpecAck(false);
+            yield break;
         }
 
-        // Runs even after the catch above, so a failed Create sends a false ack followed by a true
-        // one.
+        // Reached only when Create succeeded.
         SendSpecAck(true);
 
         Debug.Log("UnityGameState ok, ready flag sent to masterclient");
@@ -255,8 +260,8 @@ public class SpecWorld : MonoBehaviour
             UnityGameState.NpcAvatars.Add(studentAvatar.AvatarId, studentAvatar);
         }
 
-        // Reads x.Student, which is only set by Init, so a skipped avatar can break this call.
-        _classroomObjectsManager.RemoveUnusedSeats(studentAvatars.Select(x => x.Student.DeskNumber).ToArray());
+        // Reads x.Student, which is only set by Init, so skipped avatars are left out.
+        _classroomObjectsManager.RemoveUnusedSeats(studentAvatars.Where(x => x.Student != null).Select(x => x.Student.DeskNumber).ToArray());
 
         ActionFactory = KarmaManagers.ActionFactory = new global::Assets.Scripts.Managers.ActionFactory();
 
@@ -362,7 +367,12 @@ public class SpecWorld : MonoBehaviour
     /// </summary>
     void Update()
     {
-        // Update dereferences the managers unguarded, so it relies on Create having completed.
+        // Frames are skipped until Create has built the managers.
+        if (InputManager == null)
+        {
+            return;
+        }
+
         if (!_hasGameEnded)
         {
             InputManager.Update();
@@ -546,7 +556,7 @@ public class SpecWorld : MonoBehaviour
     void OnPhotonSerializeView(PhotonStream stream, PhotonMessageInfo info)
     {
         //Only run once classroom fully loaded.
-        if (_recvdClassroomViewId != 0 && stream.isReading)
+        if (_recvdClassroomViewId != 0 && InterfaceManager != null && stream.isReading)
         {
             //Read sync objects.
             _gameTime = (float)stream.ReceiveNext();
