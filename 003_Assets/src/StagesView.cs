@@ -157,15 +157,16 @@ public class StagesView : MonoBehaviour
             if (cachedGs == null)
             {
                 Debug.LogError("GameState couldn't be parsed : " + scenarioInfo.ScenarioId);
+                // A failed parse leaves the earlier state untouched and sets nothing up.
+                yield break;
             }
             else
             {
                 if (scenarioInfo != null)
                     cachedGs.Type = scenarioInfo.Type;
-            }
 
-            // This still runs when parsing failed, so a null cachedGs throws here.
-            cachedGs.Scenario.Flow.LectureActions.Clear();
+                cachedGs.Scenario.Flow.LectureActions.Clear();
+            }
         }
 
         if (shouldChangeGameState)
