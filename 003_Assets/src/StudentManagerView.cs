@@ -123,6 +123,7 @@ public class StudentManagerView : Assets.Scripts.UI.UIElement
             Destroy(child.gameObject);
         }
 
+        var buttonIndex = 0;
         foreach (var button in buttons)
         {
             var actionButtonFab = Assets.Scripts.KarmaResources.Load<GameObject>(Assets.Scripts.PrefabType.StudentPanelActionButton);
@@ -146,6 +147,7 @@ public class StudentManagerView : Assets.Scripts.UI.UIElement
                 }
             }
 
+            cloned.name = "Button_Selection_" + buttonIndex++;
             cloned.transform.SetParent(ActionButtonHolder.transform);
         }
     }
@@ -188,7 +190,7 @@ public class StudentManagerView : Assets.Scripts.UI.UIElement
             for (var i = 0; i < _buttons.Count; i++)
             {
                 // Buttons are found by name and index; those missing under that name are skipped.
-                var btnGo = this.transform.Find("Button_Selection_" + i);
+                var btnGo = ActionButtonHolder.transform.Find("Button_Selection_" + i);
                 if (btnGo != null)
                 {
                     if (btnGo.GetComponent<Button>() != null)
