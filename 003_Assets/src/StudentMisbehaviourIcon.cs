@@ -41,22 +41,20 @@ public class StudentMisbehaviourIcon : MonoBehaviour
     }
 
     /// <summary>
-    /// The caller must run this as a coroutine. It checks the animation at most twice and never
-    /// waits for it to finish.
+    /// The caller must run this as a coroutine. It waits for the ignored animation to finish and
+    /// then returns the icon to idle.
     /// </summary>
     public IEnumerator OnDealIgnored()
     {
         CancelInvoke();
         anim.SetInteger(stateID, 4);
 
-        if (anim.GetCurrentAnimatorStateInfo(0).normalizedTime > 1f && !anim.IsInTransition(0))
-        {
-            anim.SetInteger(stateID, 0);
-        }
-        else
+        yield return null;
+        while (!(anim.GetCurrentAnimatorStateInfo(0).normalizedTime > 1f && !anim.IsInTransition(0)))
         {
             yield return null;
         }
+        anim.SetInteger(stateID, 0);
     }
 
     public void OnIdle()
