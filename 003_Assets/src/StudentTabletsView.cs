@@ -38,6 +38,7 @@ public class StudentTabletsView : AppView
 
     private int _rowCount;
     private int _minHeight, _maskHeight, _maskWidth, _deltaHeight;
+    private Vector3 _imageHolderOrigin;
 
     public void Awake()
     {
@@ -96,6 +97,7 @@ public class StudentTabletsView : AppView
         _imageHolder.GetComponent<RectTransform>().offsetMax = Vector2.zero;
         // Extends the holder downward by the overflow height so the grid can scroll through it.
         _imageHolder.GetComponent<RectTransform>().offsetMin = Vector2.up * -_deltaHeight;
+        _imageHolderOrigin = _imageHolder.transform.position;
 
         // Divides by zero when there are no students, because _minHeight is then 0.
         _scrollBar.GetComponent<Scrollbar>().size = (float) _maskHeight / _minHeight;
@@ -162,9 +164,9 @@ public class StudentTabletsView : AppView
 
     public void Scroll(float position)
     {
-        // Moves the holder by a fraction of the overflow height. The move is added to the current
-        // position, so repeated calls accumulate.
-        _imageHolder.transform.position += position * _deltaHeight * Vector3.up;
+        // Moves the holder by a fraction of the overflow height. The move is measured from the
+        // position set in Redraw, so repeated calls do not accumulate.
+        _imageHolder.transform.position = _imageHolderOrigin + position * _deltaHeight * Vector3.up;
         // Anything under 0.03 counts as having scrolled to the end.
         if (position < 0.03f && !_checked)
         {
