@@ -109,6 +109,7 @@ public class StudentView : UIElement {
 
         for (int i = 0; i < buttons.Count; i++) {
             GameObject o = (GameObject) Instantiate(activeBtn);
+            o.name = "Button_Selection_" + i;
             if (o != null && o.GetComponent<Button>() != null) {
                 Button bt = o.GetComponent<Button>();
 
@@ -161,10 +162,9 @@ public class StudentView : UIElement {
             _textKnowledge.GetComponent<Text>().text = Localizer.Instance.GetString(StringId.Attention) + " %" + (int) Math.Floor(_knowledgeSlider.Value);
 
             for (var i = 0; i < _buttons.Count; i++) {
-                // Looks up buttons by name directly under this panel; buttons made by
-                // PopulateActions are parented to ActionButtonHolder and keep their instantiated
-                // names.
-                Transform obj = this.transform.Find("Button_Selection_" + i);
+                // Looks up buttons under ActionButtonHolder by the names PopulateActions gives
+                // them.
+                Transform obj = ActionButtonHolder.transform.Find("Button_Selection_" + i);
                 if (obj != null && obj.GetComponent<Button>() != null) {
                     var bt = obj.GetComponent<Button>();
 
