@@ -58,8 +58,9 @@ public class TabletOperatingSystemView : AppView
 
     public override void Draw(GadgetApplication peek)
     {
+        if (_viewModel != null) _viewModel.OnGoBackApplication -= GoBack;
         _viewModel = peek as TabletOperatingSystemApp;
-        // Subscribed again on every Draw and never unsubscribed.
+        // The previous subscription is removed first, so each Draw leaves a single handler.
         _viewModel.OnGoBackApplication += GoBack;
         _pageCount = _viewModel.Buttons.Count / AppPerPage + 1;
         Redraw();
