@@ -41,9 +41,18 @@ public class TabletView : UIElement
 
     public void Show()
     {
-        // Added again on every Show with no removal, so Redraw can fire more than once per change.
+        // Removed first so Redraw is attached only once however often Show runs.
+        _tablet.PropertyChanged -= Redraw;
         _tablet.PropertyChanged += Redraw;
         Redraw(null, null);
+    }
+
+    private void OnDestroy()
+    {
+        if (_tablet != null)
+        {
+            _tablet.PropertyChanged -= Redraw;
+        }
     }
 
     private void Redraw(object sender, PropertyChangedEventArgs e)
