@@ -69,6 +69,11 @@ public class TimelineIconView : UIElement
     SetPointerExit(timeline.Tooltip);
   }
 
+  public void SetFlowEntry(FlowEntry flowEntry)
+  {
+    FlowEntry = flowEntry;
+  }
+
   /// <summary>
   /// The same entry goes on both the icon and the bubble, so a press on either one is handled. Any
   /// press hides the tooltip, and only the right button removes the lecture.
@@ -84,7 +89,7 @@ public class TimelineIconView : UIElement
     eventEntry.callback.AddListener(eventData =>
     {
       if ((eventData as PointerEventData).button == PointerEventData.InputButton.Right)
-        fm.RemoveLecture(flowEntry);
+        fm.RemoveLecture(FlowEntry);
       tooltip.gameObject.SetActive(false);
     });
     eventTrigger.triggers.Add(eventEntry);

@@ -97,11 +97,14 @@ public class TimelineView : UIElement
             if (_triggerToIcon.Keys.Any(x => x.TriggerMediatorSet.TupleId == flowEntry.TriggerMediatorSet.TupleId))
             {
                 // Entries are matched by TupleId rather than by reference, so a re-registered
-                // entry reuses the icon of the earlier entry. The dictionary keeps the old key,
-                // and later lookups by executable use that old entry.
+                // entry reuses the icon of the earlier entry. The icon is re-keyed to the new
+                // entry, so later lookups by executable use the new entry.
                 FlowEntry entry = _triggerToIcon.Keys.ToList().Find(x => x.TriggerMediatorSet.TupleId == flowEntry.TriggerMediatorSet.TupleId);
                 lectureIcon = _triggerToIcon[entry];
+                _triggerToIcon.Remove(entry);
+                _triggerToIcon.Add(flowEntry, lectureIcon);
                 iconProperties = lectureIcon.GetComponent<TimelineIconView>();
+                iconProperties.SetFlowEntry(flowEntry);
             }
             else
             {
