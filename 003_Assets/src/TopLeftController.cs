@@ -91,8 +91,8 @@ public class TopLeftController : UIElement
         _enjoymentImageIndex = ta.VisibleStats.EnjoymentSign + 1;
         _knowledgeImageIndex = ta.VisibleStats.KnowledgeSign + 1;
 
-        // The bar-control methods only switch state when the animator state changes. Repeated
-        // calls with the same sign leave the glows as they are.
+        // The bar-control methods switch state when the animator state changes or the sign flips.
+        // Repeated calls with the same sign leave the glows as they are.
         ConcentrationBarControl();
         EnjoymentBarControl();
         KnowledgeBarControl();
@@ -119,12 +119,17 @@ public class TopLeftController : UIElement
         switch (_concImageIndex)
         {
             case 0: //Negative
-                // The glow is switched on only when the animator goes from off to on. A move
+                // The glow is switched on when the animator goes from off to on. A move
                 // straight from positive to negative leaves the animator on, so the green glow
-                // stays and the red one is not lit.
+                // is swapped for the red one.
                 if (!_concentAnimation.enabled)
                 {
                     _concentAnimation.enabled = true;
+                    _concentRedGlow.SetActive(true);
+                }
+                else if (_concentGreenGlow.activeSelf)
+                {
+                    _concentGreenGlow.SetActive(false);
                     _concentRedGlow.SetActive(true);
                 }
                 break;
@@ -145,6 +150,11 @@ public class TopLeftController : UIElement
                     _concentAnimation.enabled = true;
                     _concentGreenGlow.SetActive(true);
                 }
+                else if (_concentRedGlow.activeSelf)
+                {
+                    _concentRedGlow.SetActive(false);
+                    _concentGreenGlow.SetActive(true);
+                }
                 break;
         }
     }
@@ -157,6 +167,11 @@ public class TopLeftController : UIElement
                 if (!_enjoymentAnimation.enabled)
                 {
                     _enjoymentAnimation.enabled = true;
+                    _enjoymentRedGlow.SetActive(true);
+                }
+                else if (_enjoymentGreenGlow.activeSelf)
+                {
+                    _enjoymentGreenGlow.SetActive(false);
                     _enjoymentRedGlow.SetActive(true);
                 }
                 break;
@@ -175,6 +190,11 @@ public class TopLeftController : UIElement
                     _enjoymentAnimation.enabled = true;
                     _enjoymentGreenGlow.SetActive(true);
                 }
+                else if (_enjoymentRedGlow.activeSelf)
+                {
+                    _enjoymentRedGlow.SetActive(false);
+                    _enjoymentGreenGlow.SetActive(true);
+                }
                 break;
         }
     }
@@ -187,6 +207,11 @@ public class TopLeftController : UIElement
                 if (!_knowledgeAnimation.enabled)
                 {
                     _knowledgeAnimation.enabled = true;
+                    _knowledgeRedGlow.SetActive(true);
+                }
+                else if (_knowledgeGreenGlow.activeSelf)
+                {
+                    _knowledgeGreenGlow.SetActive(false);
                     _knowledgeRedGlow.SetActive(true);
                 }
                 break;
@@ -203,6 +228,11 @@ public class TopLeftController : UIElement
                 if (!_knowledgeAnimation.enabled)
                 {
                     _knowledgeAnimation.enabled = true;
+                    _knowledgeGreenGlow.SetActive(true);
+                }
+                else if (_knowledgeRedGlow.activeSelf)
+                {
+                    _knowledgeRedGlow.SetActive(false);
                     _knowledgeGreenGlow.SetActive(true);
                 }
                 break;
