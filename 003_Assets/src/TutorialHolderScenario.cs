@@ -33,9 +33,9 @@ public class TutorialHolderScenario : TutorialHolder
             {
                 if (gameState == null)
                 {
-                    // The loader stays on in this case, because only the success path switches it
-                    // off.
+                    // The loader is switched off here as well, so the menu is not left blocked.
                     Debug.LogError("Tutorial scenario could not be found: " + scenario);
+                    MenuNavigator.SetLoaderState(false);
                     return;
                 }
 
