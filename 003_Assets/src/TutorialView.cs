@@ -75,8 +75,8 @@ public class TutorialView : UIElement {
         }
         _title.text = title;
 
-        // Listeners add up over repeated calls, so an earlier action still runs on later OK
-        // clicks.
+        // Only the action of the latest call runs on OK clicks.
+        _okButton.onClick.RemoveAllListeners();
         if (onClickAction != null) {
             _okButton.onClick.AddListener(() => { onClickAction(); });
         }
