@@ -196,10 +196,14 @@ public class UserInterfaceTutorial : TutorialBase
 		
 		ScenarioSelectionTab scenarioSelectionTab = FindObjectOfType<ScenarioSelectionTab>();
 
-		// Waits until the second scenario button exists, since the arrow is anchored to it.
-		while (scenarioSelectionTab.GetScenarioButton(1) == null)
+		// Waits until the tab and its second scenario button exist, since the arrow is anchored to it.
+		while (scenarioSelectionTab == null || scenarioSelectionTab.GetScenarioButton(1) == null)
 		{
 			yield return null;
+			if (scenarioSelectionTab == null)
+			{
+				scenarioSelectionTab = FindObjectOfType<ScenarioSelectionTab>();
+			}
 		}
 
 		ShowTutorialPanel(
