@@ -1,9 +1,11 @@
+using System.Collections.Generic;
 using Assets.Scripts;
 using UnityEngine;
 
 public class WorldEnabler : Photon.PunBehaviour
 {
     private int _unreadySpecCount;
+    private readonly HashSet<PhotonPlayer> _loadedSpecs = new HashSet<PhotonPlayer>();
     private World _world;
     private PhotonView _photonView;
     private int _gameInfoId;
@@ -71,6 +73,7 @@ public class WorldEnabler : Photon.PunBehaviour
     void OnSpecLoaded(PhotonPlayer player, bool succ)
     {
         Debug.Log("spec ready. count : " + _unreadySpecCount);
+        _loadedSpecs.Add(player);
         _unreadySpecCount -= 1;
         _world.IsSpecsReady = _unreadySpecCount <= 0;
         _world.OnSpecLoaded(player);
@@ -96,7 +99,10 @@ public class WorldEnabler : Photon.PunBehaviour
     {
         if (PhotonNetwork.isMasterClient && !_world.IsLectureStarted)
         {
-            _unreadySpecCount -= 1;
+            if (!_loadedSpecs.Remove(player))
+            {
+                _unreadySpecCount -= 1;
+            }
             _world.IsSpecsReady = _unreadySpecCount <= 0;
         }
     }

@@ -12,6 +12,9 @@ public class PhotonPlayer
 
     public string name { get; set; }
 
+    // The actor number the room gives the player.
+    public int ID { get; internal set; }
+
     public Hashtable customProperties { get; private set; }
 
     public void SetCustomProperties(Hashtable propertiesToSet)
