@@ -101,6 +101,38 @@ public class LectureRuntimeTests
     }
 
     [Fact]
+    public void AMissionCheckedAgainCountsAWholeClassLessonTheTeacherGave()
+    {
+        var teacher = StartLecture();
+        var mission = new Mission { MissionText = "Read from the book.", Timeout = 30 };
+        mission.RequiredActions.Add(new TeacherMidBook { ActorId = -1 });
+        var mediator = new MissionMediator(mission);
+        mediator.Fire(InterLevelData.UnityGameState.NpcAvatars);
+        var lesson = KarmaManagers.ActionFactory.CreateAction(new TeacherMidBook { ActorId = -1, Duration = 1 }, teacher);
+        KarmaManagers.EventManager.FireAction(lesson);
+        Assert.True(StandIn.Player.RunUntil(() => lesson.State == ActionState.Success, 400), "the lesson never completed");
+
+        Assert.True(mediator.CheckProgress(teacher, InterLevelData.UnityGameState));
+        Assert.Equal(MissionState.Succesful, mediator.MissionState);
+    }
+
+    [Fact]
+    public void AFlowEntryWithALessonWaitsWholeWhileAnotherLessonRuns()
+    {
+        var flow = Flow(0);
+        flow.LectureActions[0].Actions[0].Duration = 3;
+        flow.LectureActions.Add(new TriggerActionsTuple
+        {
+            Triggers = { new TimeTrigger { Time = 0.5f } },
+            Actions = { new TeacherClassMind { ActorId = -1 }, new TeacherIntroQuestion { Text = "And who ate it?", Duration = 1, ActorId = -1 } }
+        });
+        var teacher = StartLecture(flow);
+
+        Assert.True(StandIn.Player.RunUntil(() => teacher.History.GetActions().Count(e => e.Action is TeacherIntroQuestion) == 2, 1000), "the second lesson never started");
+        Assert.Equal(1, teacher.History.GetActions().Count(e => e.Action is TeacherClassMind));
+    }
+
+    [Fact]
     public void EveryLibraryActionMapsToAnExecutable()
     {
         // ActionFactory builds the executable that KarmaUtils names with its parameterless constructor.

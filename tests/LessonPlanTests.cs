@@ -181,6 +181,20 @@ public class LessonPlanTests
     }
 
     [Fact]
+    public void ADropIntoTheLastMinutesIsShortenedToThemAndTheMethodKeepsItsLength()
+    {
+        var scene = OpenShippedPlan();
+        DragAndDrop(scene.Sections[2].GetChild(0).gameObject, scene.Trash);
+        var flow = InterLevelData.EditorGameState.Scenario.Flow;
+        flow.LectureActions[1].Actions[0].Duration = 160;
+
+        DropMethod<TeacherOutroQuiz>(scene, 2);
+
+        Assert.Equal(20, flow.LectureActions[2].Actions[0].Duration);
+        Assert.Equal(60, InterLevelData.EditorGameState.Scenario.RewardingSettings.Actions.OfType<TeacherOutroQuiz>().Single().Duration);
+    }
+
+    [Fact]
     public void DiscardRestoresThePlanTheOpenedPanelKept()
     {
         var scene = OpenShippedPlan();

@@ -67,6 +67,24 @@ public class MenuJobsTests
     }
 
     [Fact]
+    public void Login_TellsAnUnconfirmedUserWhyAndHidesTheLoadingScreen()
+    {
+        Game.NewEngine();
+        Game.Boot();
+        WriteLocalUser(14, false);
+        OpenLoginScene();
+        var login = NewSilentLogin("Ayse");
+
+        login.FirstLogin();
+        StandIn.Player.Frames(20);
+
+        Assert.Equal(Localizer.Instance.GetString(StringId.LoginWithEmailConfirm), login.ErrorText.text);
+        Assert.False(login.LoadingScreen.activeSelf);
+        Assert.Null(InterLevelData.AppConfig.UserInfo);
+        Assert.Equal("LoginScene", SceneManager.GetActiveScene().name);
+    }
+
+    [Fact]
     public void Login_WithTooShortFieldsStopsBeforeAnyRequest()
     {
         Game.NewEngine();
@@ -404,6 +422,7 @@ public class MenuJobsTests
         Game.Boot();
         var classroom = KarmaUtils.CachedEnvironments.First(e => e.School.Name != "Tutorial");
         InterLevelData.ScenarioEnvironment = classroom;
+        var nav = NewNavigator(MenuType.MainMenu2, out _, out _);
         var go = new GameObject("TutorialHolder");
         go.SetActive(false);
         var holder = go.AddComponent<TutorialHolderScenario>();
@@ -422,6 +441,7 @@ public class MenuJobsTests
         StandIn.Player.Frames(50);
 
         Assert.True(loadingBar.activeSelf);
+        Assert.False(Get<GameObject>(nav, "_loaderPanel").activeSelf, "the menu's loader still blocks it");
         Assert.Same(classroom, InterLevelData.ScenarioEnvironment);
         Assert.Equal(Game.MenuScene, SceneManager.GetActiveScene().name);
     }

@@ -150,6 +150,11 @@ public class MenuNetworkTests
         Assert.Equal("Success", record.Missions.Single().Status);
         Assert.Equal("Lecture", record.LectureFlows.Single().Name);
         Assert.Equal("Game ended", record.GameStates.Single().Action);
+
+        // The next session's file holds only its own records.
+        SessionRecorder.RecordExecutable("Praise", "Teacher", "Ayse");
+        SessionRecorder.StopRecord();
+        Assert.Equal("Ayse", new XmlDataProvider().Load<SessionRecorder.Record>(Path.Combine(dataPath, "sessionRecordTest")).Executables.Single().Target);
     }
 
     [Fact]

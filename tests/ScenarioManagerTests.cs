@@ -79,6 +79,17 @@ public class ScenarioManagerTests
     }
 
     [Fact]
+    public void ATutorialStepClonedToRunKeepsItsPanelAndHighlightedButton()
+    {
+        var step = new TeacherTutorial { PanelEnable = true, ButtonHighlightName = "Button_PlayPause" };
+
+        var clone = (TeacherTutorial)step.Clone();
+
+        Assert.True(clone.PanelEnable);
+        Assert.Equal("Button_PlayPause", clone.ButtonHighlightName);
+    }
+
+    [Fact]
     public void ShippedGalleryResourcesNameTheScenarioImagesAndSurviveSavingTheGameState()
     {
         var manager = new ScenarioManager();

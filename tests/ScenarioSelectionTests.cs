@@ -168,4 +168,21 @@ public class ScenarioSelectionTests
         Assert.Equal(MenuType.Scenarios, nav.CurrentMenu);
         Assert.Equal(Game.MenuScene, SceneManager.GetActiveScene().name);
     }
+
+    [Fact]
+    public void AScenarioFileThatCannotBeReadDropsItsButtonAndHidesTheLoadingScreen()
+    {
+        Game.NewEngine();
+        var streaming = Game.CopyStreamingAssets();
+        Boot();
+        var grid = NewMenu(out var nav);
+        File.WriteAllText(Path.Combine(streaming, "Scenarios", "Turkish", "1", "gameState.xml"), string.Empty);
+
+        Click(grid.GetButton(0));
+        StandIn.Player.Frames(100);
+
+        Assert.Null(grid.GetButton(0));
+        Assert.False(grid.LoadingScreen.activeSelf);
+        Assert.Equal(MenuType.Scenarios, nav.CurrentMenu);
+    }
 }

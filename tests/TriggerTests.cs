@@ -25,10 +25,10 @@ public class TriggerTests
         return (T)ScenarioManagerTests.ThroughFile(path => manager.SaveLessonPlan(state, path), manager.LoadLessonPlan).TriggersActions.Single().Triggers.Single();
     }
 
-    private static Func<bool> Check(KarmaTrigger trigger, Dictionary<int, NpcAvatar> npcs = null, TeacherAvatar teacher = null, List<FlowEntry> listeners = null)
+    private static Func<bool> Check(KarmaTrigger trigger, Dictionary<int, NpcAvatar> npcs = null, TeacherAvatar teacher = null, List<FlowEntry> listeners = null, List<ExecutableAction> flowActions = null)
     {
         var mediator = TriggerMediator.CreateMediator(trigger);
-        mediator.SetCheckFunction(new List<ExecutableAction>(), new List<MissionMediator>(), npcs, teacher, listeners);
+        mediator.SetCheckFunction(flowActions ?? new List<ExecutableAction>(), new List<MissionMediator>(), npcs, teacher, listeners);
         return mediator.Check;
     }
 
@@ -74,6 +74,7 @@ public class TriggerTests
     [InlineData((int)SpecialReceiverId.teacher, "teacher", true)]
     [InlineData(1, "2", false)]        // another student in the volume
     [InlineData((int)SpecialReceiverId.teacher, "1", false)]
+    [InlineData((int)SpecialReceiverId.all, "2", true)]   // anyone in the volume
     public void VolumeTriggerFiresAfterItsDelayWhileTheTrespasserIsInTheVolume(int trespasser, string inside, bool fires)
     {
         var npcs = Classroom(out var teacher);
@@ -106,6 +107,36 @@ public class TriggerTests
         }
 
         Assert.Equal(fires, StandIn.Player.RunUntil(check, 10));
+    }
+
+    [Fact]
+    public void PrototypeTriggerFiresWhenAnyAvatarsMatchingActionHasEnded()
+    {
+        var npcs = Classroom(out var teacher);
+        var check = Check(Reloaded(new PrototypeTrigger { ActionPrototypes = { new TeacherSayName { TargetId = 2 } } }), npcs, teacher);
+        foreach (var id in new[] { 1, 2 })
+        {
+            var exec = new TeacherSayNameExecutable { Action = new TeacherSayName { TargetId = 1 }, Actor = npcs[id] };
+            exec.Fire();
+            if (id == 2)
+                exec.Stop(ActionState.Success);
+        }
+        StandIn.Player.Frames(3);
+
+        Assert.True(StandIn.Player.RunUntil(check, 10));
+    }
+
+    [Fact]
+    public void ActionTriggerAtStartFiresAfterItsDelayEvenOnceTheActionHasEnded()
+    {
+        var npcs = Classroom(out var teacher);
+        var exec = new TeacherSayNameExecutable { Action = new TeacherSayName { TargetId = 1 }, Actor = teacher };
+        var check = Check(Reloaded(new ActionTrigger { ActionId = exec.Action.Id, TrigsAtStart = true, Time = 0.5f }), npcs, teacher, flowActions: new List<ExecutableAction> { exec });
+
+        exec.Fire();
+        exec.Stop(ActionState.Success);
+
+        Assert.True(StandIn.Player.RunUntil(check, 120));
     }
 
     [Theory]
