@@ -13,7 +13,7 @@ using Xunit;
 using static Scene;
 
 /// <summary>
-/// J8, J10, J11: GameScene's lecture, with the managers World.Init creates. The classroom, teacher and UI prefabs
+/// GameScene's lecture, with the managers World.Init creates. The classroom, teacher and UI prefabs
 /// exist only in the Unity editor: the tests build the scene objects they hold, and the UI is the project's
 /// NullInterfaceManager without its prefab-loading constructor, except in GameSceneRunsTheLecture, which builds every
 /// prefab World.Init instantiates and runs GameScene's World and WorldEnabler as written.

@@ -11,7 +11,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// The lesson plan editor (J6) on the shipped scenario's plan (intro 60, mid 120, outro 60: the whole 240 of the lesson).
+/// The lesson plan editor on the shipped scenario's plan (intro 60, mid 120, outro 60: the whole 240 of the lesson).
 /// The scene's objects are made here, and the three prefabs the editor instantiates (method button, event button,
 /// flow element), which only the Unity project holds, are built here as those prefabs hold them.
 /// </summary>

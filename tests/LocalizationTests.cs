@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>J15: localization, the translation files and the language the start picks.</summary>
+/// <summary>Localization, the translation files and the language the start picks.</summary>
 public class LocalizationTests
 {
     private static string Translations => Path.Combine(Game.StreamingAssets, "Localization", "Translations") + "/";

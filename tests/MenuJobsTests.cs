@@ -48,7 +48,7 @@ public class MenuJobsTests
         return login;
     }
 
-    // ---- J2 login ----
+    // ---- login ----
 
     [Fact]
     public void Login_ReadsTheLocalUserAndOpensTheMenu()
@@ -176,7 +176,7 @@ public class MenuJobsTests
         Assert.Null(InterLevelData.AppConfig.UserInfo);
     }
 
-    // ---- J3 menu ----
+    // ---- menu ----
 
     [Fact]
     public void Menu_PagesMoveAsProceedSays()
@@ -270,7 +270,7 @@ public class MenuJobsTests
         Assert.True(AudioManager.Instance.MasterAudioLevel > 0f);
     }
 
-    // ---- J14 settings and audio ----
+    // ---- settings and audio ----
 
     [Fact]
     public void Settings_VolumesAreKeptInPlayerPrefs()
@@ -297,7 +297,7 @@ public class MenuJobsTests
         Assert.Equal(0.5f, AudioManager.Instance.GetAudioLevelRaw(AudioManager.AUDIO_LESSON_METHOD));
     }
 
-    // ---- J5 overview ----
+    // ---- overview ----
 
     // The game booted and scenario 1 loaded as the menu loads it, chosen as the editor's and the Unity game state.
     private static GameState ChooseScenario1()
@@ -390,7 +390,7 @@ public class MenuJobsTests
         Assert.Equal(gameState.Scenario.Name, InterLevelData.UnityGameState.Scenario.Name);
     }
 
-    // ---- J13 tutorials ----
+    // ---- tutorials ----
 
     [Fact]
     public void Tutorial_ScenarioStartsOnTheTutorialEnvironment()

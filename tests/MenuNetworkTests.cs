@@ -34,7 +34,7 @@ public class MenuNetworkTests
         return go;
     }
 
-    // ---- J16 multiplayer ----
+    // ---- multiplayer ----
 
     [Fact]
     public void Multiplayer_FailedConnectionTurnsToRetrying()
@@ -98,7 +98,7 @@ public class MenuNetworkTests
         Assert.Equal(isSystemMessage ? new Color(0.5f, 0, 0) : Color.black, color);
     }
 
-    // ---- J18 Kinect ----
+    // ---- Kinect ----
 
     [Fact]
     public void Kinect_ZoomGestureGivesDeltasForItsUserOnly()
@@ -128,7 +128,7 @@ public class MenuNetworkTests
         }
     }
 
-    // ---- J20 session records ----
+    // ---- session records ----
 
     [Fact]
     public void SessionRecorder_WritesTheSessionFile()
@@ -174,7 +174,7 @@ public class MenuNetworkTests
         Assert.Equal(new[] { "Game ended@1", "Game speed changed@2", "Game quit early@2" }, record.GameStates.Select(g => g.Action + "@" + g.GameSpeed));
     }
 
-    // ---- J21 analytics ----
+    // ---- analytics ----
 
     [Fact]
     public void Analytics_ScenarioEventsAreSentWithTheirFields()
@@ -208,7 +208,7 @@ public class MenuNetworkTests
         Assert.DoesNotContain("Analytics event", log);
     }
 
-    // ---- J22 remote config ----
+    // ---- remote config ----
 
     [Fact]
     public void RemoteConfig_WithNoNetworkKeepsItsDefaults()

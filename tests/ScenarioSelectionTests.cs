@@ -11,7 +11,7 @@ using Xunit;
 using static Scene;
 
 /// <summary>
-/// J4/J7: the level grid (ScenarioSelectionMobile, SetupMobileScenarioButton) and the start (ScenarioDetailsView).
+/// The level grid (ScenarioSelectionMobile, SetupMobileScenarioButton) and the start (ScenarioDetailsView).
 /// The grid's button prefab and the scenario view prefab are editor assets: the test builds them as the prefabs hold them
 /// and registers them under their KarmaResources paths.
 /// </summary>

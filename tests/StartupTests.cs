@@ -2,7 +2,7 @@ using System.IO;
 using System.Linq;
 using Xunit;
 
-/// <summary>J1: the start, Loader from the boot scene to the menu, on the shipped data.</summary>
+/// <summary>The start, Loader from the boot scene to the menu, on the shipped data.</summary>
 public class StartupTests
 {
     [Fact]

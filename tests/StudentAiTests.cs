@@ -11,7 +11,7 @@ using Xunit;
 using static Scene;
 
 /// <summary>
-/// J9: the students' AI during a lecture, with the managers World.Init creates. The classroom, teacher and
+/// The students' AI during a lecture, with the managers World.Init creates. The classroom, teacher and
 /// student prefabs exist only in the Unity editor: the test builds the objects they hold.
 /// </summary>
 public class StudentAiTests
