@@ -1,7 +1,6 @@
+using System.Collections;
+using Assets.Scripts;
 using UnityEngine;
-using A = UnityEngine.Animator;
-using Scr = Assets.Scripts.CoroutineStarter;
-using IE = System.Collections.IEnumerator;
 
 /// <summary>
 /// After a random 40 to 59 seconds, picks a different idle variant from 1 to 7.
@@ -13,17 +12,17 @@ public class IdleNode : StateMachineBehaviour
     int currentAnimIndex;
 
 
-    public override void OnStateEnter(A animator, AnimatorStateInfo stateInfo, int layerIndex)
+    public override void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
     {
         currentAnimIndex = animator.GetInteger("AnimationSelector");
         // The int overload of Random.Range excludes the maximum, so this gives whole seconds from
         // 40 to 59.
         _waitingTime = Random.Range(40, 60);
-        Scr.StartCoroutine(WaitAnimation(_waitingTime, animator));
+        CoroutineStarter.StartCoroutine(WaitAnimation(_waitingTime, animator));
 
     }
 
-    IE WaitAnimation(float lenght, A animator)
+    IEnumerator WaitAnimation(float lenght, Animator animator)
     {
         yield return new WaitForSeconds(lenght);
 

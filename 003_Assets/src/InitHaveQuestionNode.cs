@@ -1,5 +1,4 @@
 using UnityEngine;
-using A = UnityEngine.Animator;
 /// <summary>
 /// Always picks variant 1, because the range upper bound is exclusive.
 /// </summary>
@@ -8,7 +7,7 @@ public class InitHaveQuestionNode : StateMachineBehaviour
     float _waitingTime;
     const int subAnimCount = 1;
 
-    public override void OnStateEnter(A animator, AnimatorStateInfo stateInfo, int layerIndex)
+    public override void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
     {
         animator.SetInteger("AnimationSelector", Random.Range(1, subAnimCount + 1));
     }

@@ -1,7 +1,4 @@
 using UnityEngine;
-using A = UnityEngine.Animator;
-using Scr = Assets.Scripts.CoroutineStarter;
-using IE = System.Collections.IEnumerator;
 
 /// <summary>
 /// Picks an idle variant from 1 to 7. The upper bound of Random.Range is exclusive.
@@ -12,7 +9,7 @@ public class InitIdleNode : StateMachineBehaviour
     const int subAnimCount = 7;
 
 
-    public override void OnStateEnter(A animator, AnimatorStateInfo stateInfo, int layerIndex)
+    public override void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
     {
         animator.SetInteger("AnimationSelector", Random.Range(1, subAnimCount + 1));
     }

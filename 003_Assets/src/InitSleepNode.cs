@@ -1,5 +1,4 @@
 using UnityEngine;
-using A = UnityEngine.Animator;
 
 /// <summary>
 /// Picks a sleep variant from 1 to 3, with an exclusive upper bound.
@@ -9,7 +8,7 @@ public class InitSleepNode : StateMachineBehaviour
     float _waitingTime;
     const int subAnimCount = 3;
 
-    public override void OnStateEnter(A animator, AnimatorStateInfo stateInfo, int layerIndex)
+    public override void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
     {
         animator.SetInteger("AnimationSelector", Random.Range(1, subAnimCount + 1));
     }

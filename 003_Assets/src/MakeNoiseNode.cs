@@ -1,7 +1,4 @@
 using UnityEngine;
-using A = UnityEngine.Animator;
-using Scr = Assets.Scripts.CoroutineStarter;
-using IE = System.Collections.IEnumerator;
 
 /// <summary>
 /// Picks a noise variant from 1 to 3, with the upper bound excluded.
@@ -11,7 +8,7 @@ public class MakeNoiseNode : StateMachineBehaviour
     float _waitingTime;
     const int subAnimCount = 3;
 
-    public override void OnStateEnter(A animator, AnimatorStateInfo stateInfo, int layerIndex)
+    public override void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
     {
         animator.SetInteger("AnimationSelector", Random.Range(1, subAnimCount + 1));
     }

@@ -1,6 +1,4 @@
 using UnityEngine;
-using Scr = Assets.Scripts.CoroutineStarter;
-using IE = System.Collections.IEnumerator;
 
 /// <summary>
 /// Picks a message variant from 1 to 3, with the upper bound excluded.

@@ -1,7 +1,6 @@
+using System.Collections;
 using Assets.Scripts;
 using UnityEngine;
-using A = UnityEngine.Animator;
-using IE = System.Collections.IEnumerator;
 
 /// <summary>
 /// Blends animator layer 1 in while sitting idle and out on exit. Only one of the two blends runs
@@ -11,10 +10,10 @@ public class SitIdleNode : StateMachineBehaviour
 {
     float _waitingTime;
 
-    private IE IEnumeratorWaitEnableSitLayer;
-    private IE IEnumeratorWaitDisableSitLayer;
+    private IEnumerator IEnumeratorWaitEnableSitLayer;
+    private IEnumerator IEnumeratorWaitDisableSitLayer;
 
-    public override void OnStateEnter(A animator, AnimatorStateInfo stateInfo, int layerIndex)
+    public override void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
     {
         StudentAvatar avatar = animator.GetComponent<StudentAvatar>();
         if (avatar)
@@ -28,7 +27,7 @@ public class SitIdleNode : StateMachineBehaviour
         CoroutineStarter.StartCoroutine(IEnumeratorWaitEnableSitLayer);
     }
 
-    IE WaitEnableSitLayer(A animator)
+    IEnumerator WaitEnableSitLayer(Animator animator)
     {
         while (animator.GetLayerWeight(1) < 1)
         {
@@ -42,7 +41,7 @@ public class SitIdleNode : StateMachineBehaviour
         }
     }
 
-    IE WaitDisableSitLayer(A animator)
+    IEnumerator WaitDisableSitLayer(Animator animator)
     {
         while (animator.GetLayerWeight(1) > 0)
         {
@@ -56,7 +55,7 @@ public class SitIdleNode : StateMachineBehaviour
         }
     }
 
-    public override void OnStateExit(A animator, AnimatorStateInfo stateInfo, int layerIndex)
+    public override void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
     {
         // The fade-in is stopped so it cannot raise the weight again while the fade-out runs.
         CoroutineStarter.StopCoroutine(IEnumeratorWaitEnableSitLayer);

@@ -1,6 +1,6 @@
+using System.Collections;
+using Assets.Scripts;
 using UnityEngine;
-using Scr = Assets.Scripts.CoroutineStarter;
-using IE = System.Collections.IEnumerator;
 
 /// <summary>
 /// Eases a student's chair and body toward their seat slots while the sit state plays, then snaps
@@ -24,14 +24,14 @@ public class SitNode : StateMachineBehaviour
             _chairTargetPos = _avatar.PersonalEnvironment.DeskSitPosSlot;
             _avatarTargetPos = _avatar.PersonalEnvironment.ChairSitSlot;
 
-            Scr.StartCoroutine(WaitSitAnim());
+            CoroutineStarter.StartCoroutine(WaitSitAnim());
             // This is set after the coroutine starts. That is still in time, because the coroutine
             // first waits one second.
             _isFinishSitAnim = false;
         }
     }
 
-    IE WaitSitAnim()
+    IEnumerator WaitSitAnim()
     {
         yield return new WaitForSeconds(1.0f);
         _isFinishSitAnim = true;
