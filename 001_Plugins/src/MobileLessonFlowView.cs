@@ -21,13 +21,13 @@ public class MobileLessonFlowView : MonoBehaviour
 
     private bool _isHelpersEnabled;
 
-    private float _timelineLength;
+    private float _timelineWidth;
 
     public float UnitLength
     {
         get
         {
-            return _timelineLength / TimelineLength;
+            return _timelineWidth / TimelineLength;
         }
     }
 
@@ -37,7 +37,7 @@ public class MobileLessonFlowView : MonoBehaviour
         var LessonFlowElementHolderRect = LessonFlowElementHolder.GetComponent<RectTransform>();
 
         ScaleFactor = Screen.width / CanvasBg.referenceResolution.x;
-        _timelineLength = LessonFlowElementHolderRect.rect.size.x - 2 * 12;
+        _timelineWidth = LessonFlowElementHolderRect.rect.size.x - 2 * 12;
         transform.GetComponent<RectTransform>().localScale = Vector3.one / ScaleFactor;
 
         UpdateFlow();

@@ -34,11 +34,11 @@ public class BlackBoardAppView : Assets.Scripts.UI.Mid.Tablet.BoardAppView {
     }
 
     /// <summary>
-    /// The colour of the current brush. _color2 is only used as the stroke colour for outlined
+    /// The colour of the current brush. _strokeColor is only used as the stroke colour for outlined
     /// lines.
     /// </summary>
     private Color _color = Color.red;
-    private readonly Color _color2 = Color.red;
+    private readonly Color _strokeColor = Color.red;
 
     private readonly LineTool _lineTool = new LineTool();
     private readonly BrushTool _brush = new BrushTool();
@@ -295,7 +295,7 @@ public class BlackBoardAppView : Assets.Scripts.UI.Mid.Tablet.BoardAppView {
                     Drawing.NumSamples = AntiAlias;
                     if (_stroke.enabled)
                     {
-                        _baseTex = Drawing.DrawLine(_dragStart, _dragEnd, _lineTool.width, _color, _baseTex, true, _color2, _stroke.width);
+                        _baseTex = Drawing.DrawLine(_dragStart, _dragEnd, _lineTool.width, _color, _baseTex, true, _strokeColor, _stroke.width);
                     }
                     else
                     {

@@ -411,21 +411,21 @@ public static class KarmaUtils
 
     public static IEnumerator CreateSession(String UserID, Action doAfter)
     {
-        var SessionId = ApiManager.CreateSession(UserID);
-        yield return SessionId;
+        var request = ApiManager.CreateSession(UserID);
+        yield return request;
         
-        if (string.IsNullOrEmpty(SessionId.error))
+        if (string.IsNullOrEmpty(request.error))
         {
-            Debug.Log(String.Format(" x{0}x ", SessionId.text));
-            Int32 Id_num;
+            Debug.Log(String.Format(" x{0}x ", request.text));
+            Int32 sessionId;
             
-            bool result = int.TryParse(SessionId.text.ToString(), out Id_num);
+            bool result = int.TryParse(request.text, out sessionId);
             if (result)
             {
-                InterLevelData.SessionId = Id_num;
+                InterLevelData.SessionId = sessionId;
                 // Any parsed id is stored and doAfter runs, even for zero or negative ids. Only
                 // the success log depends on a positive id.
-                if (Id_num > 0)
+                if (sessionId > 0)
                 {
                     Debug.Log("Successfull Creation of Session Id");
                 }

@@ -160,17 +160,17 @@ public class LessonPlanView : MonoBehaviour, IDropHandler
     {
         // One row per segment in dragSlots order, each listing its actions in on-screen sibling
         // order.
-        var ent = new BaseAction[dragSlots.Length][];
-        for (int i = 0; i < ent.Length; i++)
+        var actionsBySlot = new BaseAction[dragSlots.Length][];
+        for (int i = 0; i < actionsBySlot.Length; i++)
         {
-            ent[i] = new BaseAction[dragSlots[i].dragZone.childCount];
-            for (int j = 0; j < ent[i].Length; j++)
+            actionsBySlot[i] = new BaseAction[dragSlots[i].dragZone.childCount];
+            for (int j = 0; j < actionsBySlot[i].Length; j++)
             {
-                ent[i][j] = dragSlots[i].dragZone.GetChild(j).GetComponent<FlowEntryLessonView>().FlowEntryLesson.BaseAction;
+                actionsBySlot[i][j] = dragSlots[i].dragZone.GetChild(j).GetComponent<FlowEntryLessonView>().FlowEntryLesson.BaseAction;
             }
         }
 
-        planOverview.ShowOverview(standardsText.text, lessonPlanActivitiesText.text, gainsText.text, materialsText.text, ent);
+        planOverview.ShowOverview(standardsText.text, lessonPlanActivitiesText.text, gainsText.text, materialsText.text, actionsBySlot);
     }
 
     public void OnDrop(PointerEventData eventData)

@@ -73,8 +73,8 @@ public class Loader : MonoBehaviour
         KarmaCursor.Set(KarmaCursorMode.Normal);
 
         // init aiManager statically
-        var sreasonerPATH = Path.Combine(InterLevelData.StreamingAssetsPath, appConfig.GameConfig.AIConfPath + "/SimpleReasonerData.txt");
-        AiManager.SimpleReasonerData.ReadConfFile(File.ReadAllText(sreasonerPATH));
+        var reasonerDataPath = Path.Combine(InterLevelData.StreamingAssetsPath, appConfig.GameConfig.AIConfPath + "/SimpleReasonerData.txt");
+        AiManager.SimpleReasonerData.ReadConfFile(File.ReadAllText(reasonerDataPath));
 
         global::Assets.Plugins.Scripts.RemoteConfig.Init();
 

@@ -12,15 +12,15 @@ public class ScenarioSummaryPanel : ScenarioDetailsPanel
         base.SetPanelInformation();
         // The description is expected to split into at least three parts on '_'. Parts 1 and 2 are
         // used and part 0 is dropped.
-        string studentstring = InterLevelData.EditorGameState.Scenario.Description;
-        string[] studentstringparts = studentstring.Split('_');
+        string description = InterLevelData.EditorGameState.Scenario.Description;
+        string[] descriptionParts = description.Split('_');
 
         // Each pass overwrites Description.text, so only the part from i = 2 (tabs removed)
         // remains after the loop.
         for (int i = 1; i < 3; ++i)
         {
 
-            Description.text = i % 2 == 1 ? FirstCharToUpper((studentstringparts[i].TrimStart('\n')).ToLowerInvariant()) : studentstringparts[i].Replace("\t", string.Empty);
+            Description.text = i % 2 == 1 ? FirstCharToUpper((descriptionParts[i].TrimStart('\n')).ToLowerInvariant()) : descriptionParts[i].Replace("\t", string.Empty);
         }
         // The bold name comes from UnityGameState, while the description comes from
         // EditorGameState.

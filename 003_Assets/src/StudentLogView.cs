@@ -28,11 +28,11 @@ public class StudentLogView : Assets.Scripts.UI.UIElement
         _studentNameText.text = studentAvatar.Student.Name;
         _studentLogText.text = string.Empty;
 
-        var paramsart = studentAvatar.GetParamsLog();
+        var logLines = studentAvatar.GetParamsLog();
 
         string lastElementText = string.Empty;
         var lastElementCount = 1;
-        foreach (var paramText in paramsart)
+        foreach (var paramText in logLines)
         {
             // A repeat replaces any trailing count like x2 with the next count, so three equal
             // lines give the text once and then x3.

@@ -59,11 +59,11 @@ public class TabletView : UIElement
     {
         // Destroys app views whose object name is not in the tablet, so names must match what
         // Contains checks.
-        var useless =
+        var closedAppViews =
             transform.GetComponentsInChildren<AppView>()
                 .Where(x => !_tablet.Contains(x.name));
 
-        foreach (var x in useless)
+        foreach (var x in closedAppViews)
         {
             Destroy(x.gameObject);
         }

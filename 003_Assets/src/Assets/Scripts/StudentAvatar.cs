@@ -481,15 +481,14 @@ namespace Assets.Scripts
                 int targetRepeatCount = 0;
                 float lectureOvertime = 0f;
 
-                var echediget = execAction as TeacherExecutableAction;
-                if (echediget != null)
+                if (execAction is TeacherExecutableAction)
                 {
                     // The repeat count is how often the acting teacher has already done this type
                     // of action, taken from their history.
                     targetRepeatCount = execAction.Actor.History.GetActionTypeCount(execAction.Action.GetType());
                     if (execAction is TeacherLectureExecutable lectureExecutable)
                     {
-                        lectureOvertime = (execAction as TeacherLectureExecutable).Overtime;
+                        lectureOvertime = lectureExecutable.Overtime;
                     }
                 }
 

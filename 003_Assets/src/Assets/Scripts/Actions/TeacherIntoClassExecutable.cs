@@ -15,9 +15,9 @@ namespace Assets.Scripts.Actions
         //Precheck:: Teacher must not have introduced to class
         public override bool Precheck(TeacherAvatar teacher = null)
         {
-            // True while the history holds no TeacherIntoClass. The name says the opposite.
-            var isIntroduced = !Actor.History.Exists(x => x.Action.GetType() == typeof(TeacherIntoClass));
-            return isIntroduced;
+            // True while the history holds no TeacherIntoClass.
+            var notYetIntroduced = !Actor.History.Exists(x => x.Action.GetType() == typeof(TeacherIntoClass));
+            return notYetIntroduced;
         }
 
         protected override ActionState Execute()

@@ -661,9 +661,9 @@ namespace Assets.Scripts.Managers
             Func<List<ScenarioManagerLibrary.CommonNamespace.Tuple<string, int>>> a =
                 () =>
                 {
-                    var completedMissions =
+                    var startedMissions =
                         _lectureRecord.MissionRecords.Where(x => x.MissionState != MissionState.Inactive).ToList();
-                    return completedMissions.Select(mission => new ScenarioManagerLibrary.CommonNamespace.Tuple<string, int>(mission.Mission.MissionText,
+                    return startedMissions.Select(mission => new ScenarioManagerLibrary.CommonNamespace.Tuple<string, int>(mission.Mission.MissionText,
                         (int)mission.MissionState)).ToList();
                 };
             return a;

@@ -66,7 +66,7 @@ namespace Assets.Scripts.Managers
 					mediators.Add(TriggerMediator.CreateMediator(trigger));
 				}
 
-				var lea = new List<ExecutableAction>();
+				var executableActions = new List<ExecutableAction>();
 
 				foreach (var action in taTuple.Actions) {
 					List<Avatar> multipleActors, multipleTargets;
@@ -76,9 +76,9 @@ namespace Assets.Scripts.Managers
 					// An id of -2 creates one action per NPC, each acting as its own actor against
 					// the same target.
 					if (multipleActors != null) {
-						foreach (var singletarget in multipleActors) {
-							ExecutableAction ea = _actionFactory.CreateAction(action, singletarget, target, multipleTargets);
-							lea.Add(ea);
+						foreach (var singleActor in multipleActors) {
+							ExecutableAction ea = _actionFactory.CreateAction(action, singleActor, target, multipleTargets);
+							executableActions.Add(ea);
 						}
 					} else {
 						if (actor == null) {
@@ -86,12 +86,12 @@ namespace Assets.Scripts.Managers
 							actor = _teacherAvatar;
 						}
 						ExecutableAction ea = _actionFactory.CreateAction(action, actor, target, multipleTargets);
-						lea.Add(ea);
+						executableActions.Add(ea);
 					}
 				}
 
-				triggersActionsList.Add(new ScenarioManagerLibrary.CommonNamespace.Tuple<Guid, List<TriggerMediator>>(taTuple.Id, mediators), lea);
-				allActions.AddRange(lea);
+				triggersActionsList.Add(new ScenarioManagerLibrary.CommonNamespace.Tuple<Guid, List<TriggerMediator>>(taTuple.Id, mediators), executableActions);
+				allActions.AddRange(executableActions);
 			}
 			foreach (TriggerMissionTuple tmTuple in triggersMissionsTupleList) {
 				var mediators = new List<TriggerMediator>();
@@ -298,14 +298,14 @@ namespace Assets.Scripts.Managers
 		/// </summary>
 		public void Recalculate() {
 			float recalculateFrom;
-			var fe = _listeners
+			var lastFiredLecture = _listeners
 				.Where(x => x.Executable is TeacherLectureExecutable && x.TriggerMediatorSet.Fired)
 				.OrderBy(x => x.TriggerMediatorSet.TrigMedis[0].Time).LastOrDefault();
 			// Nothing is rescheduled until at least one lecture has fired.
-			if (fe == null)
+			if (lastFiredLecture == null)
 				return;
 			else
-				recalculateFrom = fe.TriggerMediatorSet.TrigMedis[0].Time + fe.Executable.Action.Duration; 
+				recalculateFrom = lastFiredLecture.TriggerMediatorSet.TrigMedis[0].Time + lastFiredLecture.Executable.Action.Duration; 
             
 			List<FlowEntry> flowEntries = _listeners
 				.Where(x => x.Executable is TeacherLectureExecutable && !x.TriggerMediatorSet.Fired)

@@ -135,9 +135,9 @@ namespace Assets.Scripts.Managers
             app.OnQuitApplication += new QuitApplicationHandler(QuitApplication);
             // The prefab name is the type name plus "Prefab", e.g. ImageGalleryApp becomes
             // "ImageGalleryAppPrefab".
-            var prefan = t.Name + "Prefab";
+            var prefabName = t.Name + "Prefab";
 
-            var go = UnityEngine.Object.Instantiate(KarmaResources.Load<GameObject>(PrefabType.BoardApp, prefan));
+            var go = UnityEngine.Object.Instantiate(KarmaResources.Load<GameObject>(PrefabType.BoardApp, prefabName));
             go.transform.SetParent(_appHolder);
             // Zero offsets and unit scale make the view fill its holder.
             go.GetComponent<RectTransform>().offsetMin = new Vector2(0, 0);

@@ -14,7 +14,7 @@ namespace Assets.Scripts.UI
     public class LectureView : UIElement
     {
         private Text _speechText, _speechTextKaraoke, _textMask;
-        private Func<float> _per;
+        private Func<float> _getPercentage;
 
         private Scrollbar _scrollBarSpeechText;
 
@@ -31,20 +31,20 @@ namespace Assets.Scripts.UI
         public void SetSpeechText(ExecutableAction teacherLectureAction)
         {
             // Keeps the action's progress function; Update does nothing until this is set.
-            _per = teacherLectureAction.Percentage;
+            _getPercentage = teacherLectureAction.Percentage;
             // The cast is not checked, so any other action type gives null and the next line
             // throws.
-            TeacherLectureExecutable _tle = teacherLectureAction as TeacherLectureExecutable;
+            TeacherLectureExecutable lecture = teacherLectureAction as TeacherLectureExecutable;
             // Drops newlines, turns tabs into spaces and pads with blank lines before and after
             // the text.
-            _speechText.text = string.Format("\n\n {0} \n\n", _tle.Action.Text.Replace("\n", string.Empty).Replace("\t", " ").Trim(' '));
+            _speechText.text = string.Format("\n\n {0} \n\n", lecture.Action.Text.Replace("\n", string.Empty).Replace("\t", " ").Trim(' '));
             _textMask.text = _speechText.text;
         }
 
         public void Update()
         {
-            if (_per == null) return;
-            var percentage = _per();
+            if (_getPercentage == null) return;
+            var percentage = _getPercentage();
             // Progress 0 puts the scrollbar at 1 and progress 1 puts it at 0.
             if (_scrollBarSpeechText != null) _scrollBarSpeechText.value = 1 - percentage;
             _speechTextKaraoke.fontSize = _speechText.fontSize;
