@@ -222,8 +222,7 @@ public class CablePanelView : UIElement
         if (width != -1)
         {
             var factor = (int)width / _rect.width;
-            var layout = _buttonLayout;
-            layout.spacing = _baseSpacing * factor;
+            _buttonLayout.spacing = _baseSpacing * factor;
         }
 
         return base.ResizeElement(width, height);

@@ -76,9 +76,7 @@ public class DealingFeedbackView : UIElement
         // starCount are filled, so -1 and 0 leave all five empty.
         for (int i = 1; i <= 5; i++)
         {
-            var index = i - 1;
-            var _tmpImg = _starImages[index];
-            _tmpImg.sprite = i <= starCount ? StarFilled : StarEmpty;
+            _starImages[i - 1].sprite = i <= starCount ? StarFilled : StarEmpty;
         }
 
         // Stops one step short of the full width because the loop can overshoot by up to one step.

@@ -57,7 +57,7 @@ public class ImageGalleryAppView : AppView {
                 // The counter is copied per iteration so each click handler opens its own folder
                 // index.
                 int tempValue = currentButton;
-                GameObject imageButton = (GameObject)Instantiate(KarmaResources.Load<GameObject>(PrefabType.TabletFolderIcon));
+                GameObject imageButton = Instantiate(KarmaResources.Load<GameObject>(PrefabType.TabletFolderIcon));
                 imageButton.name = button.Name;
                 imageButton.GetComponentInChildren<Text>().text = button.Name;
                 imageButton.transform.SetParent(_imageHolder, false);
@@ -73,7 +73,7 @@ public class ImageGalleryAppView : AppView {
         else {
             IEnumerable<GadgetButton> folderContent = _viewModel.GetFolderContent(_currentView);
             foreach (GadgetButton currentContent in folderContent) {
-                GameObject imageTemplate = (GameObject)Instantiate(KarmaResources.Load<GameObject>(PrefabType.TabletTabletIcon));
+                GameObject imageTemplate = Instantiate(KarmaResources.Load<GameObject>(PrefabType.TabletTabletIcon));
                 imageTemplate.name = currentContent.Name;
                 imageTemplate.GetComponentInChildren<Image>().sprite = KarmaResources.Load<Sprite>(PrefabType.TabletImage);
                 // Content icons are forced to 53 by 53 whatever the prefab size is.

@@ -57,7 +57,7 @@ public class ImageGalleryToStudentAppView : AppView {
                 IEnumerable<GadgetButton> folderContent = _viewModel.GetFolderContent(tempValue);
                 // Empty folders get no button, so only folders with content can be opened.
                 if (folderContent.Any()) {
-                    GameObject imageButton = (GameObject)Instantiate(KarmaResources.Load<GameObject>(PrefabType.TabletFolderIcon));
+                    GameObject imageButton = Instantiate(KarmaResources.Load<GameObject>(PrefabType.TabletFolderIcon));
                     // The names "Pictures" and "Documents" are replaced by localized titles; any
                     // other folder name is shown as is.
                     if (folderButtons[i].Name == "Pictures") {
@@ -81,7 +81,7 @@ public class ImageGalleryToStudentAppView : AppView {
         else {
             IEnumerable<GadgetButton> folderContent = _viewModel.GetFolderContent(_currentView);
             foreach (GadgetButton currentContent in folderContent) {
-                GameObject imageTemplate = (GameObject)Instantiate(KarmaResources.Load<GameObject>(PrefabType.TabletTabletIcon));
+                GameObject imageTemplate = Instantiate(KarmaResources.Load<GameObject>(PrefabType.TabletTabletIcon));
                 imageTemplate.GetComponentInChildren<Image>().sprite = KarmaResources.Load<Sprite>(PrefabType.TabletImage);
                 // A zero size hides the content image, leaving only the name text visible.
                 imageTemplate.GetComponentInChildren<Image>().rectTransform.sizeDelta = Vector2.zero;

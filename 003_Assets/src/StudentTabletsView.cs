@@ -87,7 +87,7 @@ public class StudentTabletsView : AppView
         // Cell and spacing scale with mask width, e.g. a width of 460 gives cells of about 182x130
         // and spacing of about 26.
         imageGL.cellSize = new Vector2(0.39565215f * _maskWidth, 0.2826087f * _maskWidth);
-        imageGL.spacing = imageGL.spacing = new Vector2(0.056521736f * _maskWidth, 0.056521736f * _maskWidth);
+        imageGL.spacing = new Vector2(0.056521736f * _maskWidth, 0.056521736f * _maskWidth);
         _minHeight = (int) (_rowCount * (imageGL.cellSize.y + imageGL.spacing.y));
 
         // Negative when all rows fit inside the mask, which also makes the scrollbar size below

@@ -108,7 +108,7 @@ public class StudentView : UIElement {
         GameObject activeBtn = KarmaResources.Load<GameObject>(ActionButtonPrefabType);
 
         for (int i = 0; i < buttons.Count; i++) {
-            GameObject o = (GameObject) Instantiate(activeBtn);
+            GameObject o = Instantiate(activeBtn);
             o.name = "Button_Selection_" + i;
             if (o != null && o.GetComponent<Button>() != null) {
                 Button bt = o.GetComponent<Button>();

@@ -186,7 +186,7 @@ namespace Assets.Scripts
 
                 if (equippedItemPrefab)
                 {
-                    _equippedItemGo = Instantiate(equippedItemPrefab) as GameObject;
+                    _equippedItemGo = Instantiate(equippedItemPrefab);
 
                     // The prefab name must match a slot name, or the dictionary lookup throws.
                     _equippedItemGo.transform.parent = ItemSlots[equippedItemPrefab.name];

@@ -259,7 +259,7 @@ namespace Assets.Scripts.Managers
                 // Only students inside the class volume count. Students who are out of the room do
                 // not lower or raise the averages.
                 var inClassStudents =
-                    (IEnumerable<StudentAvatar>)_studentAvatars.Where(a => a.IsInVolume(Placement.Classroom));
+                    _studentAvatars.Where(a => a.IsInVolume(Placement.Classroom));
                 var inClassStudentCount = 0;
 
                 foreach (var student in inClassStudents)

@@ -128,8 +128,7 @@ namespace Assets.Scripts.Managers
 
         private Func<LectureRecord> GetLectureRecord()
         {
-            Func<LectureRecord> a = () => _lectureRecord;
-            return a;
+            return () => _lectureRecord;
         }
 
         public void Update()

@@ -48,7 +48,7 @@ namespace Assets.Scripts.Managers
             // The order matters. First the root, then MidView under NewCanvas, then the score
             // panel under MidView. The startup button lookup and the "Panel_" search both need
             // these objects in place and renamed.
-            this._uiRoot = (GameObject)UnityEngine.Object.Instantiate(KarmaResources.Load<GameObject>(PrefabType.Ui)); 
+            this._uiRoot = UnityEngine.Object.Instantiate(KarmaResources.Load<GameObject>(PrefabType.Ui)); 
             this._uiRoot.name = "UIPrefab";
             var newCanvas = _uiRoot.transform.Find("NewCanvas");
             var innerView = UnityEngine.Object.Instantiate(KarmaResources.Load<GameObject>(PrefabType.UiMidView));
