@@ -129,7 +129,7 @@ public class MobileLessonDropHandler : MobileDropHandler
     private bool CanAddNewEvent(BaseAction baseAction)
     {
         // Only the first action of each tuple counts toward time used.
-        var possibleAmountTime = 240 - InterLevelData.EditorGameState.Scenario.Flow.LectureActions
+        var possibleAmountTime = MobileLessonFlowView.TimelineLength - InterLevelData.EditorGameState.Scenario.Flow.LectureActions
             .Select(x => x.Actions[0])
             .Sum(x => x.Duration);
 

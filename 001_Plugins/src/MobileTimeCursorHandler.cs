@@ -53,8 +53,8 @@ public class MobileTimeCursorHandler : MonoBehaviour, IBeginDragHandler, IDragHa
 			float summ = allActions.Where(x => x.Id != id).Sum(x => x.Duration);
 			// The lesson totals 240 units: with 200 units used elsewhere, a drag to 60 is cut to
 			// 40. The 12-unit minimum is only applied when the total fits.
-			if (summ + newDuration > 240)
-				newDuration = 240 - summ;
+			if (summ + newDuration > MobileLessonFlowView.TimelineLength)
+				newDuration = MobileLessonFlowView.TimelineLength - summ;
 			else if (newDuration < 12)
 				newDuration = 12;
 		}

@@ -19,7 +19,7 @@ public class SoundController : MonoBehaviour
 
         MuteSoundButton.onClick.AddListener(() => {
             AudioManager.Instance.MasterAudioLevel = 100.0f;
-            AudioManager.Instance.SetAudioLevelRaw(245, 100.0f );
+            AudioManager.Instance.SetAudioLevelRaw(AudioManager.AUDIO_LESSON_METHOD, 100.0f );
             AudioManager.Instance.SaveVolumeStates();
             MuteSoundButton.gameObject.SetActive(false);
             SoundOnButton.gameObject.SetActive(true);
@@ -27,7 +27,7 @@ public class SoundController : MonoBehaviour
 
         SoundOnButton.onClick.AddListener(() => {
             AudioManager.Instance.MasterAudioLevel = 0.0f;
-            AudioManager.Instance.SetAudioLevelRaw(245, 0.0f);
+            AudioManager.Instance.SetAudioLevelRaw(AudioManager.AUDIO_LESSON_METHOD, 0.0f);
             AudioManager.Instance.SaveVolumeStates();
             MuteSoundButton.gameObject.SetActive(true);
             SoundOnButton.gameObject.SetActive(false);

@@ -121,7 +121,7 @@ namespace Assets.Scripts.Actions
                 }
 
                 // The walking speed is fixed at 1 unit per KarmaTime second.
-                Actor.transform.position += forward.normalized * (1f * KarmaTime.DeltaTime);
+                Actor.transform.position += forward.normalized * (WalkSpd * KarmaTime.DeltaTime);
                 Debug.DrawLine(Actor.transform.position, _curTarget, Color.red);
             }
             else

@@ -75,7 +75,7 @@ namespace Assets.Scripts.Actions
                 var relatedAudio = InterLevelData.UnityGameState.Load<AudioClip>(ActionAs<TeacherLecture>().RelatedAudio);
                 // When the clip fails to load, the lecture runs silently.
                 if (relatedAudio != null)
-                    audioPlayer = AudioManager.Instance.Play2D(relatedAudio, KarmaManagers.World, 245);
+                    audioPlayer = AudioManager.Instance.Play2D(relatedAudio, KarmaManagers.World, AudioManager.AUDIO_LESSON_METHOD);
             }
 
             var requirements = ActionAs<TeacherLecture>().ImageRequirements;

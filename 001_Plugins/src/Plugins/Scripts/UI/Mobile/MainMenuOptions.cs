@@ -48,7 +48,7 @@ namespace Plugins.Scripts.UI.Mobile
             MuteSoundButton.onClick.AddListener(() =>
             {
                 AudioManager.Instance.MasterAudioLevel = 100f;
-                AudioManager.Instance.SetAudioLevelRaw(245, 100f);
+                AudioManager.Instance.SetAudioLevelRaw(AudioManager.AUDIO_LESSON_METHOD, 100f);
                 AudioManager.Instance.SaveVolumeStates();
 
                 MuteSoundButton.gameObject.SetActive(false);
@@ -58,7 +58,7 @@ namespace Plugins.Scripts.UI.Mobile
             SoundOnButton.onClick.AddListener(() =>
             {
                 AudioManager.Instance.MasterAudioLevel = 0f;
-                AudioManager.Instance.SetAudioLevelRaw(245, 0f);
+                AudioManager.Instance.SetAudioLevelRaw(AudioManager.AUDIO_LESSON_METHOD, 0f);
                 AudioManager.Instance.SaveVolumeStates();
 
                 MuteSoundButton.gameObject.SetActive(true);
