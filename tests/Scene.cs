@@ -285,7 +285,7 @@ internal static class Scene
         var iconComponent = icon.AddComponent<StudentMisbehaviourIcon>();
         Set(iconComponent, "iconHolder", Child(icon, "Icon").AddComponent<SpriteRenderer>());
         var karmaResources = UnityEngine.Object.FindObjectOfType<KarmaResources>();
-        var resources = Get<Dictionary<ResourceType, UnityEngine.Object>>(karmaResources, "ResourcePaths");
+        var resources = Get<Dictionary<ResourceType, UnityEngine.Object>>(karmaResources, "LoadedResources");
         resources[ResourceType.StudentMisbehaviourIcon] = iconComponent;
         return resources;
     }

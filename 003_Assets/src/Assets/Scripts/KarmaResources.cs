@@ -30,7 +30,7 @@ namespace Assets.Scripts
         }
 
         /// <summary>
-        /// Read once in Awake and then set to null, so runtime code must go through ResourcePaths
+        /// Read once in Awake and then set to null, so runtime code must go through LoadedResources
         /// instead.
         /// </summary>
         [SerializeField]
@@ -43,9 +43,9 @@ namespace Assets.Scripts
         /// </summary>
         private readonly Dictionary<PrefabType, string> PrefabPaths = new Dictionary<PrefabType, string>();
         /// <summary>
-        /// Despite the name, this holds the asset objects themselves, not paths.
+        /// The asset objects themselves, not paths.
         /// </summary>
-        private readonly Dictionary<ResourceType, UnityEngine.Object> ResourcePaths = new Dictionary<ResourceType, UnityEngine.Object>();
+        private readonly Dictionary<ResourceType, UnityEngine.Object> LoadedResources = new Dictionary<ResourceType, UnityEngine.Object>();
 
         private void Awake()
         {
@@ -68,7 +68,7 @@ namespace Assets.Scripts
                 // Dictionary.Add throws ArgumentException if the inspector array lists the same
                 // ResourceType twice. That would abort Awake before any PrefabPaths entry is
                 // registered.
-                ResourcePaths.Add(resource.type, resource.resource);
+                LoadedResources.Add(resource.type, resource.resource);
             }
             // Drops the array reference once its contents are copied. A second pass over it would
             // throw here.
@@ -271,7 +271,7 @@ namespace Assets.Scripts
         /// </summary>
         public static T Load<T>(ResourceType type) where T : UnityEngine.Object
         {
-            return instance.ResourcePaths[type] as T;
+            return instance.LoadedResources[type] as T;
         }
 
         /// <summary>
