@@ -8,7 +8,7 @@ using UnityEngine.UI;
 /// where the amount of entries can be flexible.
 /// 
 /// /!\ Use it only for UGUI Game Objects and in conjunction
-/// with the LayoutRegenerator, otherwise the collpased elements
+/// with the LayoutRebuilder, otherwise the collpased elements
 /// will still be displayed.
 /// 
 /// </summary>

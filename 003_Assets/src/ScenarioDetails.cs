@@ -8,7 +8,6 @@ using ScenarioManagerLibrary.LectureFlowNamespace;
 using UnityEngine;
 using UnityEngine.UI;
 
-using Common = ScenarioManagerLibrary.Common.Util;
 using ScenarioManagerLibrary;
 using ScenarioManagerLibrary.LocalizationNamespace;
 using Localizer = ScenarioManagerLibrary.LocalizationNamespace.Localizer;

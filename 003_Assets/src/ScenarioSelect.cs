@@ -12,7 +12,7 @@ using LitJson;
 using ScenarioManagerLibrary.LocalizationNamespace;
 using UnityEngine;
 using UnityEngine.UI;
-using Common = ScenarioManagerLibrary.Common.Util;
+using ScenarioManagerLibrary.Common;
 using Localizer = ScenarioManagerLibrary.LocalizationNamespace.Localizer;
 
 
@@ -114,7 +114,7 @@ public class ScenarioSelect : MonoBehaviour
         {
             // The group type with spaces removed must match a StringId name, for example "Lesson
             // Plan" must map to LessonPlan.
-            var strId = Common.GetEnum<StringId>(scnGrp.Key.Replace(" ", string.Empty));
+            var strId = Util.GetEnum<StringId>(scnGrp.Key.Replace(" ", string.Empty));
             var root = CreateScenarioRoot(Localizer.Instance.GetString(strId));
             foreach (var scnInfo in scnGrp)
             {
