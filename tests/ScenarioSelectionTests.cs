@@ -179,9 +179,9 @@ public class ScenarioSelectionTests
         File.WriteAllText(Path.Combine(streaming, "Scenarios", "Turkish", "1", "gameState.xml"), string.Empty);
 
         Click(grid.GetButton(0));
-        StandIn.Player.Frames(100);
 
-        Assert.Null(grid.GetButton(0));
+        // The file is parsed on a worker thread: the failed load is waited for in real time.
+        Assert.True(Game.RunUntilInRealTime(() => grid.GetButton(0) == null), "the button of the unreadable level is still there");
         Assert.False(grid.LoadingScreen.activeSelf);
         Assert.Equal(MenuType.Scenarios, nav.CurrentMenu);
     }
