@@ -448,12 +448,21 @@ public class MobileUserInterfaceTutorial : UserInterfaceTutorial
 
 	#endregion
 
+	/// <summary>
+	/// However the tutorial stops (Skip, or another tutorial taking its place), a click handler
+	/// swapped out by the running step is put back.
+	/// </summary>
+	public override void Stop()
+	{
+		base.Stop();
+		_restoreOnClick?.Invoke();
+		_restoreOnClick = null;
+	}
+
 	protected override void SkipTutorial()
 	{
 		HideArrowPanelAndReEnableButtons();
 		Stop();
-		_restoreOnClick?.Invoke();
-		_restoreOnClick = null;
 		// Skipping from any step still leaves the player on the ReadyToPlay menu, without
 		// navigating again if already there.
 		if (MenuNavigator.CurrentMenu != MenuType.ReadyToPlay) MenuNavigator.Proceed(true, MenuType.ReadyToPlay);
