@@ -159,6 +159,22 @@ public class MenuJobsTests
     }
 
     [Fact]
+    public void Login_RemembersTheEmailButNotThePassword()
+    {
+        Game.NewEngine();
+        Game.Boot();
+        PlayerPrefs.SetString("username", "ayse@example");
+        PlayerPrefs.SetString("password", "kept by an earlier version");
+        OpenLoginScene();
+
+        var view = NewMobileLoginView();
+
+        Assert.Equal("ayse@example", Get<InputField>(view, "_userNameField").text);
+        Assert.Empty(Get<InputField>(view, "_passwordField").text);
+        Assert.True(Get<Toggle>(view, "_rememberMeToggle").isOn);
+    }
+
+    [Fact]
     public void Login_WithPasswordAndNoServerShowsTheRequestError()
     {
         Game.NewEngine();

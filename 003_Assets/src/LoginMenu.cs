@@ -121,7 +121,7 @@ public class LoginMenu : Photon.PunBehaviour {
                     Debug.Log("UserInfo set : " + _appConfig.UserInfo.Name);
                     if ( _loginMenuView.IsRememberMe ) {
                         PlayerPrefs.SetString("username" , userName);
-                        PlayerPrefs.SetString("password" , password);
+                        PlayerPrefs.SetString("password" , string.Empty);
                     }
                     else {
                         PlayerPrefs.SetString("username" , string.Empty);

@@ -67,13 +67,11 @@ namespace Assets.Scripts.UI {
 
             _loginErrorText    = _bottomMiddleContainer.Find("LoginErrorText").GetComponent <Text>();
             _passwordErrorText = _bottomMiddleContainer.Find("PasswordErrorText").GetComponent <Text>();
+            // Only the e-mail is remembered; the password is typed at each login.
             var savedUserName = PlayerPrefs.GetString("username" , string.Empty);
-            var savedPassword = PlayerPrefs.GetString("password" , string.Empty);
             if ( !string.IsNullOrEmpty(savedUserName) ) {
-                _isPasswordEmpty       = false;
                 _isUserNameEmpty       = false;
                 _userNameInputField.text = savedUserName;
-                _passwordInputField.text = savedPassword;
             }
             else {
                 _isPasswordEmpty      = true;

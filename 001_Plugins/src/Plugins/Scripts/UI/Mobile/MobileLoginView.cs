@@ -74,12 +74,11 @@ namespace Plugins.Scripts.UI.Mobile
                 Application.OpenURL("http://portal.example/Account/ForgotPassword");
             });
 
+            // Only the e-mail is remembered; the password is typed at each login.
             var usname = PlayerPrefs.GetString("username");
-            var pass = PlayerPrefs.GetString("password");
-            if (!string.IsNullOrEmpty(usname) && !string.IsNullOrEmpty(pass))
+            if (!string.IsNullOrEmpty(usname))
             {
                 _userNameField.text = usname;
-                _passwordField.text = pass;
                 _rememberMeToggle.isOn = true;
             }
             _rememberMeToggle.onValueChanged.AddListener((toogle) =>
@@ -146,7 +145,7 @@ namespace Plugins.Scripts.UI.Mobile
                         if (_rememberMeToggle.isOn)
                         {
                             PlayerPrefs.SetString("username", userName);
-                            PlayerPrefs.SetString("password", password);
+                            PlayerPrefs.SetString("password", string.Empty);
                         }
                         else
                         {
