@@ -1,10 +1,15 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Collections.Generic;
 using System.Xml.Linq;
+using System.Xml.Serialization;
 using ScenarioManagerLibrary;
 using ScenarioManagerLibrary.AISettingsNamespace;
+using ScenarioManagerLibrary.CommonNamespace;
 using ScenarioManagerLibrary.LectureFlowNamespace;
+using ScenarioManagerLibrary.LocalizationNamespace;
+using ScenarioManagerLibrary.ScenarioEnvironmentNamespace;
 using Xunit;
 
 /// <summary>ScenarioManager on the shipped data, as the Loader and the lesson plan view use it (no engine).</summary>
@@ -87,6 +92,36 @@ public class ScenarioManagerTests
 
         Assert.True(clone.PanelEnable);
         Assert.Equal("Button_PlayPause", clone.ButtonHighlightName);
+    }
+
+    [Fact]
+    public void AClonedLessonOrTutorialStepHasListsOfItsOwn()
+    {
+        var lesson = new TeacherIntroQuestion { ImageRequirements = new List<LectureImageRequirement>() };
+        var toggle = new TutorialToggleButton { LectureButtons = new List<string> { "TeacherIntroQuestion" } };
+        var panel = new TutorialTogglePanelButtons { PanelButtons = new List<string>() };
+
+        ((TeacherLecture)lesson.Clone()).ImageRequirements.Add(new LectureImageRequirement());
+        ((TutorialToggleButton)toggle.Clone()).LectureButtons.Clear();
+        ((TutorialTogglePanelButtons)panel.Clone()).PanelButtons.Add("Button_Settings");
+
+        Assert.Empty(lesson.ImageRequirements);
+        Assert.Single(toggle.LectureButtons);
+        Assert.Empty(panel.PanelButtons);
+    }
+
+    [Fact]
+    public void ASavedParamLoadsBackWithItsPreviousValueAndChange()
+    {
+        var param = new Param(StringId.Noise, ParamType.Negative) { Value = 30 };
+        param.Value = 50;
+        var serializer = new XmlSerializer(typeof(Param));
+        var text = new StringWriter();
+        serializer.Serialize(text, param);
+
+        var loaded = (Param)serializer.Deserialize(new StringReader(text.ToString()));
+
+        Assert.Equal((50f, 30f, ParamStatusType.UpChange), (loaded.Value, loaded.PrevValue, loaded.Status));
     }
 
     [Fact]

@@ -98,9 +98,8 @@ namespace ScenarioManagerLibrary.LectureFlowNamespace
             ExecuteImmediately = other.ExecuteImmediately;
             TimelineIcon = other.TimelineIcon;
             RelatedAudio = other.RelatedAudio;
-            // The clone shares the ImageRequirements list with the source; adding to one list
-            // changes both actions.
-            ImageRequirements = other.ImageRequirements;
+            // The clone gets its own list, so adding to one action's list leaves the other as it was.
+            ImageRequirements = other.ImageRequirements == null ? null : new List<LectureImageRequirement>(other.ImageRequirements);
         }
     }
 }

@@ -80,13 +80,12 @@ namespace ScenarioManagerLibrary.LectureFlowNamespace
         public TutorialToggleType ToggleType { get; set; }
         public TutorialTogglePanelButtons() : base() { }
         /// <summary>
-        /// PanelButtons is shared with the source list, not copied, so edits on the clone also
-        /// change the source.
+        /// PanelButtons is copied, so edits on the clone leave the source as it was.
         /// </summary>
         public TutorialTogglePanelButtons(TutorialTogglePanelButtons other) : base(other)
         {
             PanelType = other.PanelType;
-            PanelButtons = other.PanelButtons;
+            PanelButtons = other.PanelButtons == null ? null : new List<string>(other.PanelButtons);
             ToggleType = other.ToggleType;
         }
 
@@ -201,12 +200,12 @@ namespace ScenarioManagerLibrary.LectureFlowNamespace
         }
 
         /// <summary>
-        /// Both lists are shared with the source, not copied.
+        /// Both lists are copied, so edits on the clone leave the source as it was.
         /// </summary>
         public TutorialToggleButton(TutorialToggleButton other) : base(other)
         {
-            Buttons = other.Buttons;
-            LectureButtons = other.LectureButtons;
+            Buttons = other.Buttons == null ? null : new List<string>(other.Buttons);
+            LectureButtons = other.LectureButtons == null ? null : new List<string>(other.LectureButtons);
             ToggleType = other.ToggleType;
         }
 

@@ -28,7 +28,11 @@ namespace ScenarioManagerLibrary.ScenarioEnvironmentNamespace
             set { _prevValue = value; }
         }
 
-        [XmlAttribute]
+        /// <summary>
+        /// Saved as the "Value" attribute through SavedValue, so that loading does not overwrite the
+        /// loaded PrevValue and Status.
+        /// </summary>
+        [XmlIgnore]
         public virtual float Value
         {
             get { return _value; }
@@ -60,6 +64,16 @@ namespace ScenarioManagerLibrary.ScenarioEnvironmentNamespace
                 _prevValue = _value;
                 _value = value; 
             }
+        }
+
+        /// <summary>
+        /// The value as it is saved and loaded, stored without changing PrevValue or Status.
+        /// </summary>
+        [XmlAttribute("Value")]
+        public float SavedValue
+        {
+            get { return _value; }
+            set { _value = value; }
         }
 
         /// <summary>
