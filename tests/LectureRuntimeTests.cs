@@ -6,6 +6,7 @@ using Assets.Scripts.Actions;
 using Assets.Scripts.Managers;
 using Assets.Scripts.Managers.BoardApps;
 using Assets.Scripts.UI;
+using ScenarioManagerLibrary.Enums;
 using ScenarioManagerLibrary.LectureFlowNamespace;
 using UnityEngine;
 using UnityEngine.UI;
@@ -178,6 +179,34 @@ public class LectureRuntimeTests
     }
 
     [Fact]
+    public void GameScenePanelsShowTheChosenStudentAndHideALessonButtonATutorialTurnsOff()
+    {
+        ChooseScenario();
+        OpenGameScene();
+        StandIn.Player.Frames(5);
+        var ui = GameObject.Find("UIPrefab");
+
+        // The scenario panel's student tab shows the first student with the picture of their gender, and a new list its own first student.
+        var tab = ui.GetComponentsInChildren<ScenarioInfoStudentTabContent>(true).Single();
+        var students = InterLevelData.ScenarioEnvironment.Classroom.Students;
+        foreach (var list in new[] { students, Enumerable.Reverse(students).ToList() })
+        {
+            if (list != students) tab.Initialize(list);
+            Assert.Equal(list[0].FullName, tab.Name.text);
+            Assert.Equal(list[0].Gender == GenderType.Male, tab.MaleImage.activeSelf);
+            Assert.Equal(list[0].Gender != GenderType.Male, tab.FemaleImage.activeSelf);
+        }
+        Assert.NotEqual(students[0].Gender, students.Last().Gender);
+
+        // A tutorial step turns a lesson's button off, and on again.
+        var button = ui.GetComponentsInChildren<ActivityView>(true).Single().ButtonList.transform.Find("Button_TeacherIntroQuestion").gameObject;
+        KarmaManagers.InterfaceManager.SetActivityButtonActive("TeacherIntroQuestion", false);
+        Assert.False(button.activeSelf);
+        KarmaManagers.InterfaceManager.SetActivityButtonActive("TeacherIntroQuestion", true);
+        Assert.True(button.activeSelf);
+    }
+
+    [Fact]
     public void ARightDealOnAStudentWhoseFirstActionHasNoReasonerEntryScoresTheMisbehaviourAndCompletesItsMission()
     {
         // GameScene on the shipped flow's book lesson and mission (say Ayse's name), both moved to the start, before any student may misbehave.
@@ -231,5 +260,13 @@ public class LectureRuntimeTests
         Assert.True(app.gameObject.activeInHierarchy, "the app's view was not drawn");
         var shown = board.GetComponent<SmartBoardView>()._board.Apps().OfType<SmartBoardAppWrapper>().Single();
         Assert.IsType<InternetBrowserApp>(shown.Application);
+
+        // A tutorial's cursor move waits until the board's cursor has reached its object.
+        var move = (MoveBoardCursorExecutable)KarmaManagers.ActionFactory.CreateAction(new MoveBoardCursor { ObjectName = "Gallery", ActorId = -1 }, teacher);
+        KarmaManagers.EventManager.FireAction(move);
+        StandIn.Player.Frames(5);
+        Assert.Equal(ActionState.Active, move.State);
+        move.ReturnSuccess();
+        Assert.True(StandIn.Player.RunUntil(() => move.State == ActionState.Success, 5), "the cursor move never ended");
     }
 }

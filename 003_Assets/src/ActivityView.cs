@@ -54,6 +54,9 @@ public class ActivityView : UIElement
             // entry is declared inside the loop body, so each lambda captures its own button's
             // entry.
             im.GetComponent<Button>().onClick.AddListener(() => SelectMethod(entry));
+            // Kept by the lesson's executable type, which SetButtonActive looks up.
+            _buttonList[entry.Action.GetExecutableType()] = new ActivityButtonWrapper(im.GetComponent<Button>(),
+                im.transform.Find("iconHolder/icon").GetComponent<Image>(), im.transform.Find("textHolder/Text").GetComponent<Text>());
         }
 
         return ButtonList.GetComponentsInChildren<Transform>(true);

@@ -100,6 +100,12 @@ public class ScenarioInfoStudentTabContent: MonoBehaviour
 
         //Have the selection logic in a separate function.
         //Everything else in this function is initialization
+        // The buttons are reused, so the old selection is dropped and the new list's first student is shown.
+        if ( _activeStudentNameButton != null )
+        {
+            _activeStudentNameButton.IsSelected = false;
+            _activeStudentNameButton = null;
+        }
         StudentNameButtonClicked(_instantiatedButtons[0]);
     }
 
@@ -125,10 +131,10 @@ public class ScenarioInfoStudentTabContent: MonoBehaviour
 
         if ( student.Gender == GenderType.Male )
         {
-            MaleImage.SetActive(false);
+            FemaleImage.SetActive(false);
         }
         else
-            FemaleImage.SetActive(false);
+            MaleImage.SetActive(false);
 
         // A value of 1 scrolls back to the top for each newly shown student.
         ContentScrollBar.value = 1;

@@ -4,8 +4,7 @@ using UnityEngine;
 namespace Assets.Scripts.Actions
 {
     /// <summary>
-    /// Waits with no time limit and succeeds only after ReturnSuccess has been called, otherwise it
-    /// fails.
+    /// Waits with no time limit and succeeds once ReturnSuccess has been called.
     /// </summary>
     public class MoveBoardCursorExecutable : ExecutableAction
     {
@@ -26,7 +25,7 @@ namespace Assets.Scripts.Actions
 
         protected override ActionState Execute()
         {
-            return _success ? ActionState.Success : ActionState.Failed;
+            return _success ? ActionState.Success : ActionState.Active;
         }
 
         /// <summary>
