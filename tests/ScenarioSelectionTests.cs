@@ -105,6 +105,36 @@ public class ScenarioSelectionTests
     }
 
     [Fact]
+    public void TheDesktopStartButtonSaysWhenNoScenarioIsChosenAndStartsTheChosenOne()
+    {
+        var state = ChooseScenario();
+        // Inactive: its Awake wires the editor scene's buttons, which are not built here.
+        var go = new GameObject("ScenarioDetails");
+        go.SetActive(false);
+        var details = go.AddComponent<ScenarioDetails>();
+        InterLevelData.UnityGameState = null;
+        var log = new StringWriter();
+        var console = Console.Out;
+        Console.SetOut(log);
+        try
+        {
+            details.OnStartButton();
+            StandIn.Player.Frames(5);
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
+        Assert.Contains("No scenario selected.", log.ToString());
+
+        InterLevelData.UnityGameState = state;
+        details.OnStartButton();
+
+        Assert.True(StandIn.Player.RunUntil(() => SceneManager.GetActiveScene().name == "GameScene", 500), "the game scene was never loaded");
+        Assert.Equal(state.Scenario.Name, InterLevelData.UnityGameState.Scenario.Name);
+    }
+
+    [Fact]
     public void LevelsPastTheNumberOfPassedLevelsAreLocked()
     {
         var persistent = Game.NewEngine();

@@ -158,6 +158,8 @@ public class ScenarioDetails : MonoBehaviour {
             }
         }
 
+        currentGameState = InterLevelData.UnityGameState;
+
         if (currentGameState == null)
         {
             Debug.LogError("No scenario selected.");
@@ -165,8 +167,6 @@ public class ScenarioDetails : MonoBehaviour {
         }
 
         Debug.Log("Scenario started: " + currentGameState.Scenario.Name);
-
-        currentGameState = InterLevelData.UnityGameState;
 
         InterLevelData.ActiveTutorial = null;
         
