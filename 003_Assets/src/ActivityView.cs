@@ -45,18 +45,19 @@ public class ActivityView : UIElement
             var entry = buttons[i];
             var im = Instantiate(KarmaResources.Load<GameObject>(PrefabType.ActivityIconButton));
             im.name = "Button_" + entry.Action.GetType().Name;
+            var wrapper = new ActivityButtonWrapper(im.GetComponent<Button>(),
+                im.transform.Find("iconHolder/icon").GetComponent<Image>(), im.transform.Find("textHolder/Text").GetComponent<Text>());
+            // Kept by the lesson's executable type, which SetButtonActive looks up.
+            _buttonList[entry.Action.GetExecutableType()] = wrapper;
             // The cast assumes every entry's Action is a TeacherLecture; any other action type
             // throws here.
-            im.transform.Find("iconHolder/icon").GetComponent<Image>().sprite = KarmaUtils.GetTimelineIcon((TeacherLecture)entry.Action);
-            im.transform.Find("textHolder/Text").GetComponent<Text>().text = Localizer.Instance.GetString(entry.Action.StringId);
+            wrapper.Image.sprite = KarmaUtils.GetTimelineIcon((TeacherLecture)entry.Action);
+            wrapper.Text.text = Localizer.Instance.GetString(entry.Action.StringId);
             im.transform.SetParent(ButtonList.transform);
             im.transform.localScale = Vector3.one;
             // entry is declared inside the loop body, so each lambda captures its own button's
             // entry.
-            im.GetComponent<Button>().onClick.AddListener(() => SelectMethod(entry));
-            // Kept by the lesson's executable type, which SetButtonActive looks up.
-            _buttonList[entry.Action.GetExecutableType()] = new ActivityButtonWrapper(im.GetComponent<Button>(),
-                im.transform.Find("iconHolder/icon").GetComponent<Image>(), im.transform.Find("textHolder/Text").GetComponent<Text>());
+            wrapper.Button.onClick.AddListener(() => SelectMethod(entry));
         }
 
         return ButtonList.GetComponentsInChildren<Transform>(true);
