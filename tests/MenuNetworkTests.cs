@@ -17,16 +17,6 @@ using static Scene;
 /// <summary>Multiplayer, Kinect, session records, analytics and remote config, on the stand-ins for the missing hosts.</summary>
 public class MenuNetworkTests
 {
-    private static string Captured(Action run)
-    {
-        var old = System.Console.Out;
-        var log = new StringWriter();
-        System.Console.SetOut(TextWriter.Synchronized(log));
-        try { run(); }
-        finally { System.Console.SetOut(old); }
-        return log.ToString();
-    }
-
     private static GameObject WithText(string name, GameObject parent, params Type[] components)
     {
         var go = Child(name, parent, components);

@@ -113,19 +113,12 @@ public class ScenarioSelectionTests
         go.SetActive(false);
         var details = go.AddComponent<ScenarioDetails>();
         InterLevelData.UnityGameState = null;
-        var log = new StringWriter();
-        var console = Console.Out;
-        Console.SetOut(log);
-        try
+        var log = Captured(() =>
         {
             details.OnStartButton();
             StandIn.Player.Frames(5);
-        }
-        finally
-        {
-            Console.SetOut(console);
-        }
-        Assert.Contains("No scenario selected.", log.ToString());
+        });
+        Assert.Contains("No scenario selected.", log);
 
         InterLevelData.UnityGameState = state;
         details.OnStartButton();
@@ -180,20 +173,13 @@ public class ScenarioSelectionTests
         Boot();
         var grid = NewMenu(out var nav);
         Directory.Delete(Path.Combine(streaming, "Scenarios", "Turkish", "1"), true);
-        var log = new StringWriter();
-        var console = Console.Out;
-        Console.SetOut(log);
-        try
+        var log = Captured(() =>
         {
             Click(grid.GetButton(0));
             StandIn.Player.Frames(100);
-        }
-        finally
-        {
-            Console.SetOut(console);
-        }
+        });
 
-        Assert.Contains("Couldn't find scenario file with id : 1", log.ToString());
+        Assert.Contains("Couldn't find scenario file with id : 1", log);
         Assert.Null(InterLevelData.EditorGameState);
         Assert.Equal(MenuType.Scenarios, nav.CurrentMenu);
         Assert.Equal(Game.MenuScene, SceneManager.GetActiveScene().name);

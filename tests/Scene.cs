@@ -64,6 +64,17 @@ internal static class Scene
     }
 
     /// <summary>An instance field the type itself declares (an inspector field, or state a script keeps private).</summary>
+    /// <summary>What the engine log (the console) says while <paramref name="run"/> runs.</summary>
+    internal static string Captured(Action run)
+    {
+        var old = System.Console.Out;
+        var log = new StringWriter();
+        System.Console.SetOut(TextWriter.Synchronized(log));
+        try { run(); }
+        finally { System.Console.SetOut(old); }
+        return log.ToString();
+    }
+
     internal static T Get<T>(object target, string name)
     {
         return (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(target);
